@@ -1,0 +1,11 @@
+namespace GUIEditor.GUI
+{
+	/// <summary>
+	/// Shapes that a brush path can take.
+	/// </summary>
+	public enum BrushPathTypes
+	{
+		BrushPathRectangle,
+		BrushPathElipse,
+	}
+}

@@ -1,0 +1,11 @@
+namespace GUIEditor.GUI
+{
+	/// <summary>
+	/// Whether one or two LFO displays are shown.
+	/// </summary>
+	public enum LFODisplayEnum
+	{
+		LFODisplaySingle,
+		LFODisplayDual
+	}
+}

@@ -1,0 +1,228 @@
+using System;
+using System.Xml;
+using System.Drawing;
+using System.Windows.Forms;
+using System.ComponentModel;
+using GUIEditor.PropertyEditors;
+
+
+namespace GUIEditor.GUI
+{
+	/// <summary>
+	/// Summary description for CModMatrixParameter.
+	/// </summary>
+	public class CModMatrixParameter : GUIEditor.GUI.CControl
+	{
+		#region Member Variables
+
+		// instance variables
+		private CStyle m_textStyle;
+		int m_modulationIndex;
+		
+		#endregion
+
+		#region Custom Properties
+		/// <summary>
+		/// Modulation index
+		/// </summary>
+		[CategoryAttribute("CModMatrixParameter")] 
+		public int ModulationIndex
+		{
+			get 
+			{ 
+				return m_modulationIndex;
+			}
+			set
+			{
+				m_modulationIndex = value;
+			}
+		}
+
+		/// <summary>
+		/// TextStyle
+		/// </summary>
+		[CategoryAttribute("CModMatrixParameter")]
+		[EditorAttribute(typeof(CStylePropertyEditor), typeof(System.Drawing.Design.UITypeEditor))]	
+		public CStyle TextStyle
+		{
+			get 
+			{ 
+				return m_textStyle;
+			}
+			set
+			{
+				m_textStyle = value;
+			}
+		}
+		#endregion
+
+		#region IsUsingStyle(CStyle style)
+		/// <summary>
+		/// IsUsingStyle
+		/// </summary>
+		public override bool IsUsingStyle(CStyle style)
+		{
+			// check our texstyle for this style
+			if (m_textStyle != null && m_textStyle.Equals(style))
+			{
+				return true;
+			}
+			// if we got here return false
+			return false;
+		}
+		#endregion
+
+		#region Local member variables
+		/// <summary>
+		/// Preview placeholder text.
+		/// </summary>
+		private string m_text		= "Layer 1 : Volume";
+		#endregion
+
+		#region CModMatrixParameter()
+		/// <summary>
+		/// CModMatrixParameter
+		/// </summary>
+		public CModMatrixParameter() : base()
+		{			
+			m_nodeName					= "CModMatrixParameter";
+			m_objectiveCClassType		= "UIModulationParameterDropdown";
+		}
+		#endregion
+
+		#region CModMatrixParameter(CSkin skin, CLayout layout, CDialog dialog, CView parent)
+		/// <summary>
+		/// CModMatrixParameter
+		/// </summary>
+		public CModMatrixParameter(CSkin skin, CLayout layout, CDialog dialog, CView parent) 
+			: base(skin, layout, dialog, "CModMatrixParameter", parent)
+		{			
+			m_objectiveCClassType		= "UIModulationParameterDropdown";
+		}
+		#endregion
+
+		#region CModMatrixParameter(CSkin skin, CLayout layout, CDialog dialog, XmlNode node, CView parent)
+		/// <summary>
+		/// CModMatrixParameter
+		/// </summary>
+		public CModMatrixParameter(CSkin skin, CLayout layout, CDialog dialog, 
+			XmlNode node, CView parent) : 
+			base(skin, layout, dialog, node, parent)
+		{			
+			// The export class type is set after the base constructor has read the node.
+			m_objectiveCClassType		= "UIModulationParameterDropdown";
+
+			// textStyle
+			if (node.Attributes["textStyle"] != null) 
+			{
+				m_textStyle		= skin.GetStyle(node.Attributes["textStyle"].Value);
+			}
+
+			// "modulationIndex"
+			if (node.Attributes["modulationIndex"] != null)
+			{
+				// Int32.Parse throws on a non-numeric value. A missing attribute leaves the index
+				// at 0.
+				m_modulationIndex = Int32.Parse(node.Attributes["modulationIndex"].Value);
+			}
+		}
+		#endregion
+
+		#region GetObjectiveCInitParameters()
+		/// <summary>
+		/// GetObjectiveCInitParameters
+		/// </summary>
+		protected override string GetObjectiveCInitParameters()
+		{
+			// The text style is exported as BackgroundStyle after the base parameters.
+			return base.GetObjectiveCInitParameters() 
+				+ " BackgroundStyle:" + GetObjectiveCStyleCode(m_textStyle);
+		}
+		#endregion
+
+		#region Save(XmlElement parentElement)
+		/// <summary>
+		/// Save
+		/// </summary>
+		public override XmlElement Save(XmlElement parentElement)
+		{
+			// call base class
+			XmlElement node = base.Save (parentElement);
+
+			// "textStyle"
+			if (m_textStyle != null) 
+			{
+				// The style is written only when one is set, while the index below is always
+				// written.
+				node.SetAttribute("textStyle", m_textStyle.Name);
+			}
+			
+			// "modulationIndex"
+			node.SetAttribute("modulationIndex", m_modulationIndex.ToString());
+					
+			// return
+			return node;
+		}
+		#endregion
+
+		#region Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
+		public override void Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
+		{
+			// local vars
+			int left		= parentLeft + m_left;
+			int right		= left + m_right - m_left;
+			int top			= parentTop + m_top;
+			int bottom		= top + m_bottom - m_top;
+			Rectangle rectDraw = Rectangle.FromLTRB( left, top, right, bottom);
+
+			// if we have an image draw it
+			if (m_backgroundImage != null) 
+			{
+                // The crop taken from m_backOffset is the control's own pixel size, so the
+                // background is drawn unscaled.
+                g.DrawImage(m_backgroundImage.Image,
+							Rectangle.FromLTRB(parentLeft + m_left, parentTop + m_top,
+								parentLeft + m_right, parentTop + m_bottom),
+							(int)m_backOffset.X,
+							(int)m_backOffset.Y,
+							m_right - m_left,
+							m_bottom - m_top, 
+							GraphicsUnit.Pixel);
+			}
+			// draw text with its formatting
+			string text = m_text;
+			// Rendering the skin to an image blanks the placeholder text and leaves only the
+			// background.
+			if (m_skin.IsRendering && m_renderToImage)
+			{
+				text		= "";
+			}
+		
+			if (m_textStyle != null) 
+			{
+				// The text fills the whole control rectangle, with no margin inset.
+				CStyle.DrawStringUsingStyle(g, rectDraw, text, m_textStyle);
+			}
+			
+			// draw any border around control
+			DrawBorderAroundControl(parentLeft, parentTop, g);
+		}
+		#endregion
+
+		#region CreateClone()
+		/// <summary>
+		/// CreateClone
+		/// </summary>
+		protected override CView CreateClone()
+		{
+			// call base class
+			CModMatrixParameter ctrlClone		= base.CreateClone() as CModMatrixParameter;
+			// The text style is looked up again through the clone's skin, and it is the only value
+			// reassigned here.
+			ctrlClone.TextStyle						= ctrlClone.Skin.GetStyle(m_textStyle);
+
+			return ctrlClone;
+		}
+		#endregion
+	}
+}
