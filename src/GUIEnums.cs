@@ -88,7 +88,8 @@ namespace GUIEditor
         public enum TabViewType
         {
             eViewTabs,
-            eViewCategories
+            eViewCategories,
+            Static
         }
 
         /// <summary>
@@ -123,6 +124,7 @@ namespace GUIEditor
             ScaleOff    = 0x0000,
             ScaleCenter = 0x0001,
             ScaleSize   = 0x0002,
+            NoScaling   = ScaleOff,
         }
 
         public enum eBlendType { eBlendNone, eBlendLinear, eBlendSine };
@@ -195,7 +197,7 @@ namespace GUIEditor
 			kCustom	        = 20
         };
 
-        public enum eGradientType { eNoGradient, eLinearGradient, ePathGradient };
+        public enum eGradientType { eNoGradient, eLinearGradient, ePathGradient, eGradient_None = eNoGradient };
 
         public enum eHorizontalTextAlignment { kLeftText, kCenterText, kRightText };
 

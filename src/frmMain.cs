@@ -182,7 +182,7 @@ namespace GUIEditor
 
             // The frame is rendered into the offscreen bitmap. Invalidate then repaints the
             // picture box, and the Paint handler draws overlays on top.
-            m_currentSkin.Frame.Draw(0, 0, Graphics.FromImage(m_interfaceBitmap));
+            m_currentSkin.Frame.Draw(0, 0, Graphics.FromImage(m_interfaceBitmap), 1);
             pictureBox1.Invalidate();
         }
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using GUIEditor;
 using GUIEditor.PropertyEditors;
-using GUIEditor.ObjectiveC;
 using GUIEditor.ParameterMetadata;
 using GUIEditor.DSP;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using System.Windows.Forms;
-using GUIEditor.Forms;
 using GUIEditor.DSP;
 
 namespace GUIEditor.GUI

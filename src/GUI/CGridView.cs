@@ -184,7 +184,7 @@ namespace GUIEditor.GUI
 		/// </summary>
 		/// <param name="skin">The skin.</param>
 		/// <param name="parent">The parent.</param>
-		public CGridView(CSkin skin, CView parent) : base(skin, "CGridView", parent)
+		public CGridView(CSkin skin, CLayout layout, CDialog dialog, CView parent) : base(skin, layout, dialog, "CGridView", parent)
 		{
 		}
 
@@ -194,7 +194,7 @@ namespace GUIEditor.GUI
 		/// <param name="skin">The skin.</param>
 		/// <param name="node">The node.</param>
 		/// <param name="parent">The parent.</param>
-		public CGridView(CSkin skin, XmlNode node, CView parent) : base(skin, node, parent)
+		public CGridView(CSkin skin, CLayout layout, CDialog dialog, XmlNode node, CView parent) : base(skin, layout, dialog, node, parent)
 		{
 			if (node.Attributes["itemHeight"]!=null)
 			{
@@ -305,7 +305,7 @@ namespace GUIEditor.GUI
 		/// <summary>
 		/// Draw the control.
 		/// </summary>
-		public override void Draw(int parentLeft, int parentTop, Graphics g)
+		public override void Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
 		{
 			Rectangle r=Rectangle.FromLTRB(parentLeft + m_left, parentTop + m_top, parentLeft + m_right, parentTop + m_bottom);
 			// Draw needs the item, selected, double-click and scrollbar styles to be set. A skin

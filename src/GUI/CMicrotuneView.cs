@@ -109,8 +109,8 @@ namespace GUIEditor.GUI
 		/// keeps the field's default, e.g. coarseTuneDisplayHeight stays 128. Numeric attributes go
 		/// through Convert.ToInt32, so a non-numeric value throws during load.
 		/// </summary>
-		public CMicrotuneView(CSkin skin, XmlNode node, CView parent)
-			: base(skin, node, parent)
+		public CMicrotuneView(CSkin skin, CLayout layout, CDialog dialog, XmlNode node, CView parent)
+			: base(skin, layout, dialog, node, parent)
 		{
 			if (node.Attributes["coarseDisplayBackColor"] != null)
 			{
@@ -241,7 +241,7 @@ namespace GUIEditor.GUI
 		/// display, another 2 px gap, then the piano. With the default heights of 64 and 128, the
 		/// piano starts 196 px below thisTop.
 		/// </summary>
-		public override void Draw(int parentLeft, int parentTop, Graphics g)
+		public override void Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
 		{
 			int thisLeft = parentLeft + m_left;
 			// The extra pixel moves the whole stack down by one row.

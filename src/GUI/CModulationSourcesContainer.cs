@@ -9,7 +9,6 @@ namespace GUIEditor.GUI
 	using System.Drawing.Drawing2D;
 	using System.Xml;
 
-	using Editor;
 	using ParameterMetadata;
 	using PropertyEditors;
 	#endregion

@@ -1,7 +1,5 @@
 using System.Xml;
 using System.Drawing;
-using GUIEditor.Layout_Editor;
-using GUIEditor.Serialization;
 
 namespace GUIEditor.GUI
 {

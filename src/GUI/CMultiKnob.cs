@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Drawing;
 using System.Windows.Forms;
-using OSCEditor.GUI;
 using GUIEditor.GUI;
 
 namespace GUIEditor.GUI

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Xml;
 
-using GUIEditor.ControlEvents;
 using GUIEditor.PropertyEditors;
 
 #endregion

@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using System.Drawing;
 using System.Windows.Forms;
-using OSCEditor;
-using OSCEditor.GUI;
 using GUIEditor.GUI;
 
 
@@ -350,8 +348,8 @@ namespace GUIEditor.GUI
 
         public override void ParentSizeChanged(int leftDiff, int topDiff, int rightDiff, int bottomDiff)
         {
-            if (m_anchor != CAnchor.None || m_verticalScaling != CViewScaleType.Do_not_scale ||
-                m_horizontalScaling != CViewScaleType.Do_not_scale)
+            if (m_anchor != ViewAnchorEnum.AnchorNone || m_verticalScaling != ViewScaling.ScaleOff ||
+                m_horizontalScaling != ViewScaling.ScaleOff)
             {
                 // The old bounds are kept so that, after the base adjusts them, Width/Height are
                 // reapplied only on the axis that changed, refitting the children.

@@ -470,7 +470,7 @@ namespace GUIEditor.GUI
             {
                 // With the field default SynthModuleGenerator, only oscillator and modulator
                 // templates are used until a filter value is set or loaded.
-                if (m_moduleFilter == SynthModuleFilter.SynthModuleBoth ||
+                if (m_moduleFilter == SynthModuleFilter.SynthModuleAll ||
                     m_moduleFilter == SynthModuleFilter.SynthModuleGenerator)
                 {
                     if (m_basicOscTemplate != null)
@@ -488,9 +488,9 @@ namespace GUIEditor.GUI
                     if (m_modTemplate != null)
                         AddChildViewForTemplate(m_modTemplate);
                 }
-                // Filter and waveshaper templates are used only for SynthModuleBoth or
+                // Filter and waveshaper templates are used only for SynthModuleAll or
                 // SynthModuleEffect.
-                if (m_moduleFilter == SynthModuleFilter.SynthModuleBoth ||
+                if (m_moduleFilter == SynthModuleFilter.SynthModuleAll ||
                     m_moduleFilter == SynthModuleFilter.SynthModuleEffect)
                 {
                     if (m_digitalFilterTemplate != null)

@@ -6,8 +6,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Xml;
 using GUIEditor.PropertyEditors;
-using GUIEditor.UI;
-using GUIEditor.UI.Editor;
 
 namespace GUIEditor.GUI
 {

@@ -1,7 +1,6 @@
 using System.Xml;
 using System.Drawing;
 using System.Windows.Forms;
-using GUIEditor.Dialogs;
 using GUIEditor.PropertyEditors;
 using System.ComponentModel;
 using System.Drawing.Design;

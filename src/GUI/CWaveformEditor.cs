@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
 
-using GUIEditor.Controls;
 using GUIEditor.PropertyEditors;
-using GUIEditor.Images;
 using System.Xml;
 using GUIEditor.WaveData;
 
@@ -120,8 +118,8 @@ namespace GUIEditor.GUI
     /// <param name="node">node containing info about the control</param>
     /// <param name="parent">parent view</param>
     //--------------------------------------------------------------------------------
-    public CWaveformEditor(CSkin skin, XmlNode node, CView parent)
-      : base(skin, node, parent)
+    public CWaveformEditor(CSkin skin, CLayout layout, CDialog dialog, XmlNode node, CView parent)
+      : base(skin, layout, dialog, node, parent)
     {
       if (node.Attributes["maxY"] != null)
       {
@@ -250,7 +248,7 @@ namespace GUIEditor.GUI
     /// <param name="parentTop">y offset of parent</param>
     /// <param name="g">graphics object</param>
     //--------------------------------------------------------------------------------
-    public override void Draw(int parentLeft, int parentTop, Graphics g)
+    public override void Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
     {
       // The fill is inset one pixel on each side so the frame drawn on rectBorder stays visible.
       Rectangle rectSurface = Rectangle.FromLTRB(m_left + parentLeft + 1, m_top + parentTop + 1, m_right + parentLeft - 1, m_bottom + parentTop - 1);

@@ -5,7 +5,7 @@ namespace GUIEditor.ParameterMetadata
     /// owning chunk, and Chunk is the chunk whose parameters it covers. An empty Id marks a chunk's
     /// default group.
     /// </summary>
-    public class CParameterGroup
+    public partial class CParameterGroup
     {
         private string m_id;
         private string m_name;

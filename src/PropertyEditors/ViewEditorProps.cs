@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
 using GUIEditor.GUI;
-using GUIEditor.OtherForms;
 using GUIEditor.PropertyEditors;
 using GUIEditor.ParameterMetadata;
 

@@ -12,7 +12,7 @@ using GUIEditor;
 using GUIEditor.PropertyEditors;
 using GUIEditor.GUI;
 
-namespace GUIEditor.GUI.GUIEditor.GUI
+namespace GUIEditor.GUI
 {
     /// <summary>
     /// Summary description for KeyboardZoneView.

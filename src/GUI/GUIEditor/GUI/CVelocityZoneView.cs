@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using GUIEditor.PropertyEditors; 
 
-namespace GUIEditor.GUI.GUIEditor.GUI
+namespace GUIEditor.GUI
 {
 	public class CVelocityZoneView : CControlGroup
 	{
