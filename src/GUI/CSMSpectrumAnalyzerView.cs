@@ -145,7 +145,7 @@ namespace GUIEditor.GUI
         {
             this.m_nodeName = "CTemplate";
             this.m_name = "New Template";
-            this.m_dataChunk = GUIEditor.ParameterMetadata.CParameterMetadata.Instance.GetChunk("Master");
+            this.m_dataChunk = CParameterMetadata.Instance.GetChunk("Master");
             m_isTemplate = true;
         }
 
@@ -156,7 +156,7 @@ namespace GUIEditor.GUI
             // The name and dataChunk attributes are required, and the first child node must be the
             // view container. A missing attribute throws.
             this.m_name = node.Attributes["name"].Value;
-            this.m_dataChunk = GUIEditor.ParameterMetadata.CParameterMetadata.Instance.GetChunk(node.Attributes["dataChunk"].Value);
+            this.m_dataChunk = CParameterMetadata.Instance.GetChunk(node.Attributes["dataChunk"].Value);
             this.m_viewContainer = CreateView(node.ChildNodes[0], null) as CViewContainer;
             m_isTemplate = true;
         }
@@ -169,7 +169,7 @@ namespace GUIEditor.GUI
             // the chunk stays as the base constructor left it.
             if(node.Attributes["dataChunk"] != null)
             {
-                this.m_dataChunk = GUIEditor.ParameterMetadata.CParameterMetadata.Instance.GetChunk(node.Attributes["dataChunk"].Value);
+                this.m_dataChunk = CParameterMetadata.Instance.GetChunk(node.Attributes["dataChunk"].Value);
             }
             this.m_viewContainer = CreateView(node, null) as CViewContainer;
             m_isTemplate = true;
