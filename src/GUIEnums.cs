@@ -223,5 +223,43 @@ namespace GUIEditor
         };
 
         public enum eVerticalTextAlignment { kTopText, kCenterTextVertical, kBottomText };  
+
+        /// <summary>
+        /// Bits of CStyle.Style that rendered tab images test. NO_FILL is the kNoFrame bit: the tab
+        /// gets no outline.
+        /// </summary>
+        public enum StateStyle
+        {
+            NO_FILL = 0x4000
+        };
+
+        /// <summary>
+        /// Bits of CStyle.Style that rendered button images test; they are the kNoFrame and
+        /// kShadowText bits of eControlStyle.
+        /// </summary>
+        public enum eStyleFlags
+        {
+            styleDialogShadow = 0x0004,
+            styleInvisibleFrame = 0x4000
+        };
+
+        /// <summary>
+        /// A view style bit above those of eControlStyle: the background image has one frame per
+        /// value, and the default value picks the frame.
+        /// </summary>
+        public enum eDrawStyle
+        {
+            kDrawStyleIsActiveBackImage = 0x8000
+        };
+
+        /// <summary>
+        /// View style bits of the dropdowns: kStyleList is the kPopupStyle bit, and
+        /// kStyleImageDisplaysValue the bit of eDrawStyle.kDrawStyleIsActiveBackImage.
+        /// </summary>
+        public enum EnumStyles
+        {
+            kStyleList = 0x0200,
+            kStyleImageDisplaysValue = 0x8000
+        };
     }
 }

@@ -111,6 +111,8 @@ namespace GUIEditor
         private void ddSkins_SelectedIndexChanged(object sender, EventArgs e)
         {
             m_currentSkin = m_skins[ddSkins.SelectedIndex];
+            // The property editors pick colours, fonts and images from the global skin.
+            CSkin.GlobalSkin = m_currentSkin;
 
             LoadControlTree();
 
@@ -623,12 +625,52 @@ namespace GUIEditor
 
         private void MakeHorizontalSpacingEqual()
         {
-            
+            MakeSpacingEqual(true);
         }
 
         private void MakeVerticalSpacingEqual()
         {
-            
+            MakeSpacingEqual(false);
+        }
+
+        /// <summary>
+        /// Taken in order of position, the outer two views stay where they are and the ones between
+        /// them move so that the gaps between neighbours are equal.
+        /// </summary>
+        private void MakeSpacingEqual(bool horizontal)
+        {
+            List<CView> views = new List<CView>(m_selectedControls);
+            views.Sort(delegate(CView a, CView b) { return horizontal ? a.Left.CompareTo(b.Left) : a.Top.CompareTo(b.Top); });
+            if (views.Count > 2)
+            {
+                int last = views.Count - 1;
+                int totalSize = 0;
+                foreach (CView v in views)
+                {
+                    totalSize += horizontal ? v.Width : v.Height;
+                }
+                int span = horizontal ? views[last].Right - views[0].Left : views[last].Bottom - views[0].Top;
+                float gap = (float)(span - totalSize) / last;
+                float position = (horizontal ? views[0].Right : views[0].Bottom) + gap;
+                for (int i = 1; i < last; i++)
+                {
+                    int size = horizontal ? views[i].Width : views[i].Height;
+                    int start = (int)Math.Round(position);
+                    if (horizontal)
+                    {
+                        views[i].Left = start;
+                        views[i].Right = start + size;
+                    }
+                    else
+                    {
+                        views[i].Top = start;
+                        views[i].Bottom = start + size;
+                    }
+                    position += size + gap;
+                }
+            }
+
+            RedrawInterface();
         }
 
         private void toolStripMenuItem2_Click(object sender, EventArgs e)

@@ -96,7 +96,7 @@ namespace GUIEditor.GUI
                 // zero.
                 m_columns = int.Parse(node.Attributes["columns"].Value);
             }
-            m_lineHeight = LoadMacroVariable(node, "lineHeightHeight", "MultilineTextHeight", 22);
+            m_lineHeight = LoadMacroVariable(node, "lineHeight", "MultilineTextHeight", 22);
         }
 
         public override XmlElement Save(XmlElement parentElement)
