@@ -110,6 +110,9 @@ namespace GUIEditor
 
         private void ddSkins_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // Removing the selected skin from the list leaves no selection until one is chosen.
+            if (ddSkins.SelectedIndex < 0)
+                return;
             m_currentSkin = m_skins[ddSkins.SelectedIndex];
             // The property editors pick colours, fonts and images from the global skin.
             CSkin.GlobalSkin = m_currentSkin;
@@ -338,8 +341,10 @@ namespace GUIEditor
             else
             {
                 SelectControl(m_currentControl, m_bSelectMultiple);
-                // Setting the tree's selected node raises AfterSelect as well.
-                SyncSelectedControlWithTree(treeView1.Nodes[0]);
+                // Setting the tree's selected node raises AfterSelect as well, which with Ctrl held
+                // would add or remove the first selected view once more.
+                if (!m_bSelectMultiple)
+                    SyncSelectedControlWithTree(treeView1.Nodes[0]);
 
                 for (int i = 0; i < m_selectedControls.Count; i++)
                 {
@@ -1286,7 +1291,9 @@ namespace GUIEditor
 
         private void frmMain_Resize(object sender, EventArgs e)
         {
-            RecalculateControlPositions();
+            // Mono resizes the form while it is being shown, before its panels count as visible.
+            if (Visible)
+                RecalculateControlPositions();
         }
 
         private void toolStripMenuItem34_Click(object sender, EventArgs e)

@@ -186,6 +186,8 @@ namespace GUIEditor.GUI
 		/// <param name="parent">The parent.</param>
 		public CGridView(CSkin skin, CLayout layout, CDialog dialog, CView parent) : base(skin, layout, dialog, "CGridView", parent)
 		{
+			// Draw needs these styles: a new grid takes the skin's "Grid" style, added when missing.
+			m_itemStyle = m_selectedItemStyle = m_doubleClickItemStyle = m_scrollbarStyle = skin.GetStyle("Grid", true);
 		}
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace GUIEditor.GUI
     class CLFOWaveformView : CWaveformEditor
     {
         public CLFOWaveformView(CSkin skin, CLayout layout, CDialog dialog, CView parent)
-            : base(skin, parent)
+            : base(skin, layout, dialog, parent)
         {
             m_layout = layout;
             m_dialog = dialog;

@@ -98,7 +98,8 @@ namespace GUIEditor.GUI
 		{
 			m_nodeName = "CMicrotuneView";
 		}
-		public CMicrotuneView(CSkin skin, CView parent)
+		public CMicrotuneView(CSkin skin, CLayout layout, CDialog dialog, CView parent)
+			: base(skin, layout, dialog, parent)
 		{
 			m_skin = skin;
 			m_nodeName = "CMicrotuneView";

@@ -12,7 +12,7 @@ namespace GUIEditor.GUI
         public static readonly float[][] Waveforms = CreateWaveforms();
 
         public COscWaveformView(CSkin skin, CLayout layout, CDialog dialog, CView parent)
-            : base(skin, parent)
+            : base(skin, layout, dialog, parent)
         {
             m_layout = layout;
             m_dialog = dialog;

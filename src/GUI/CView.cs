@@ -1392,7 +1392,11 @@ namespace GUIEditor.GUI
       // Bounds are inclusive on all four edges and the coordinates are in the parent's space.
       if (m_left <= mouseX && m_right >= mouseX && (m_top <= mouseY && m_bottom >= mouseY))
       {
-        m_resizeDirection = default(ResizeDirectionEnum);
+        // A point within one pixel of an edge marks that edge for resizing; a corner marks two.
+        m_resizeDirection = (ResizeDirectionEnum)((Math.Abs(m_top - mouseY) <= 1 ? (int)ResizeDirectionEnum.ResizeUp : 0) |
+          (Math.Abs(m_bottom - mouseY) <= 1 ? (int)ResizeDirectionEnum.ResizeDown : 0) |
+          (Math.Abs(m_left - mouseX) <= 1 ? (int)ResizeDirectionEnum.ResizeLeft : 0) |
+          (Math.Abs(m_right - mouseX) <= 1 ? (int)ResizeDirectionEnum.ResizeRight : 0));
         return this;
       }
       m_resizeDirection = ResizeDirectionEnum.ResizeNone;

@@ -165,11 +165,8 @@ namespace GUIEditor.GUI
     }
 
 
-    /// <summary>
-    /// Sets the fields directly instead of calling the base constructor, so only skin, node name
-    /// and parent are set here.
-    /// </summary>
-    public CWaveformEditor(CSkin skin, CView parent)
+    public CWaveformEditor(CSkin skin, CLayout layout, CDialog dialog, CView parent)
+      : base(skin, layout, dialog, parent)
     {
       m_skin = skin;
       m_nodeName = "CWaveformEditor";
