@@ -236,6 +236,9 @@ namespace GUIEditor.Tests
                 e.Tree.SelectedNode = e.Node(panel);
                 e.Answer(f =>
                 {
+                    TextBox[] texts = f.Controls.OfType<TextBox>().ToArray();
+                    texts[0].Text = "Cutoff";
+                    texts[1].Text = "Resonance";
                     f.Controls.OfType<ComboBox>().First().SelectedItem = "Bottom";
                     f.Controls.OfType<NumericUpDown>().First().Value = 7;
                     return "OK";
@@ -247,7 +250,8 @@ namespace GUIEditor.Tests
                 int dy = slider.Bottom - knob.Top + 7;
                 Assert.IsType<CMultiKnob>(knobCopy);
                 Assert.Equal(new Point(knob.Left, knob.Top + dy), new Point(knobCopy.Left, knobCopy.Top));
-                Assert.Same(knob.Parameter, ((CControl)knobCopy).Parameter);
+                Assert.Equal("FilterResonance", ((CControl)knobCopy).Parameter.Id);
+                Assert.Same(slider.Parameter, ((CControl)panel.Views[count + 1]).Parameter);
                 Assert.Same(panel, knobCopy.Parent);
 
                 // A copied container pasted into a selected multiview becomes a new page.
