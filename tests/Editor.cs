@@ -5,6 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using GUIEditor.GUI;
+using Xunit;
+
+// The tests share the skins beside the exe and the static paste settings.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace GUIEditor.Tests
 {
@@ -16,15 +20,25 @@ namespace GUIEditor.Tests
     {
         public static readonly string Skins = Path.Combine(Application.StartupPath, "Resources", "Skins");
         static readonly string Shipped = Skins + ".shipped";
+
+        /// <summary>The skins as the build laid them out, kept before any test changes them.</summary>
+        public static string ShippedSkins
+        {
+            get
+            {
+                if (!Directory.Exists(Shipped))
+                    CopyFolder(Skins, Shipped);
+                return Shipped;
+            }
+        }
         public readonly frmMain Form;
 
         /// <param name="otherSkin">when given, a copy of the sample skin under this name is added</param>
         public Editor(string otherSkin = null)
         {
-            if (!Directory.Exists(Shipped))
-                CopyFolder(Skins, Shipped);
+            string shipped = ShippedSkins;
             Directory.Delete(Skins, true);
-            CopyFolder(Shipped, Skins);
+            CopyFolder(shipped, Skins);
             if (otherSkin != null)
             {
                 string folder = Path.Combine(Skins, otherSkin);

@@ -18,7 +18,7 @@ namespace GUIEditor.Tests
         static CSkin LoadSampleCopy()
         {
             string folder = Path.Combine(Path.GetTempPath(), "GUIEditorTests", Guid.NewGuid().ToString());
-            Editor.CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Skins", "Default"), folder);
+            Editor.CopyFolder(Path.Combine(Editor.ShippedSkins, "Default"), folder);
             CSkin skin = new CSkin();
             skin.Load(folder);
             return skin;

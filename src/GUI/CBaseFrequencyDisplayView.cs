@@ -383,6 +383,7 @@ namespace GUIEditor.GUI
             m_dialog = dialog;
             m_parent = parent;
             m_layout = layout;
+            m_nodeName = "CBaseFrequencyDisplayView";
             CreateDefaultColors();
             InitializeResonanceTable();
         }
