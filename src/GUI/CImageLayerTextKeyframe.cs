@@ -65,24 +65,24 @@ namespace GUIEditor.GUI
             }
         }
 
-        [System.ComponentModel.Category("Text")]
+        [System.ComponentModel.Category("Caption")]
         public string Text { get { return m_text; } set { m_text = value; } }
 
-        [System.ComponentModel.Category("Text")]
+        [System.ComponentModel.Category("Caption")]
         public eHorizontalTextAlignment TextAlignment { get { return m_textAlignment; } set { m_textAlignment = value; } }
 
-        [System.ComponentModel.Category("Text")]
+        [System.ComponentModel.Category("Caption")]
         [System.ComponentModel.Editor(typeof(CNamedFontPropertyEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public CNamedFont Font { get { return m_font; } set { m_font = value; } }
 
-        [System.ComponentModel.Category("Text")]
+        [System.ComponentModel.Category("Caption")]
         public float SymbolLineWidth { get { return m_symbolLineWidth; } set { m_symbolLineWidth = value; } }
 
-        [System.ComponentModel.Category("Text")]
+        [System.ComponentModel.Category("Caption")]
         [System.ComponentModel.Editor(typeof(CImageBrushPropertyEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public CImageBrush TextBrush { get { return m_textBrush; } set { m_textBrush = value; } }
 
-        [System.ComponentModel.Category("Text")]
+        [System.ComponentModel.Category("Caption")]
         [System.ComponentModel.Editor(typeof(CImageBrushPropertyEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public CImageBrush ShadowBrush { get { return m_shadowBrush; } set { m_shadowBrush = value; } }
 

@@ -81,6 +81,11 @@ namespace GUIEditor.GUI
         }
 
         /// <summary>
+        /// The layers, drawn in order; the image form's grid opens them and their keyframes.
+        /// </summary>
+        public List<CImageLayer> Layers { get { return m_layers; } }
+
+        /// <summary>
         /// Adds a new empty layer of the given element name (RectangleLayer, TextLayer, BitmapLayer).
         /// </summary>
         public CImageLayer AddLayer(string layerNodeName)

@@ -48,6 +48,9 @@ namespace GUIEditor.PropertyEditors
 		protected override void DrawPreview(Graphics g, object item)
 		{
 			CImage image = (CImage)item;
+			// A rendered image is drawn again from its layers, which the grid may have changed.
+			if (image is CRenderedImage)
+				((CRenderedImage)image).RenderImage();
 			Rectangle frame = new Rectangle(0, 0, image.Image.Width, image.SingleImageHeight);
 			g.DrawImage(image.Image, new Rectangle(16, 16, frame.Width, frame.Height), frame, GraphicsUnit.Pixel);
 		}
