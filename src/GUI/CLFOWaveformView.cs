@@ -10,8 +10,6 @@ namespace GUIEditor.GUI
         public CLFOWaveformView(CSkin skin, CLayout layout, CDialog dialog, CView parent)
             : base(skin, layout, dialog, parent)
         {
-            m_layout = layout;
-            m_dialog = dialog;
             m_nodeName = "CLFOWaveformView";
         }
 

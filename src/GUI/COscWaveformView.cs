@@ -14,8 +14,6 @@ namespace GUIEditor.GUI
         public COscWaveformView(CSkin skin, CLayout layout, CDialog dialog, CView parent)
             : base(skin, layout, dialog, parent)
         {
-            m_layout = layout;
-            m_dialog = dialog;
             m_nodeName = "COscWaveformView";
         }
 
