@@ -440,6 +440,22 @@ namespace GUIEditor
                     case ResizeDirectionEnum.ResizeDown:
                         m_selectedControls[i].Bottom = (short)(m_selectedControlsInitialRect[i].Bottom + dy);
                         break;
+                    case ResizeDirectionEnum.ResizeUpLeft:
+                        m_selectedControls[i].Top = (short)(m_selectedControlsInitialRect[i].Top + dy);
+                        m_selectedControls[i].Left = (short)(m_selectedControlsInitialRect[i].Left + dx);
+                        break;
+                    case ResizeDirectionEnum.ResizeUpRight:
+                        m_selectedControls[i].Top = (short)(m_selectedControlsInitialRect[i].Top + dy);
+                        m_selectedControls[i].Right = (short)(m_selectedControlsInitialRect[i].Right + dx);
+                        break;
+                    case ResizeDirectionEnum.ResizeDownLeft:
+                        m_selectedControls[i].Bottom = (short)(m_selectedControlsInitialRect[i].Bottom + dy);
+                        m_selectedControls[i].Left = (short)(m_selectedControlsInitialRect[i].Left + dx);
+                        break;
+                    case ResizeDirectionEnum.ResizeDownRight:
+                        m_selectedControls[i].Bottom = (short)(m_selectedControlsInitialRect[i].Bottom + dy);
+                        m_selectedControls[i].Right = (short)(m_selectedControlsInitialRect[i].Right + dx);
+                        break;
                 }
                 m_selectedControls[i].OnViewMoved();
             }

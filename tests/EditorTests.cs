@@ -146,6 +146,10 @@ namespace GUIEditor.Tests
                 Drag(e, Centre(knob), 5, 3);
                 Assert.Equal(new Rectangle(before.X + 5, before.Y + 3, before.Width, before.Height),
                     new Rectangle(knob.Left, knob.Top, knob.Width, knob.Height));
+                // The bottom-right corner moves two edges.
+                Drag(e, new Point(knob.FrameRight, knob.FrameBottom), 2, 6);
+                Assert.Equal(new Rectangle(before.X + 5, before.Y + 3, before.Width + 2, before.Height + 6),
+                    new Rectangle(knob.Left, knob.Top, knob.Width, knob.Height));
 
                 CSlider slider = e.View<CSlider>();
                 int width = slider.Width;

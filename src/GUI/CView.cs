@@ -1393,10 +1393,11 @@ namespace GUIEditor.GUI
       if (m_left <= mouseX && m_right >= mouseX && (m_top <= mouseY && m_bottom >= mouseY))
       {
         // A point within one pixel of an edge marks that edge for resizing; a corner marks two.
-        m_resizeDirection = (ResizeDirectionEnum)((Math.Abs(m_top - mouseY) <= 1 ? (int)ResizeDirectionEnum.ResizeUp : 0) |
-          (Math.Abs(m_bottom - mouseY) <= 1 ? (int)ResizeDirectionEnum.ResizeDown : 0) |
-          (Math.Abs(m_left - mouseX) <= 1 ? (int)ResizeDirectionEnum.ResizeLeft : 0) |
-          (Math.Abs(m_right - mouseX) <= 1 ? (int)ResizeDirectionEnum.ResizeRight : 0));
+        // Where both opposite edges are that near, the top or left one is taken.
+        m_resizeDirection = (ResizeDirectionEnum)((Math.Abs(m_top - mouseY) <= 1 ? (int)ResizeDirectionEnum.ResizeUp :
+          Math.Abs(m_bottom - mouseY) <= 1 ? (int)ResizeDirectionEnum.ResizeDown : 0) |
+          (Math.Abs(m_left - mouseX) <= 1 ? (int)ResizeDirectionEnum.ResizeLeft :
+          Math.Abs(m_right - mouseX) <= 1 ? (int)ResizeDirectionEnum.ResizeRight : 0));
         return this;
       }
       m_resizeDirection = ResizeDirectionEnum.ResizeNone;

@@ -130,7 +130,8 @@ namespace GUIEditor.GUI
 		EffectTypeTremolo = 9,
 		EffectTypeReverb = 10,
 		EffectTypeCompressor = 11,
-		EffectTypeFilterbank = 12
+		EffectTypeFilterbank = 12,
+		EffectTypeHarmonicExciter = 13
 	}
 	#endregion
 

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.ComponentModel;
 using GUIEditor.PropertyEditors;
 
-namespace GUIEditor.GUI
+namespace GUIEditor.GUI.GUIEditor.GUI
 {
 	#region CKeyboardZoneView
 	/// <summary>
