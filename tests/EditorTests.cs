@@ -11,8 +11,10 @@ using Xunit;
 namespace GUIEditor.Tests
 {
     /// <summary>
-    /// One test a job of the main form (../shared/JOBS.md), through frmMain's handlers on the
-    /// sample skin.
+    /// One test a job of the main form, through frmMain's handlers on the sample skin: start,
+    /// switching skins, selecting in the tree, pointing and clicking in the preview, moving and
+    /// resizing, editing properties, adding views from the New menu, copy, paste and delete,
+    /// aligning and sizing, saving, and making, cloning and deleting skins, and the panels.
     /// </summary>
     public class EditorTests
     {

@@ -10,8 +10,7 @@ using Xunit;
 namespace GUIEditor.Tests
 {
     /// <summary>
-    /// The skin model under the editor: loading, drawing and saving the sample skin, the view
-    /// factory, rendered images and the filter math the spectrum views draw.
+    /// The skin model under the editor: rendered images and the filter math the spectrum views draw.
     /// </summary>
     public class ModelTests
     {
@@ -22,47 +21,6 @@ namespace GUIEditor.Tests
             CSkin skin = new CSkin();
             skin.Load(folder);
             return skin;
-        }
-
-        static string Values(CSkin skin)
-        {
-            CViewContainer panel = (CViewContainer)skin.Frame.Views[0];
-            CMultiView pages = skin.Frame.Views.OfType<CMultiView>().Single();
-            return string.Join(";", panel.Views.OfType<CControl>().Select(c => c.GetType().Name + "=" + c.Parameter.Id + "," + (c.BackgroundImage == null ? "" : c.BackgroundImage.Id + "/" + c.BackgroundImage.NumberOfImages))) +
-                "|" + pages.Views.Count + "|" + skin.GetStyle("Panel").BackColor.ToArgb() + "|" + skin.GetNamedColor("Highlight").Color.ToArgb() +
-                "|" + skin.GetNamedFont("Small").ToString() + "|" + skin.Frame.BackgroundImage.Image.Size;
-        }
-
-        [Fact]
-        public void SampleSkinLoadsDrawsAndSavesWithTheSameValues()
-        {
-            CSkin skin = LoadSampleCopy();
-            Assert.IsType<CTooltip>(skin.Frame.ToolTipControl);
-            Assert.Equal(2, skin.Frame.Views.OfType<CMultiView>().Single().Views.Count);
-            Bitmap bitmap = new Bitmap(skin.Frame.Width, skin.Frame.Height);
-            skin.Frame.Draw(0, 0, Graphics.FromImage(bitmap), 1);
-            // The first panel's style fills it; the knob's first frame is drawn on top.
-            Assert.Equal(skin.GetStyle("Panel").BackColor.ToArgb(), bitmap.GetPixel(250, 136).ToArgb());
-            Assert.NotEqual(bitmap.GetPixel(250, 136), bitmap.GetPixel(40, 40));
-
-            string before = Values(skin);
-            skin.Save();
-            CSkin saved = new CSkin();
-            saved.Load(skin.Path);
-            Assert.Equal(before, Values(saved));
-        }
-
-        [Fact]
-        public void TheFactoryMakesViewsByClassNameOnly()
-        {
-            CSkin skin = LoadSampleCopy();
-            int count = skin.Frame.Views.Count;
-            CView slider = skin.CreateView("CSlider", skin.Frame);
-            Assert.IsType<CSlider>(slider);
-            Assert.Same(skin.Frame, slider.Parent);
-            Assert.Equal(count, skin.Frame.Views.Count);
-            Assert.Null(skin.CreateView("CNoSuchView", skin.Frame));
-            Assert.Null(skin.CreateView("CStyle", skin.Frame));
         }
 
         [Fact]

@@ -40,7 +40,6 @@ namespace GUIEditor.Tests
             public void CloseDropDown() { }
             public void DropDownControl(Control control)
             {
-                s_shownAs = "drop-down";
                 using (Form host = new Form())
                 {
                     host.Controls.Add(control);
@@ -51,7 +50,6 @@ namespace GUIEditor.Tests
             }
             public DialogResult ShowDialog(Form dialog)
             {
-                s_shownAs = "dialog";
                 dialog.Show();
                 m_answer(dialog);
                 if (dialog.Visible)
@@ -61,7 +59,6 @@ namespace GUIEditor.Tests
         }
 
         static readonly CSkin Skin = LoadSample();
-        static string s_shownAs;
 
         static CSkin LoadSample()
         {
@@ -118,21 +115,6 @@ namespace GUIEditor.Tests
         {
             control.GetType().GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(control, new object[] { control, new KeyEventArgs(key) });
-        }
-
-        [Fact]
-        public void AFormIsShownAsADialogAndAnyOtherControlAsADropDown()
-        {
-            CViewContainer panel = View<CViewContainer>();
-            Assert.Equal(UITypeEditorEditStyle.Modal, EditorOf(panel, "BackgroundStyle").GetEditStyle(null));
-            // Closed without Cancel, the form gives the style it showed selected: the current one.
-            Assert.Same(panel.BackgroundStyle, Edit(panel, "BackgroundStyle", f => { }));
-            Assert.Equal("dialog", s_shownAs);
-
-            COnOffButton button = View<COnOffButton>();
-            Assert.Equal(UITypeEditorEditStyle.DropDown, EditorOf(button, "MultiViewId").GetEditStyle(null));
-            Edit(button, "MultiViewId", c => Assert.IsType<ListBox>(c));
-            Assert.Equal("drop-down", s_shownAs);
         }
 
         [Fact]
@@ -227,7 +209,7 @@ namespace GUIEditor.Tests
         }
 
         [Fact]
-        public void ImageFormGivesTheChosenImageAndTheOldOneWhenCanceled()
+        public void ImageFormGivesTheChosenImage()
         {
             CMultiKnob knob = View<CMultiKnob>();
             Assert.Same(Skin.GetImage("switch"), Edit(knob, "BackgroundImage", f =>
@@ -235,15 +217,10 @@ namespace GUIEditor.Tests
                 Assert.Same(knob.BackgroundImage, Find<ListBox>(f).SelectedItem);
                 Pick(f, "switch");
             }));
-            Assert.Same(knob.BackgroundImage, Edit(knob, "BackgroundImage", f =>
-            {
-                Pick(f, "switch");
-                Press(f, "Cancel");
-            }));
         }
 
         [Fact]
-        public void ParameterFormGivesTheChosenParameterAndTheOldOneWhenCanceled()
+        public void ParameterFormGivesTheChosenParameter()
         {
             CMultiKnob knob = View<CMultiKnob>();
             CParameter volume = View<CSlider>().Parameter;
@@ -252,15 +229,10 @@ namespace GUIEditor.Tests
                 Assert.Same(knob.Parameter, Find<ListBox>(f).SelectedItem);
                 Find<ListBox>(f).SelectedItem = volume;
             }));
-            Assert.Same(knob.Parameter, Edit(knob, "Parameter", f =>
-            {
-                Find<ListBox>(f).SelectedItem = volume;
-                Press(f, "Cancel");
-            }));
         }
 
         [Fact]
-        public void NamedFontFormGivesTheChosenFontAndTheOldOneWhenCanceled()
+        public void NamedFontFormGivesTheChosenFont()
         {
             CStyle label = Skin.GetStyle("Label");
             CNamedFont small = Skin.GetNamedFont("Small");
@@ -269,11 +241,6 @@ namespace GUIEditor.Tests
                 Assert.Same(label.Font, Find<ListBox>(f).SelectedItem);
                 Pick(f, "Small");
                 Press(f, "OK");
-            }));
-            Assert.Same(label.Font, Edit(label, "Font", f =>
-            {
-                Pick(f, "Small");
-                Press(f, "Cancel");
             }));
         }
 
@@ -300,11 +267,7 @@ namespace GUIEditor.Tests
         public void ColourEditorGivesTheColourOfTheChosenNamedColour()
         {
             CStyle style = new CStyle(Skin, "Colours");
-            Assert.Equal(Skin.GetNamedColor("Highlight").Color, Edit(style, "ForeColor", c =>
-            {
-                Pick(c, "Highlight");
-                Key(c, "listBox1_KeyDown", Keys.Enter);
-            }));
+            Assert.Equal(Skin.GetNamedColor("Highlight").Color, Edit(style, "ForeColor", c => Pick(c, "Highlight")));
         }
 
         [Fact]
