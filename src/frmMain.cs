@@ -638,6 +638,16 @@ namespace GUIEditor
             MakeSpacingEqual(false);
         }
 
+        private static int CompareLeft(CView a, CView b)
+        {
+            return a.Left.CompareTo(b.Left);
+        }
+
+        private static int CompareTop(CView a, CView b)
+        {
+            return a.Top.CompareTo(b.Top);
+        }
+
         /// <summary>
         /// Taken in order of position, the outer two views stay where they are and the ones between
         /// them move so that the gaps between neighbours are equal.
@@ -645,7 +655,10 @@ namespace GUIEditor
         private void MakeSpacingEqual(bool horizontal)
         {
             List<CView> views = new List<CView>(m_selectedControls);
-            views.Sort(delegate(CView a, CView b) { return horizontal ? a.Left.CompareTo(b.Left) : a.Top.CompareTo(b.Top); });
+            if (horizontal)
+                views.Sort(CompareLeft);
+            else
+                views.Sort(CompareTop);
             if (views.Count > 2)
             {
                 int last = views.Count - 1;

@@ -25,7 +25,9 @@ namespace GUIEditor.GUI
         public CFrame(CSkin skin, CLayout layout, CDialog dialog, XmlNode node, CView parent)
             : base(skin, layout, dialog, node, parent)
         {
-            m_highlightColor = LoadColor(node, "highlightColor") ?? skin.GetNamedColor("Highlight", Color.Yellow);
+            m_highlightColor = LoadColor(node, "highlightColor");
+            if (m_highlightColor == null)
+                m_highlightColor = skin.GetNamedColor("Highlight", Color.Yellow);
         }
 
         /// <summary>

@@ -54,7 +54,10 @@ namespace GUIEditor.GUI
             {
                 return;
             }
-            using (Font font = (keyframe.Font ?? new CNamedFont()).GetFont(oversampleFactor))
+            CNamedFont namedFont = keyframe.Font;
+            if (namedFont == null)
+                namedFont = new CNamedFont();
+            using (Font font = namedFont.GetFont(oversampleFactor))
             using (Brush brush = keyframe.TextBrush.GetBrush(r, oversampleFactor))
             using (Brush shadowBrush = keyframe.ShadowBrush != null ? keyframe.ShadowBrush.GetBrush(r, oversampleFactor) : null)
             {

@@ -14,6 +14,7 @@ namespace GUIEditor.GUI
         string m_name = "Default";
         List<CDialog> m_dialogs = new List<CDialog>();
         List<CTemplate> m_templates = new List<CTemplate>();
+        CFrame m_frame;
 
         /// <summary>
         /// A new layout with a main dialog "Main Dialog" (data chunk "Master") and its frame.
@@ -64,7 +65,11 @@ namespace GUIEditor.GUI
         /// <summary>
         /// The root view of the main dialog; a CFrame read from XML sets it when it loads.
         /// </summary>
-        public CFrame Frame { get; internal set; }
+        public CFrame Frame
+        {
+            get { return m_frame; }
+            internal set { m_frame = value; }
+        }
 
         public void AddTemplate(CTemplate template)
         {
@@ -76,7 +81,12 @@ namespace GUIEditor.GUI
         /// </summary>
         public CTemplate GetTemplate(string name)
         {
-            return m_templates.Find(t => t.Name == name);
+            foreach (CTemplate template in m_templates)
+            {
+                if (template.Name == name)
+                    return template;
+            }
+            return null;
         }
 
         /// <summary>
@@ -102,10 +112,17 @@ namespace GUIEditor.GUI
         /// </summary>
         public CTemplate GetTemplate(string chunkName, int width, int height)
         {
-            List<CTemplate> templates = m_templates.FindAll(t => t.DataChunk != null && t.DataChunk.Name == chunkName);
-            CTemplate sized = templates.Find(t => t.ViewContainer.Width == width && t.ViewContainer.Height == height);
-            if (sized != null)
-                return sized;
+            List<CTemplate> templates = new List<CTemplate>();
+            foreach (CTemplate template in m_templates)
+            {
+                if (template.DataChunk != null && template.DataChunk.Name == chunkName)
+                    templates.Add(template);
+            }
+            foreach (CTemplate template in templates)
+            {
+                if (template.ViewContainer.Width == width && template.ViewContainer.Height == height)
+                    return template;
+            }
             return templates.Count > 0 ? templates[0] : null;
         }
 

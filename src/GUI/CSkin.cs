@@ -17,6 +17,12 @@ namespace GUIEditor.GUI
         const string FILE_NAME = "interface.xml";
 
         static PasteProperties s_pasteProperties = new PasteProperties();
+        static bool m_applyStyleConstraintsToControls;
+        static bool m_centerImageWhenChanged;
+        static bool m_clearStylesForRenderedImages;
+        static bool m_controlSizeSameAsImage;
+        static bool m_preserveHeightWidthSetting;
+        static CSkin m_globalSkin;
 
         string m_name = "New Skin";
         string m_path;
@@ -28,6 +34,10 @@ namespace GUIEditor.GUI
         List<CImage> m_images = new List<CImage>();
         List<CStyle> m_styles = new List<CStyle>();
         List<CLayout> m_layouts = new List<CLayout>();
+        bool m_drawBorderAroundControls = true;
+        bool m_drawBackgroundsOnly;
+        bool m_convertRenderedImagesToBackgroundWhenLoading;
+        bool m_isRendering;
 
         /// <summary>
         /// An empty skin, to be filled by Load.
@@ -52,11 +62,35 @@ namespace GUIEditor.GUI
         /// <summary>
         /// Settings that the views read while they are loaded or edited.
         /// </summary>
-        public static bool ApplyStyleConstraintsToControls { get; set; }
-        public static bool CenterImageWhenChanged { get; set; }
-        public static bool ClearStylesForRenderedImages { get; set; }
-        public static bool ControlSizeSameAsImage { get; set; }
-        public static bool PreserveHeightWidthSetting { get; set; }
+        public static bool ApplyStyleConstraintsToControls
+        {
+            get { return m_applyStyleConstraintsToControls; }
+            set { m_applyStyleConstraintsToControls = value; }
+        }
+
+        public static bool CenterImageWhenChanged
+        {
+            get { return m_centerImageWhenChanged; }
+            set { m_centerImageWhenChanged = value; }
+        }
+
+        public static bool ClearStylesForRenderedImages
+        {
+            get { return m_clearStylesForRenderedImages; }
+            set { m_clearStylesForRenderedImages = value; }
+        }
+
+        public static bool ControlSizeSameAsImage
+        {
+            get { return m_controlSizeSameAsImage; }
+            set { m_controlSizeSameAsImage = value; }
+        }
+
+        public static bool PreserveHeightWidthSetting
+        {
+            get { return m_preserveHeightWidthSetting; }
+            set { m_preserveHeightWidthSetting = value; }
+        }
 
         /// <summary>
         /// The paste settings shared by every clone.
@@ -66,16 +100,39 @@ namespace GUIEditor.GUI
         /// <summary>
         /// The skin loaded or created last; editors without a view take their resources from it.
         /// </summary>
-        public static CSkin GlobalSkin { get; set; }
+        public static CSkin GlobalSkin
+        {
+            get { return m_globalSkin; }
+            set { m_globalSkin = value; }
+        }
 
         [Category("Editor")]
-        public bool DrawBorderAroundControls { get; set; } = true;
+        public bool DrawBorderAroundControls
+        {
+            get { return m_drawBorderAroundControls; }
+            set { m_drawBorderAroundControls = value; }
+        }
+
         [Category("Editor")]
-        public bool DrawBackgroundsOnly { get; set; }
+        public bool DrawBackgroundsOnly
+        {
+            get { return m_drawBackgroundsOnly; }
+            set { m_drawBackgroundsOnly = value; }
+        }
+
         [Category("Editor")]
-        public bool ConvertRenderedImagesToBackgroundWhenLoading { get; set; }
+        public bool ConvertRenderedImagesToBackgroundWhenLoading
+        {
+            get { return m_convertRenderedImagesToBackgroundWhenLoading; }
+            set { m_convertRenderedImagesToBackgroundWhenLoading = value; }
+        }
+
         [Browsable(false)]
-        public bool IsRendering { get; set; }
+        public bool IsRendering
+        {
+            get { return m_isRendering; }
+            set { m_isRendering = value; }
+        }
 
         #endregion
 
@@ -298,7 +355,11 @@ namespace GUIEditor.GUI
         /// </summary>
         public void AddImage(CImage image)
         {
-            m_images.RemoveAll(i => i.Id == image.Id);
+            for (int i = m_images.Count - 1; i >= 0; i--)
+            {
+                if (m_images[i].Id == image.Id)
+                    m_images.RemoveAt(i);
+            }
             m_images.Add(image);
         }
 
@@ -312,7 +373,12 @@ namespace GUIEditor.GUI
         /// </summary>
         public CImage GetImage(string id)
         {
-            return m_images.Find(i => i.Id == id);
+            foreach (CImage image in m_images)
+            {
+                if (image.Id == id)
+                    return image;
+            }
+            return null;
         }
 
         /// <summary>
@@ -350,7 +416,12 @@ namespace GUIEditor.GUI
         /// </summary>
         public CNamedColor GetNamedColor(string name)
         {
-            return m_namedColors.Find(c => c.Name == name);
+            foreach (CNamedColor color in m_namedColors)
+            {
+                if (color.Name == name)
+                    return color;
+            }
+            return null;
         }
 
         /// <summary>
@@ -397,7 +468,12 @@ namespace GUIEditor.GUI
         /// </summary>
         public CNamedFont GetNamedFont(string name)
         {
-            return m_namedFonts.Find(f => f.Name == name);
+            foreach (CNamedFont font in m_namedFonts)
+            {
+                if (font.Name == name)
+                    return font;
+            }
+            return null;
         }
 
         /// <summary>
@@ -405,7 +481,12 @@ namespace GUIEditor.GUI
         /// </summary>
         public CStyle GetStyle(string name)
         {
-            return m_styles.Find(s => s.Name == name);
+            foreach (CStyle style in m_styles)
+            {
+                if (style.Name == name)
+                    return style;
+            }
+            return null;
         }
 
         /// <summary>
@@ -445,9 +526,11 @@ namespace GUIEditor.GUI
         /// </summary>
         public CMacroVariable GetMacroVariable(string name, string defaultName, int defaultValue)
         {
-            CMacroVariable variable = m_macroVariables.Find(v => v.Name == name);
-            if (variable != null)
-                return variable;
+            foreach (CMacroVariable variable in m_macroVariables)
+            {
+                if (variable.Name == name)
+                    return variable;
+            }
             return GetMacroVariable(defaultName, defaultValue);
         }
 
@@ -456,7 +539,15 @@ namespace GUIEditor.GUI
         /// </summary>
         public CMacroVariable GetMacroVariable(string name, int defaultValue)
         {
-            CMacroVariable variable = m_macroVariables.Find(v => v.Name == name);
+            CMacroVariable variable = null;
+            foreach (CMacroVariable macroVariable in m_macroVariables)
+            {
+                if (macroVariable.Name == name)
+                {
+                    variable = macroVariable;
+                    break;
+                }
+            }
             if (variable == null)
             {
                 variable = new CMacroVariable(this, name, defaultValue);

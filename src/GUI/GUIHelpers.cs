@@ -365,7 +365,7 @@ namespace GUIEditor.GUI
                 case ContainerViewOptionsEnum.ContainerViewNarrow:
                     return narrowTemplate;
                 case ContainerViewOptionsEnum.ContainerViewMaximized:
-                    return maximizedTemplate ?? defaultTemplate;
+                    return maximizedTemplate != null ? maximizedTemplate : defaultTemplate;
                 default:
                     return defaultTemplate;
             }

@@ -7,11 +7,35 @@ namespace GUIEditor.GUI
     /// </summary>
     public class PasteProperties
     {
+        CSkin m_sourceSkin;
+        CDialog m_sourceDialog;
+        CDialog m_destinationDialog;
         CSkin m_destinationSkin;
+        string m_controlNamesToBeReplaced = "";
+        string m_controlNamesToReplace = "";
+        string m_viewIdsToBeReplaced = "";
+        string m_viewIdsToReplace = "";
+        string m_controlGroupToBeReplaced = "";
+        string m_controlGroupToReplace = "";
+        string m_pastePosition = "";
 
-        public CSkin SourceSkin { get; set; }
-        public CDialog SourceDialog { get; set; }
-        public CDialog DestinationDialog { get; set; }
+        public CSkin SourceSkin
+        {
+            get { return m_sourceSkin; }
+            set { m_sourceSkin = value; }
+        }
+
+        public CDialog SourceDialog
+        {
+            get { return m_sourceDialog; }
+            set { m_sourceDialog = value; }
+        }
+
+        public CDialog DestinationDialog
+        {
+            get { return m_destinationDialog; }
+            set { m_destinationDialog = value; }
+        }
 
         /// <summary>
         /// Changing the skin clears the source of the former paste, which the next clone sets again,
@@ -34,13 +58,47 @@ namespace GUIEditor.GUI
             }
         }
 
-        public string ControlNamesToBeReplaced { get; set; } = "";
-        public string ControlNamesToReplace { get; set; } = "";
-        public string ViewIdsToBeReplaced { get; set; } = "";
-        public string ViewIdsToReplace { get; set; } = "";
-        public string ControlGroupToBeReplaced { get; set; } = "";
-        public string ControlGroupToReplace { get; set; } = "";
-        public string PastePosition { get; set; } = "";
+        public string ControlNamesToBeReplaced
+        {
+            get { return m_controlNamesToBeReplaced; }
+            set { m_controlNamesToBeReplaced = value; }
+        }
+
+        public string ControlNamesToReplace
+        {
+            get { return m_controlNamesToReplace; }
+            set { m_controlNamesToReplace = value; }
+        }
+
+        public string ViewIdsToBeReplaced
+        {
+            get { return m_viewIdsToBeReplaced; }
+            set { m_viewIdsToBeReplaced = value; }
+        }
+
+        public string ViewIdsToReplace
+        {
+            get { return m_viewIdsToReplace; }
+            set { m_viewIdsToReplace = value; }
+        }
+
+        public string ControlGroupToBeReplaced
+        {
+            get { return m_controlGroupToBeReplaced; }
+            set { m_controlGroupToBeReplaced = value; }
+        }
+
+        public string ControlGroupToReplace
+        {
+            get { return m_controlGroupToReplace; }
+            set { m_controlGroupToReplace = value; }
+        }
+
+        public string PastePosition
+        {
+            get { return m_pastePosition; }
+            set { m_pastePosition = value; }
+        }
 
         /// <summary>
         /// Converts a size from the source skin's scale to the destination skin's.

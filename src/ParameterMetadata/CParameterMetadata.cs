@@ -87,7 +87,12 @@ namespace GUIEditor
         /// </summary>
         public CParameterChunk GetChunk(string name)
         {
-            return m_chunks.Find(delegate(CParameterChunk c) { return c.Name == name; });
+            foreach (CParameterChunk chunk in m_chunks)
+            {
+                if (chunk.Name == name)
+                    return chunk;
+            }
+            return null;
         }
 
         /// <summary>

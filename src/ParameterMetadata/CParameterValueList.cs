@@ -40,7 +40,12 @@ namespace GUIEditor
         /// </summary>
         public int IndexOf(string valueText)
         {
-            return m_values.FindIndex(delegate(CParameterValue v) { return v.Text == valueText; });
+            for (int i = 0; i < m_values.Count; i++)
+            {
+                if (m_values[i].Text == valueText)
+                    return i;
+            }
+            return -1;
         }
     }
 

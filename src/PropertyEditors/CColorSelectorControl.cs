@@ -9,6 +9,7 @@ namespace GUIEditor.PropertyEditors {
 	public partial class CColorSelectorControl : UserControl {
 		private bool m_canceled = false;
 		private Color m_selectedColor = Color.Transparent;
+		private CNamedColor m_namedColorToSelect = null;
 
 		public CColorSelectorControl() {
 			InitializeComponent();
@@ -30,6 +31,26 @@ namespace GUIEditor.PropertyEditors {
 			set {
 				m_selectedColor = value;
 			}
+		}
+
+		/// <summary>
+		/// The selected skin colour, or null. A colour set here is selected once Load has filled the
+		/// list.
+		/// </summary>
+		public CNamedColor SelectedNamedColor {
+			get {
+				return listBox1.SelectedItem as CNamedColor;
+			}
+			set {
+				if (value != null) {
+					m_namedColorToSelect = value;
+					Load += new EventHandler(SelectNamedColorOnLoad);
+				}
+			}
+		}
+
+		private void SelectNamedColorOnLoad(object sender, EventArgs e) {
+			listBox1.SelectedItem = m_namedColorToSelect;
 		}
 
 		/// <summary>

@@ -4,25 +4,6 @@ using GUIEditor.GUI;
 
 namespace GUIEditor.PropertyEditors
 {
-	public partial class CColorSelectorControl
-	{
-		/// <summary>
-		/// The selected skin colour, or null. A colour set here is selected once Load has filled the
-		/// list.
-		/// </summary>
-		public CNamedColor SelectedNamedColor
-		{
-			get { return listBox1.SelectedItem as CNamedColor; }
-			set
-			{
-				if (value != null)
-				{
-					Load += delegate { listBox1.SelectedItem = value; };
-				}
-			}
-		}
-	}
-
 	/// <summary>
 	/// Picks one of the global skin's named colours in a CColorSelectorControl drop-down. The value
 	/// is the skin's own CNamedColor, since views save only its name.
