@@ -16,16 +16,6 @@ namespace GUIEditor.DSP
             m_im = im;
         }
 
-        public double Re
-        {
-            get { return m_re; }
-        }
-
-        public double Im
-        {
-            get { return m_im; }
-        }
-
         /// <summary>
         /// 20·log10 of the magnitude in dB, limited to minDb..maxDb (a magnitude of 0 gives minDb).
         /// Example: 2 + 0i gives about 6.02.

@@ -152,9 +152,6 @@ namespace GUIEditor.GUI
             }
         }
 
-        [Browsable(false)]
-        public List<CView> ReferencingViews { get { return m_referencingViews; } }
-
         #endregion
 
         public void AddReferencingView(CView view, string propertyName)

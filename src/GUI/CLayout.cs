@@ -47,11 +47,6 @@ namespace GUIEditor.GUI
             }
         }
 
-        public string Name
-        {
-            get { return m_name; }
-        }
-
         public List<CDialog> Dialogs
         {
             get { return m_dialogs; }

@@ -363,11 +363,6 @@ namespace GUIEditor.GUI
             m_images.Add(image);
         }
 
-        public bool ContainsImage(string id)
-        {
-            return GetImage(id) != null;
-        }
-
         /// <summary>
         /// The image with this id, or null.
         /// </summary>
