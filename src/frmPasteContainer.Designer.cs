@@ -142,7 +142,7 @@ namespace GUIEditor
             // 
             this.lblDistance.Location = new System.Drawing.Point(260, 115);
             this.lblDistance.Name = "lblDistance";
-            this.lblDistance.Size = new System.Drawing.Size(90, 20);
+            this.lblDistance.Size = new System.Drawing.Size(64, 20);
             this.lblDistance.TabIndex = 12;
             this.lblDistance.Text = "Distance";
             // 
