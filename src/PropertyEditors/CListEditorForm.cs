@@ -6,7 +6,8 @@ namespace GUIEditor.PropertyEditors
 {
 	/// <summary>
 	/// The shape of CNamedFontEditorForm shared by the style, image and parameter pickers: a list, the
-	/// selected item in a property grid, a preview, OK and Cancel. Cancel (or Escape) sets Canceled.
+	/// selected item in a property grid, a preview (hidden by a form that draws none), OK and Cancel.
+	/// Cancel (or Escape) sets Canceled.
 	/// </summary>
 	public partial class CListEditorForm : Form
 	{
