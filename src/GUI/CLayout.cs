@@ -107,18 +107,18 @@ namespace GUIEditor.GUI
         /// </summary>
         public CTemplate GetTemplate(string chunkName, int width, int height)
         {
-            List<CTemplate> templates = new List<CTemplate>();
+            CTemplate first = null;
             foreach (CTemplate template in m_templates)
             {
                 if (template.DataChunk != null && template.DataChunk.Name == chunkName)
-                    templates.Add(template);
+                {
+                    if (template.ViewContainer.Width == width && template.ViewContainer.Height == height)
+                        return template;
+                    if (first == null)
+                        first = template;
+                }
             }
-            foreach (CTemplate template in templates)
-            {
-                if (template.ViewContainer.Width == width && template.ViewContainer.Height == height)
-                    return template;
-            }
-            return templates.Count > 0 ? templates[0] : null;
+            return first;
         }
 
         public void Save(XmlElement parentElement)

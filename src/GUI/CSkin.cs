@@ -521,11 +521,9 @@ namespace GUIEditor.GUI
         /// </summary>
         public CMacroVariable GetMacroVariable(string name, string defaultName, int defaultValue)
         {
-            foreach (CMacroVariable variable in m_macroVariables)
-            {
-                if (variable.Name == name)
-                    return variable;
-            }
+            CMacroVariable variable = FindMacroVariable(name);
+            if (variable != null)
+                return variable;
             return GetMacroVariable(defaultName, defaultValue);
         }
 
@@ -534,21 +532,23 @@ namespace GUIEditor.GUI
         /// </summary>
         public CMacroVariable GetMacroVariable(string name, int defaultValue)
         {
-            CMacroVariable variable = null;
-            foreach (CMacroVariable macroVariable in m_macroVariables)
-            {
-                if (macroVariable.Name == name)
-                {
-                    variable = macroVariable;
-                    break;
-                }
-            }
+            CMacroVariable variable = FindMacroVariable(name);
             if (variable == null)
             {
                 variable = new CMacroVariable(this, name, defaultValue);
                 m_macroVariables.Add(variable);
             }
             return variable;
+        }
+
+        CMacroVariable FindMacroVariable(string name)
+        {
+            foreach (CMacroVariable variable in m_macroVariables)
+            {
+                if (variable.Name == name)
+                    return variable;
+            }
+            return null;
         }
 
         #endregion

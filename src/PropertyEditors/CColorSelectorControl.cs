@@ -44,13 +44,8 @@ namespace GUIEditor.PropertyEditors {
 			set {
 				if (value != null) {
 					m_namedColorToSelect = value;
-					Load += new EventHandler(SelectNamedColorOnLoad);
 				}
 			}
-		}
-
-		private void SelectNamedColorOnLoad(object sender, EventArgs e) {
-			listBox1.SelectedItem = m_namedColorToSelect;
 		}
 
 		/// <summary>
@@ -61,6 +56,9 @@ namespace GUIEditor.PropertyEditors {
 			CSkin skin = CSkin.GlobalSkin;
 			foreach (CNamedColor namedColor in skin.NamedColors) {
 				listBox1.Items.Add(namedColor);
+			}
+			if (m_namedColorToSelect != null) {
+				listBox1.SelectedItem = m_namedColorToSelect;
 			}
 		}
 
