@@ -428,6 +428,12 @@ namespace GUIEditor.GUI
                 g.DrawEllipse(pen, m_envelopeSections[i].slopeRect);
             }
 
+            backBrush.Dispose();
+            back2Brush.Dispose();
+            framePen.Dispose();
+            linePen.Dispose();
+            loopPen.Dispose();
+
             DrawBorderAroundControl(parentLeft, parentTop, g);
         }
 
