@@ -489,10 +489,10 @@ namespace GUIEditor.GUI
 			// Do fixed point end form math.
 			delta *= 1023;
 			// slope * 4 picks two adjacent tables and a blend between them. For example, 0.6 gives
-			// 2.4: tables 2 (linear) and 3 (trig), weighted 0.6 and 0.4. i + 1 stays within the
-			// five tables only while slope is below 1.
+			// 2.4: tables 2 (linear) and 3 (trig), weighted 0.6 and 0.4. i is capped at 3, so a
+			// slope of 1 uses table 4 in full.
 			slope *= 4;
-			int i = Convert.ToInt32(Math.Truncate(slope));
+			int i = Math.Min(Convert.ToInt32(Math.Truncate(slope)), 3);
 
 			//Scale delta to the fixed point indices.
 			int index = Convert.ToInt32(Math.Truncate(delta));
