@@ -372,10 +372,10 @@ namespace GUIEditor.GUI
         public static double linearInterpolate(double initialValue, double finalValue, double delta, double slope)
         {
             delta *= 1023.0;
-            // slope is spread over the table order; slope must stay below 1 so num + 1 is at most
+            // slope is spread over the table order; num is capped at 3 so num + 1 is at most
             // 4. E.g. slope 0.6 gives 2.4: tables 2 and 3, weighted 0.4 towards table 3.
             slope *= 4.0;
-            int num = Convert.ToInt32(Math.Truncate(slope));
+            int num = Math.Min(Convert.ToInt32(Math.Truncate(slope)), 3);
             double v = slope - Convert.ToDouble(num);
             double[] array = CADSREnvelopeView.m_envelopeSlopes[num];
             double[] array2 = CADSREnvelopeView.m_envelopeSlopes[num + 1];
