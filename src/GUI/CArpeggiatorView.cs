@@ -694,6 +694,7 @@ namespace GUIEditor.GUI
             newObject.ShowPianoRoll = this.m_showPianoRoll;
             newObject.LineWidth = CSkin.PasteProperties.Scale(this.m_lineWidth);
             newObject.RoundRectRadius = CSkin.PasteProperties.Scale(this.m_roundRectRadius);
+            newObject.VelocityHeight = CSkin.PasteProperties.Scale(this.m_velocityHeight);
 
             return newObject;
         }
