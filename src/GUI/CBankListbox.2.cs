@@ -342,9 +342,10 @@ namespace GUIEditor.GUI
 			CBankListbox bankListbox = base.CreateClone() as CBankListbox;
 
 			// Pixel sizes are rescaled for the paste target, while styles and images are looked up
-			// in the clone's own skin by the source's entries. Columns and separator colour are
-			// not copied here.
+			// in the clone's own skin by the source's entries.
 			bankListbox.ItemHeight = CSkin.PasteProperties.Scale(m_itemHeight);
+			bankListbox.Columns = m_columns;
+			bankListbox.SeparatorColor = bankListbox.Skin.GetNamedColor(m_separatorColor);
 			bankListbox.ItemSpacing = CSkin.PasteProperties.Scale(m_itemSpacing);
 			bankListbox.ItemStyle = bankListbox.Skin.GetStyle(m_itemStyle);
 			bankListbox.SelectedItemStyle = bankListbox.Skin.GetStyle(m_selectedItemStyle);
