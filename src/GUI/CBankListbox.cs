@@ -370,6 +370,8 @@ namespace GUIEditor.GUI
             clone.ScrollBarWidth = m_scrollBarWidth;
             clone.BackStyle = clone.Skin.GetStyle(m_backStyle);
             clone.ShowLineNumber = m_bShowLineNumber;
+            clone.Columns = m_columns;
+            clone.SeparatorColor = clone.Skin.GetNamedColor(m_separatorColor);
             clone.ShopImage = clone.Skin.GetImage(m_shopImage);
             clone.PlayImage = clone.Skin.GetImage(m_playImage);
             return clone;
