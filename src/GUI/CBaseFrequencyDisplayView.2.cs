@@ -555,6 +555,14 @@ namespace GUIEditor.GUI
                 g.FillRectangle(pointPlotBackBrush, pointRectangle);
                 g.DrawRectangle(pointPlotFramePen, pointRectangle);
             }
+            backBrush.Dispose();
+            pointPlotBackBrush.Dispose();
+            framePen.Dispose();
+            pointPlotFramePen.Dispose();
+            plotPen.Dispose();
+            plotPen2.Dispose();
+            gridPen.Dispose();
+            axisPen.Dispose();
 			base.DrawBorderAroundControl(parentLeft, parentTop, g);
         }
     }
