@@ -223,6 +223,13 @@ namespace GUIEditor.GUI
                 // top-right marks where output level equals input level.
                 g.DrawLine(axisPen, workRect.Left, workRect.Bottom, workRect.Right, workRect.Top);
 
+                backBrush.Dispose();
+                framePen.Dispose();
+                axisPen.Dispose();
+                gridPen.Dispose();
+                workingLinePen.Dispose();
+                imageLinePen.Dispose();
+
             }
             
                 DrawBorderAroundControl(parentLeft, parentTop, g);
