@@ -537,8 +537,8 @@ namespace GUIEditor.GUI
 
         /// <summary>
         /// delta from 0 to 1 is scaled to 0..1023, so index + 1 stays within the 1025-entry tables.
-        /// slope must lie in [0, 1): it is scaled to 0..4 and picks curves slopeIndex and
-        /// slopeIndex + 1, and a negative slope or 1.0 indexes outside the five curves. Example:
+        /// slope must lie in [0, 1]: it is scaled to 0..4 and picks curves slopeIndex and
+        /// slopeIndex + 1, with 1.0 landing fully on the last curve; a negative slope indexes outside the five curves. Example:
         /// slope 0.5 and delta 0.5 read the linear curve at 511.5, giving initial + range × 0.4995.
         /// </summary>
         public static double linearInterpolate(double initialValue, double finalValue, double delta, double slope)
@@ -548,7 +548,7 @@ namespace GUIEditor.GUI
 
             // Truncation with a non-negative slope gives the lower curve; slopeDelta is the blend
             // weight toward the next curve.
-            int slopeIndex = Convert.ToInt32(System.Math.Truncate(slope));
+            int slopeIndex = Math.Min(Convert.ToInt32(System.Math.Truncate(slope)), m_envelopeSlopes.Count - 2);
             double slopeDelta = slope - Convert.ToDouble(slopeIndex);
 
             double[] curve1 = m_envelopeSlopes[slopeIndex];
@@ -600,8 +600,8 @@ namespace GUIEditor.GUI
                 " BackColor:" + GetObjectiveCColorCode(this.m_backColor) +
                 " FrameColor:" + GetObjectiveCColorCode(this.m_frameColor) +
                 " LineColor:" + GetObjectiveCColorCode(this.m_lineColor) +
-                " LineColor2:" + GetObjectiveCColorCode(this.m_lineColor) +
-                " AxisColor:" + GetObjectiveCColorCode(this.m_frameColor) +
+                " LineColor2:" + GetObjectiveCColorCode(this.m_lineColor2) +
+                " AxisColor:" + GetObjectiveCColorCode(this.m_axisColor) +
                 " PointBackColor:" + GetObjectiveCColorCode(this.m_pointBackColor) +
                 " PointFrameColor:" + GetObjectiveCColorCode(this.m_pointForeColor);
         }
