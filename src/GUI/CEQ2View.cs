@@ -229,21 +229,26 @@ namespace GUIEditor.GUI
 		#region ObjectiveC Methods
 
 		/// <summary>
-		/// All six links must be set, or building this array throws. The order is low then high,
+		/// An unset link gives an empty tag. The order is low then high,
 		/// each as frequency, gain, type.
 		/// </summary>
 		public override string[] GetObjectiveCTagsArray( )
 		{
 			return new string[]
 			{
-				m_lowBandFreqParameter.Id,
-				m_lowBandGainParameter.Id,
-				m_lowBandTypeParameter.Id,
+				GetParameterTag( m_lowBandFreqParameter ),
+				GetParameterTag( m_lowBandGainParameter ),
+				GetParameterTag( m_lowBandTypeParameter ),
 
-				m_highBandFreqParameter.Id,
-				m_highBandGainParameter.Id,
-				m_highBandTypeParameter.Id
+				GetParameterTag( m_highBandFreqParameter ),
+				GetParameterTag( m_highBandGainParameter ),
+				GetParameterTag( m_highBandTypeParameter )
 			};
+		}
+
+		private static string GetParameterTag( CParameter parameter )
+		{
+			return parameter != null ? parameter.Id : string.Empty;
 		}
 		
 		/// <summary>
