@@ -238,6 +238,10 @@ namespace GUIEditor.GUI
 			{
 				m_showHeader=System.Convert.ToBoolean(node.Attributes["showHeader"].Value);
 			}
+			if (node.Attributes["columnSpacing"]!=null)
+			{
+				m_columnSpacing=System.Convert.ToInt32(node.Attributes["columnSpacing"].Value);
+			}
 
 			// Columns are read only when "Columns" is the node's sole child. Any other child
 			// layout loads with no columns.
@@ -289,6 +293,7 @@ namespace GUIEditor.GUI
 			element.SetAttribute("headerHeight",m_headerHeight.ToString());
 			element.SetAttribute("scrollBarWidth",m_scrollbarWidth.ToString());
 			element.SetAttribute("scrollBarSpacing",m_scrollbarSpacing.ToString());
+			element.SetAttribute("columnSpacing",m_columnSpacing.ToString());
 			element.SetAttribute("showHeader",m_showHeader.ToString());
 
 			// The Columns element is always written, even when the list is empty, so loading it
@@ -339,8 +344,10 @@ namespace GUIEditor.GUI
 			int requiredWidth=0;
 			int collumnsWithoutSize=0;
 			int calculatedSize=0;
+			int[] widths=new int[m_columns.Count];
 			for (int i=0;i<m_columns.Count;i++)
 			{
+				widths[i]=m_columns[i].Width;
 				requiredWidth+=m_columns[i].Width;
 				// Spacing is counted only between columns, never after the last one.
 				if (i<m_columns.Count-1)
@@ -372,9 +379,8 @@ namespace GUIEditor.GUI
 				{
 					if (m_columns[i].Width==0)
 					{
-						// The computed width is written back into the column. On the next Draw it
-						// counts as a fixed width, and a later Save stores it.
-						m_columns[i].Width=calculatedSize;
+						// The computed width is used for this draw only; the column stays auto-size.
+						widths[i]=calculatedSize;
 					}
 				}
 			}
@@ -384,8 +390,8 @@ namespace GUIEditor.GUI
 			{
 				// Column rectangles span only the header band. The sample rows below reuse their
 				// left and right edges.
-				m_columns[i].columnRect=Rectangle.FromLTRB(x,r.Top,x+m_columns[i].Width,r.Top+m_headerHeight);
-				x+=(m_columns[i].Width+m_columnSpacing);
+				m_columns[i].columnRect=Rectangle.FromLTRB(x,r.Top,x+widths[i],r.Top+m_headerHeight);
+				x+=(widths[i]+m_columnSpacing);
 			}
 
 			if (m_showHeader)
