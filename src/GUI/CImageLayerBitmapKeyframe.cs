@@ -19,8 +19,9 @@ namespace GUIEditor.GUI
         public CImageLayerBitmapKeyframe(CImageLayer parent, XmlNode node)
             : base(parent, node)
         {
-            // The image attribute is required. Its value is resolved by name in the owning skin.
-            m_image = parent.ParentImage.Skin.GetImage(node.Attributes["image"].Value);
+            // The image attribute is absent when no image was chosen. Its value is resolved by name in the owning skin.
+            XmlAttribute imageAttr = node.Attributes["image"];
+            m_image = imageAttr != null ? parent.ParentImage.Skin.GetImage(imageAttr.Value) : null;
         }
 
         // CCTOR
@@ -44,9 +45,10 @@ namespace GUIEditor.GUI
         public override XmlElement Save(XmlNode parentElement)
         {
             XmlElement image = base.Save(parentElement);
-            // m_image must be set, or ToString throws. The string written here is read back
+            // The attribute is written only when m_image is set. The string written here is read back
             // through GetImage on load.
-            image.SetAttribute("image", m_image.ToString());
+            if (m_image != null)
+                image.SetAttribute("image", m_image.ToString());
             return image;
         }
 
