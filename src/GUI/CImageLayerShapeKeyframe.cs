@@ -86,7 +86,27 @@ namespace GUIEditor.GUI
                 m_drawStroked = source.m_drawStroked;
                 m_drawFilled = source.m_drawFilled;
                 m_lineWidth = source.m_lineWidth;
+                if (m_drawFilled)
+                {
+                    m_fillBrush = CopyBrush(source.m_fillBrush);
+                }
+                if (m_drawStroked)
+                {
+                    m_strokeBrush = CopyBrush(source.m_strokeBrush);
+                }
             }
+        }
+
+        /// <summary>
+        /// Makes a separate brush owned by this keyframe by writing the given brush to XML and reading it back.
+        /// </summary>
+        private CImageBrush CopyBrush(CImageBrush brush)
+        {
+            var doc = new XmlDocument();
+            var holder = doc.CreateElement("brush");
+            doc.AppendChild(holder);
+            brush.Save(holder);
+            return CImageBrush.CreateBrush(this, holder.FirstChild);
         }
 
         /// <summary>
