@@ -47,9 +47,9 @@ namespace GUIEditor.GUI
 
 		public override XmlElement Save(XmlElement parentElement)
 		{
-			// The style is overwritten with 512 before every save, so any other style bits,
-			// including 2048, are not written out.
-			m_style = 512;
+			// Style bit 512 is set before every save; any other style bits,
+			// including 2048, are kept and written out.
+			m_style |= 512;
 			XmlElement controlElement = base.Save(parentElement);
 
 			if (m_offStyle != null)
@@ -70,7 +70,7 @@ namespace GUIEditor.GUI
 			// In image mode each value uses one frame the height of the control. A default value
 			// string is resolved by its index in the parameter's value list; otherwise the
 			// parameter's default index is used.
-			if ((m_style & 2048) > 0)
+			if ((m_style & 2048) > 0 && m_parameter != null)
 			{
 				int value = 0;
 				CParameterValueList valueList = CParameterMetadata.Instance.GetParameterValueList(m_parameter.ValueList);
@@ -124,7 +124,7 @@ namespace GUIEditor.GUI
 		
 		public override void Draw(int parentLeft, int parentTop, Graphics g)
 		{
-			if((m_style & 2048) > 0)
+			if((m_style & 2048) > 0 && m_parameter != null)
 			{
 				int value = 0;
 				CParameterValueList valueList = CParameterMetadata.Instance.GetParameterValueList(m_parameter.ValueList);
