@@ -299,7 +299,7 @@ namespace GUIEditor.GUI
             {
                 CParameterValueList valueList = CParameterMetadata.Instance.GetParameterValueList(m_parameter.ValueList);
 
-                for (int i = 0; i < valueList.Values.Count; ++i)
+                for (int i = 0; valueList != null && i < valueList.Values.Count; ++i)
                 {
                     string text = valueList.Values[i].ShortText; ;
                     string sruField = valueList.Values[i].ShortText; ;
