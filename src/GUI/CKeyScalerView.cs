@@ -475,6 +475,16 @@ namespace GUIEditor.GUI
                     g.DrawLine(octaveSeparatorPen, x, plotRect.Top, x, plotRect.Bottom);
                     g.DrawLine(octaveSeparatorPen, plotRect.Left, y, plotRect.Right, y);
                 }
+
+                backBrush.Dispose();
+                pointBackBrush.Dispose();
+                pointFramePen.Dispose();
+                selectedPointBackBrush.Dispose();
+                selectedPointFramePen.Dispose();
+                framePen.Dispose();
+                linePen.Dispose();
+                linePen2.Dispose();
+                octaveSeparatorPen.Dispose();
             }
 
             DrawBorderAroundControl(parentLeft, parentTop, g);
@@ -617,7 +627,14 @@ namespace GUIEditor.GUI
                     // index j - 2.
                     int number = (i * 12) + flatAndSharpNumbers[j - 2];
                     Rectangle r = Rectangle.FromLTRB(left + pos + blackKeysOffsetPerOctave[j - 2] - (blackKeyWidth >> 1), top, left + pos + blackKeysOffsetPerOctave[j - 2] - (blackKeyWidth >> 1) + blackKeyWidth, top + blackHeight);
-                    g.FillRectangle(Brushes.Black, r);
+                    if (number == selectedNote)
+                    {
+                        g.FillRectangle(Brushes.Gray, r);
+                    }
+                    else
+                    {
+                        g.FillRectangle(Brushes.Black, r);
+                    }
                     if (number >= endNote)
                     {
                         finish = true;  // Don't draw any more
