@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 
 namespace GUIEditor.GUI
 {
@@ -75,7 +76,7 @@ namespace GUIEditor.GUI
 			m_skin = skin;
 			// Both attributes are required here, and a missing one throws.
 			m_name = node.Attributes["name"].Value;
-			m_value = Single.Parse(node.Attributes["value"].Value);
+			m_value = Single.Parse(node.Attributes["value"].Value, CultureInfo.InvariantCulture);
 		}
 
 		public override string ToString()
@@ -87,7 +88,7 @@ namespace GUIEditor.GUI
 		{
 			XmlElement macroVariableEntry = parentElement.OwnerDocument.CreateElement("MacroVariable");
 			macroVariableEntry.SetAttribute("name", m_name);
-			macroVariableEntry.SetAttribute("value", m_value.ToString());
+			macroVariableEntry.SetAttribute("value", m_value.ToString(CultureInfo.InvariantCulture));
 
 			parentElement.AppendChild(macroVariableEntry);
 		}
