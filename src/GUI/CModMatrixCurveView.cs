@@ -213,6 +213,8 @@ namespace GUIEditor.GUI
 		{
 			// call base class
 			XmlElement node = base.Save (parentElement);
+			// modulationIndex
+			node.SetAttribute("modulationIndex", m_modulationIndex.ToString());
 			// backColor
 			if (!m_backColor.Equals(Color.Empty))
 			{
@@ -254,6 +256,7 @@ namespace GUIEditor.GUI
 			ctrlClone.LineColor					= ctrlClone.Skin.GetNamedColor(m_lineColor);
 			// lineColor2
 			ctrlClone.LineColor2				= ctrlClone.Skin.GetNamedColor(m_lineColor2);
+			ctrlClone.ModulationIndex			= m_modulationIndex;
 			// return it
 			return ctrlClone;
 		}
