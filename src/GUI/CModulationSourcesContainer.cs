@@ -797,7 +797,7 @@ namespace GUIEditor.GUI
             SaveTemplate(node, "keyscalerMaximizedTemplate", m_keyscalerMaximizedTemplate);
 
             node.SetAttribute("scrollbarCorner", m_scrollbarCorner.ToString());
-            node.SetAttribute("scrollbarStyle", m_scrollbarStyle.ToString());
+            if (m_scrollbarStyle != null) node.SetAttribute("scrollbarStyle", m_scrollbarStyle.ToString());
             node.SetAttribute("scrollbarWidth", m_scrollbarWidth.ToString());
             node.SetAttribute("scrollbarHeight", m_scrollbarHeight.ToString());
             node.SetAttribute("scrollbarPosition", m_scrollbarPosition.ToString());
