@@ -16,6 +16,7 @@ namespace GUIEditor.GUI
         private CStyle              m_selectedTabStyle = null;
         private CStyle              m_tabStyle = null;
         private CMultiView          m_multiView = null;
+        private string              m_multiViewId = null;
         private int                 m_tabPadding = 2;
         private int                 m_tabWidth = 36;
         private int                 m_tabHeight = 24;
@@ -56,6 +57,7 @@ namespace GUIEditor.GUI
         {
             set
             {
+                m_multiViewId = value;
                 if (m_dialog.Controls.ContainsKey(value))
                     m_multiView = m_dialog.Controls[value] as CMultiView;
                 else
@@ -63,6 +65,8 @@ namespace GUIEditor.GUI
             }
             get
             {
+                if (m_multiView == null && !string.IsNullOrEmpty(m_multiViewId) && m_dialog.Controls.ContainsKey(m_multiViewId))
+                    m_multiView = m_dialog.Controls[m_multiViewId] as CMultiView;
                 if (m_multiView != null)
                     return m_multiView.Id;
                 else return "";
@@ -130,8 +134,8 @@ namespace GUIEditor.GUI
         public CModulationSourcesTabView(CSkin skin, CLayout layout, CDialog dialog, System.Xml.XmlNode node, CView parent)
             : base(skin, layout, dialog, node, parent)
         {
-            // The multi view id is resolved against the dialog at load time, so a multi view that
-            // appears later in the XML is not found and the id is dropped.
+            // The multi view id is kept and resolved against the dialog when first needed, so a
+            // multi view that appears later in the XML is still found.
             if (node.Attributes["multiViewId"] != null)
                 MultiViewId = node.Attributes["multiViewId"].Value;
             if (node.Attributes["selectedTabStyle"] != null)
@@ -159,8 +163,8 @@ namespace GUIEditor.GUI
         {
             XmlElement xmlChild = base.Save(parentElement);
 
-            if (m_multiView != null)
-                xmlChild.SetAttribute("multiViewId", m_multiView.Id);
+            if (MultiViewId != "")
+                xmlChild.SetAttribute("multiViewId", MultiViewId);
             if (m_selectedTabStyle != null)
                 xmlChild.SetAttribute("selectedTabStyle", m_selectedTabStyle.Name);
             if (m_tabStyle != null)
