@@ -215,9 +215,9 @@ namespace GUIEditor.GUI
         int selector2 = numberOfCols * (m_modulator1Image.NumberOfImages - 1);
 
         Bitmap bitmap = m_modulator1Image.Image as Bitmap;
-        // The pointer walk reads whole uint pixels, so the image must use a 32-bit pixel format.
-        BitmapData unmodulatedBitmapData = bitmap.LockBits(new Rectangle(0, 0, numberOfCols, numberOfRows), ImageLockMode.ReadOnly, bitmap.PixelFormat);
-        BitmapData tempBitmapData = m_tempBitmap1.LockBits(new Rectangle(0, 0, numberOfCols, numberOfCols), ImageLockMode.WriteOnly, bitmap.PixelFormat);
+        // The pointer walk reads whole uint pixels, so the bits are locked in a 32-bit pixel format.
+        BitmapData unmodulatedBitmapData = bitmap.LockBits(new Rectangle(0, 0, numberOfCols, numberOfRows), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+        BitmapData tempBitmapData = m_tempBitmap1.LockBits(new Rectangle(0, 0, numberOfCols, numberOfCols), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
         for (int i = 0; i < numberOfCols; i++)
         {
           uint* unmodulatedPixelPtr = (uint*)((byte*)unmodulatedBitmapData.Scan0 + unmodulatedBitmapData.Stride * (selector1 + i));
