@@ -525,11 +525,11 @@ private static readonly  int ENVELOPE_CURVE_SIZE = 1 << 10;
             delta *= ENVELOPE_CURVE_SIZE - 1;
             slope *= (m_envelopeSlopes.Count - 1);
 
-            int slopeIndex = Convert.ToInt32(Math.Truncate(slope));
+            int slopeIndex = Math.Min(Convert.ToInt32(Math.Truncate(slope)), m_envelopeSlopes.Count - 2);
             double slopeDelta = slope - Convert.ToDouble(slopeIndex);
 
             double[] whichSlope1 = m_envelopeSlopes[slopeIndex];
-            // When slope is exactly 1, slopeIndex is 4 and this reads index 5 of the five tables.
+            // When slope is exactly 1, slopeIndex is held at 3 and slopeDelta is 1, so the last table is used.
             double[] whichSlope2 = m_envelopeSlopes[slopeIndex + 1];
 
             int i0 = Convert.ToInt32(Math.Truncate(delta));
