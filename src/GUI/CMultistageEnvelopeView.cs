@@ -625,7 +625,7 @@ namespace GUIEditor.GUI
             m_loopEndStage = loopEndParam.DefaultValue;
             int initialLevel = initialLevelParam.DefaultValue;
             int totalLength = 0;
-            if (m_envelopeSections == null)
+            if (m_envelopeSections == null || m_envelopeSections.Length != m_numberOfEnvelopeSections)
             {
                 m_envelopeSections = new EnvelopeSection[m_numberOfEnvelopeSections];
             }
