@@ -96,10 +96,10 @@ namespace GUIEditor.GUI
         CParameterValueList list = CParameterMetadata.Instance.GetParameterValueList(m_listName);
 
         // A non-empty m_defaultValue text is looked up in the list; when it is empty, the
-        // parameter's numeric DefaultValue is used as the index instead.
+        // bound parameter's numeric DefaultValue, if any, is used as the index instead.
         if (m_defaultValue != "")
           index = list.IndexOf(m_defaultValue);
-        else
+        else if (m_parameter != null)
           index = m_parameter.DefaultValue;
 
         m_backOffset.Y = index * (m_bottom - m_top);
