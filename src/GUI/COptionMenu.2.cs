@@ -100,7 +100,7 @@ namespace GUIEditor.GUI
 		{
 			// With style bit 2048 set, the background is a vertical strip of frames, one per
 			// value, each the control's height; value 2 of a 20-pixel control starts at Y 40.
-			if( ( m_style & 2048 ) > 0 )
+			if( ( m_style & 2048 ) > 0 && m_parameter != null )
 			{
 				int parameterValue = 0;
 				
@@ -156,7 +156,7 @@ namespace GUIEditor.GUI
 		public override void Draw(int parentLeft, int parentTop, System.Drawing.Graphics g )
 		{
 			
-			if( ( m_style & 2048 ) > 0 )
+			if( ( m_style & 2048 ) > 0 && m_parameter != null )
 			{
 				int parameterValue = 0;
 				
@@ -185,8 +185,8 @@ namespace GUIEditor.GUI
 
 				CStyle.DrawStringUsingStyle(g, Rectangle.FromLTRB( parentLeft + m_left, parentTop + m_top, parentLeft + m_right, parentTop + m_bottom), "", "", m_textStyle ); 
 				
-				Pen fore = new Pen( m_textStyle.ForeColor );
-				Pen shadow = new Pen( m_textStyle.ShadowColor );
+				Pen fore = new Pen( m_textStyle != null ? m_textStyle.ForeColor : SystemColors.ControlText );
+				Pen shadow = new Pen( m_textStyle != null ? m_textStyle.ShadowColor : SystemColors.ControlDark );
 
 				Rectangle rect = Rectangle.FromLTRB( parentLeft + m_left + 2, parentTop + m_top + 2, parentLeft + m_right -2, parentTop + m_bottom - 2 );
 				float[] waveform = COscWaveformView.Waveforms[ 0];
@@ -276,8 +276,11 @@ namespace GUIEditor.GUI
 					}
 					// The index comes from the same rules as the background frame, so the text
 					// matches the frame shown.
-					textToDraw = valueList.Values[ parameterValue].Text;
-					shortTextToDraw = valueList.Values[ parameterValue].ShortText;
+					if( parameterValue >= 0 )
+					{
+						textToDraw = valueList.Values[ parameterValue].Text;
+						shortTextToDraw = valueList.Values[ parameterValue].ShortText;
+					}
 
 				}
 
