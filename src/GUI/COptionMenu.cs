@@ -323,14 +323,17 @@ namespace GUIEditor.GUI
             if ((m_style & (int)eDrawStyle.kDrawStyleIsActiveBackImage) > 0)
             {
                 int backgroundImageOffset = 0;
-                CParameterValueList valueList = CParameterMetadata.Instance.GetParameterValueList(m_parameter.ValueList);
-                if (m_defaultValue != "")
+                if (m_parameter != null)
                 {
-                    backgroundImageOffset = valueList.IndexOf(m_defaultValue);
-                }
-                else
-                {
-                    backgroundImageOffset = m_parameter.DefaultValue;
+                    CParameterValueList valueList = CParameterMetadata.Instance.GetParameterValueList(m_parameter.ValueList);
+                    if (m_defaultValue != "")
+                    {
+                        backgroundImageOffset = valueList.IndexOf(m_defaultValue);
+                    }
+                    else
+                    {
+                        backgroundImageOffset = m_parameter.DefaultValue;
+                    }
                 }
                 m_backOffset.Y = backgroundImageOffset * (m_bottom - m_top);
             }
@@ -382,7 +385,7 @@ namespace GUIEditor.GUI
                 CParameterValueList valueList = CParameterMetadata.Instance.GetParameterValueList(m_parameter.ValueList);
 
                 // loop through all values on list
-                for (int i = 0; i < valueList.Values.Count; i++)
+                for (int i = 0; valueList != null && i < valueList.Values.Count; i++)
                 {
                     string longText = valueList.Values[i].Text;
                     string shortText = valueList.Values[i].ShortText;
@@ -510,8 +513,8 @@ namespace GUIEditor.GUI
                 {
                     return;
                 }
-                Pen p = new Pen(m_textStyle.ForeColor);
-                Pen shadowP = new Pen(m_textStyle.ShadowColor);
+                Pen p = new Pen(m_textStyle != null ? m_textStyle.ForeColor : SystemColors.ControlText);
+                Pen shadowP = new Pen(m_textStyle != null ? m_textStyle.ShadowColor : SystemColors.ControlDark);
 
                 // The waveform is read in groups of 4 floats averaged into one value. Example:
                 // 4096 floats give 1024 values; across 128 pixels that is 8 values per pixel.
