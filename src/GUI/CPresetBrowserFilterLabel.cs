@@ -161,7 +161,7 @@ namespace GUIEditor.GUI
             {
                 CTemplate template = m_dialog as CTemplate;
                 if (template.RenderParameterGroup!=null)
-                    renderParamGroupName = renderParamGroupName.Replace("#Name#",template.RenderParameterGroupName);
+                    renderParamGroupName = template.RenderParameterGroupName;
             }
 
             // Every coordinate is multiplied by scaleFactor. (10 + 5) * 2 gives 30, and the margin
