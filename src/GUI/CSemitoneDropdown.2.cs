@@ -87,7 +87,7 @@ namespace GUIEditor.GUI
 				// A named default is resolved to its position in the value list; without one the
 				// parameter's numeric default is used as the index.
 				if( m_defaultValue != "" ) value = list.IndexOf(m_defaultValue);
-				else value = m_parameter.DefaultValue;
+				else if( m_parameter != null ) value = m_parameter.DefaultValue;
 				// Each list entry is one control-height frame in the background strip; for
 				// example, index 3 with a height of 20 reads from y = 60.
 				m_backOffset.Y = value * (m_bottom - m_top);
