@@ -87,7 +87,7 @@ namespace GUIEditor.GUI
         {
           index = list.IndexOf(m_defaultValue);
         }
-        else
+        else if (m_parameter != null)
           index = m_parameter.DefaultValue;
         m_backOffset.Y = index * (m_bottom - m_top);
       }
