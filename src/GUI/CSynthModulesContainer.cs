@@ -1205,6 +1205,10 @@ namespace GUIEditor.GUI
             clone.GranularOscNarrowTemplate = clone.Layout.GetTemplate(m_granularOscNarrowTemplate);
             clone.GranularOscMaximizedTemplate = clone.Layout.GetTemplate(m_granularOscMaximizedTemplate);
 
+            clone.VaOscDefaultTemplate = clone.Layout.GetTemplate(m_vaOscDefaultTemplate);
+            clone.VaOscNarrowTemplate = clone.Layout.GetTemplate(m_vaOscNarrowTemplate);
+            clone.VaOscMaximizedTemplate = clone.Layout.GetTemplate(m_vaOscMaximizedTemplate);
+
             clone.ModulatorOscDefaultTemplate = clone.Layout.GetTemplate(m_modulatorOscDefaultTemplate);
             clone.ModulatorOscNarrowTemplate = clone.Layout.GetTemplate(m_modulatorOscNarrowTemplate);
             clone.ModulatorOscMaximizedTemplate = clone.Layout.GetTemplate(m_modulatorOscMaximizedTemplate);
@@ -1261,6 +1265,8 @@ namespace GUIEditor.GUI
             clone.OperatorNarrowTemplate = clone.Layout.GetTemplate(m_operatorNarrowTemplate);
             clone.OperatorMaximizedTemplate = clone.Layout.GetTemplate(m_operatorMaximizedTemplate);
 
+            clone.RoutingViewTemplate = clone.Layout.GetTemplate(m_routingViewTemplate);
+
             // The style is resolved through the clone's skin rather than copied as a reference.
             clone.ScrollbarStyle = clone.Skin.GetStyle(m_scrollbarStyle);
             clone.ScrollbarWidth = m_scrollbarWidth;
@@ -1268,6 +1274,11 @@ namespace GUIEditor.GUI
             // CalculateScrollbarHeight on the clone instead of being copied.
             clone.ScrollbarHeight = m_scrollbarHeight;
             clone.ItemSpacing = m_itemSpacing;
+            clone.ShowImage = clone.Skin.GetImage(m_showImage);
+            clone.AddImage = clone.Skin.GetImage(m_addImage);
+            clone.DeleteImage = clone.Skin.GetImage(m_deleteImage);
+            clone.PrevImage = clone.Skin.GetImage(m_prevImage);
+            clone.NextImage = clone.Skin.GetImage(m_nextImage);
 
             return clone;
         }
@@ -1344,6 +1355,10 @@ namespace GUIEditor.GUI
             if (m_waveshaperDefaultTemplate != null) { dialogs.Add(m_waveshaperDefaultTemplate); }
             if (m_waveshaperNarrowTemplate != null) { dialogs.Add(m_waveshaperNarrowTemplate); }
             if (m_waveshaperMaximizedTemplate != null) { dialogs.Add(m_waveshaperMaximizedTemplate); }
+
+            if (m_operatorDefaultTemplate != null) { dialogs.Add(m_operatorDefaultTemplate); }
+            if (m_operatorNarrowTemplate != null) { dialogs.Add(m_operatorNarrowTemplate); }
+            if (m_operatorMaximizedTemplate != null) { dialogs.Add(m_operatorMaximizedTemplate); }
 
             if (m_routingViewTemplate != null) { dialogs.Add(m_routingViewTemplate); }
         }
