@@ -367,11 +367,12 @@ namespace GUIEditor.GUI
         /// <summary>
         /// The clone's templates are looked up again through the clone's own layout rather than
         /// copied as references. Each assignment goes through a setter, so the clone's children are
-        /// rebuilt once per template that is set. The waveshaper template is not set here.
+        /// rebuilt once per template that is set.
         /// </summary>
         protected override CView CreateClone()
         {
             CSynthModulesMultiView theClone = base.CreateClone() as CSynthModulesMultiView;
+            theClone.ModuleFilter = m_moduleFilter;
             if (m_basicOscTemplate != null)
                 theClone.BasicOscTemplate = theClone.Layout.GetTemplate(m_basicOscTemplate);
             if (m_granularOscTemplate != null)
@@ -404,6 +405,8 @@ namespace GUIEditor.GUI
                 theClone.PhaserFilterTemplate = theClone.Layout.GetTemplate(m_phaserFilterTemplate);
             if (m_formantFilterTemplate != null)
                 theClone.FormantFilterTemplate = theClone.Layout.GetTemplate(m_formantFilterTemplate);
+            if (m_waveshaperTemplate != null)
+                theClone.WaveshaperTemplate = theClone.Layout.GetTemplate(m_waveshaperTemplate);
             return theClone;
         }
 
