@@ -21,6 +21,13 @@ namespace GUIEditor.GUI
 			// style objects.
 			obj.NormalStyle = obj.Skin.GetStyle(NormalStyle);
 			obj.SelectedStyle = obj.Skin.GetStyle(SelectedStyle);
+			obj.MenuBackStyle = obj.Skin.GetStyle(MenuBackStyle);
+			obj.MenuItemStyle = obj.Skin.GetStyle(MenuItemStyle);
+			obj.MenuSelectedItemStyle = obj.Skin.GetStyle(MenuSelectedItemStyle);
+			obj.HighlightColor = obj.Skin.GetNamedColor(HighlightColor);
+			obj.LayerIndex = LayerIndex;
+			obj.DragImage = obj.Skin.GetImage(DragImage);
+			obj.ButtonImage = obj.Skin.GetImage(ButtonImage);
 
             obj.ViewType = ViewType;
 
@@ -366,7 +373,7 @@ namespace GUIEditor.GUI
 				if (scrollingNeedingTabs)
 				{
 					// if the tab buttons don't all fit, some will need arrows
-					buttonWidth = (Width - m_arrowWidth * 2 - m_padding) / numButtinsThatFit - m_padding;
+					buttonWidth = numButtinsThatFit > 0 ? (Width - m_arrowWidth * 2 - m_padding) / numButtinsThatFit - m_padding : 0;
 					m_numberOfVisibleButtons = numButtinsThatFit;
 				}
 				else
@@ -418,7 +425,7 @@ namespace GUIEditor.GUI
 					// the width is shared evenly, leaving one padding gap between neighbours.
 					// Example: Width 200, 3 categories, padding 2 gives (200 - 4) / 3 = 65 pixels
 					// per button.
-					int buttonWidth = singleButtonTab ? m_buttonWidth : (Width - (numberOfTabButtons - 1) * m_padding) / numberOfTabButtons;
+					int buttonWidth = singleButtonTab ? m_buttonWidth : (numberOfTabButtons > 0 ? (Width - (numberOfTabButtons - 1) * m_padding) / numberOfTabButtons : 0);
 					int left = tabLeft;
 					int right = left + buttonWidth;
 					int top = tabTop;
@@ -467,7 +474,7 @@ namespace GUIEditor.GUI
 							g.DrawImage(m_dragImage.Image, dstRect, srcRect, GraphicsUnit.Pixel);
 						}
 						else
-							GUIHelpers.DrawButton(g, r, selectedTab.Name, selectedTab.Name, m_normalStyle, m_selectedStyle, m_btnImage, false);						
+							GUIHelpers.DrawButton(g, r, tabCategories[i], selectedTab.Name, m_normalStyle, m_selectedStyle, m_btnImage, selected);						
 
 
 						left += buttonWidth + m_padding;
@@ -478,7 +485,7 @@ namespace GUIEditor.GUI
 				{
 					// A header that is not wider than it is tall stacks the categories vertically,
 					// sharing the height the same way the horizontal layout shares the width.
-					int buttonHeight = (Height - (numberOfTabButtons - 1) * m_padding) / numberOfTabButtons;
+					int buttonHeight = numberOfTabButtons > 0 ? (Height - (numberOfTabButtons - 1) * m_padding) / numberOfTabButtons : 0;
 					int left = tabLeft;
 					int right = tabRight;
 					int top = tabTop;
@@ -850,7 +857,7 @@ namespace GUIEditor.GUI
 				// A non-empty default string is looked up in the value list, and the parameter's
 				// numeric default is used only when that string is empty.
 				if (m_defaultValue != "") defaultValueIndex = list.IndexOf(m_defaultValue);
-				else defaultValueIndex = m_parameter.DefaultValue;
+				else if (m_parameter != null) defaultValueIndex = m_parameter.DefaultValue;
 				m_backOffset.Y = defaultValueIndex * (m_bottom - m_top);
 			}
 			else
