@@ -520,7 +520,7 @@ namespace GUIEditor.GUI
         {
           int totalButtonWidth = (Width - m_arrowWidth * 2 - m_padding);  /* left and right arrow buttons*/
           
-          eachButtonWidth =  totalButtonWidth / numVisiableButtons;
+          eachButtonWidth =  numVisiableButtons > 0 ? totalButtonWidth / numVisiableButtons : 0;
           
           m_numberOfVisibleButtons = numVisiableButtons;
         }
@@ -567,7 +567,7 @@ namespace GUIEditor.GUI
         {
           // Without a button image, the width is split evenly between categories. For example,
           // Width 200, 3 categories and padding 2 give (200 - 4) / 3 = 65.
-          int buttonWidth = useBtnImg == true ? m_buttonWidth : (Width - (numTabCategories - 1) * m_padding) / numTabCategories;
+          int buttonWidth = useBtnImg == true ? m_buttonWidth : (Width - (numTabCategories - 1) * m_padding) / Math.Max(numTabCategories, 1);
           int bitmapLeft  = left;
           int textLeft    = bitmapLeft  + buttonWidth;
           int buttonTop   = top;
@@ -582,7 +582,7 @@ namespace GUIEditor.GUI
             Rectangle tempRect = Rectangle.FromLTRB(bitmapLeft, buttonTop, textLeft, buttonBottom);
 
             // The highlighted button shows the selected tab's name, inset past the corner radius,
-            // line width and drag image. Other buttons show the tab name.
+            // line width and drag image. Other buttons show their category.
             if (isHi == true && tabButton != null && m_dragImage != null)
             {
               int   bitmapTop     = tempRect.Top + (tempRect.Height - m_dragImage.SingleImageHeight) / 2;
@@ -617,7 +617,7 @@ namespace GUIEditor.GUI
               g.DrawImage(m_dragImage.Image, destRect, srcRect, GraphicsUnit.Pixel);
             }
             else
-              GUIHelpers.DrawButton(g, tempRect, tabButton.Name, tabButton.Name, m_normalStyle, m_selectedStyle, m_btnImage, false);
+              GUIHelpers.DrawButton(g, tempRect, tabCategories[i], tabButton.Name, m_normalStyle, m_selectedStyle, m_btnImage, isHi);
 
             bitmapLeft += buttonWidth + m_padding;
             textLeft  = bitmapLeft + buttonWidth;
@@ -627,7 +627,7 @@ namespace GUIEditor.GUI
         else
         {
           // Same even split as the horizontal case, applied to height.
-          int buttonHeight = (Height - (numTabCategories - 1) * m_padding) / numTabCategories;
+          int buttonHeight = (Height - (numTabCategories - 1) * m_padding) / Math.Max(numTabCategories, 1);
           int buttonLeft   = left;
           int buttonRight  = right;
           int textTop      = top;
