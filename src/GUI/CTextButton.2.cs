@@ -369,7 +369,7 @@ namespace GUIEditor.GUI
 			// select if the corresponding MultiView element is selected
 			if (m_multiViewControl != null)
 			{
-				if ((m_multiViewControl as CMultiView).Index == m_buttonIndex)
+				if ((m_multiViewControl as CMultiView).Index == m_multiViewIndex)
 				{
 					selected = true;
 				}
