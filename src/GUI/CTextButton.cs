@@ -192,7 +192,7 @@ namespace GUIEditor.GUI
                     return;
                 }
 
-                m_multiViewControl2 = m_dialog.Controls[value];
+                m_multiViewControl2 = m_dialog.Controls.ContainsKey(value) ? m_dialog.Controls[value] : null;
             }
         }
 
@@ -389,7 +389,7 @@ namespace GUIEditor.GUI
             // ButtonValue is always emitted. Styles and text are added only when both styles exist
             // and the text is non-empty, and only the first multiview link is emitted.
             initParameters += " ButtonValue:" + m_buttonIndex;
-            if (m_normalStyle != null && m_selectedStyle != null && m_text.Length > 0)
+            if (m_normalStyle != null && m_selectedStyle != null && !string.IsNullOrEmpty(m_text))
             {
                 // OnStyle and OffStyle
                 initParameters += " OffStyle:" + CView.GetObjectiveCStyleCode(m_normalStyle) +
@@ -453,7 +453,7 @@ namespace GUIEditor.GUI
 
                 // Example: text "Tab One", size 80x24, linked multiview and no parameter gives
                 // "tabbutton_tabone_80_24".
-                string fileName = "button_" + m_text.ToLower().Replace(" ", "");
+                string fileName = "button_" + (m_text != null ? m_text : "").ToLower().Replace(" ", "");
                 if (m_multiViewControl != null && m_parameter == null)
                 {
                     fileName = "tab" + fileName;
@@ -564,7 +564,7 @@ namespace GUIEditor.GUI
 
             if (m_multiViewControl != null)
             {
-                if (((CMultiView)m_multiViewControl).Index == m_buttonIndex)
+                if (((CMultiView)m_multiViewControl).Index == m_multiViewIndex)
                 {
                     buttonSelected = true;
                 }
