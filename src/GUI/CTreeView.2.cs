@@ -330,6 +330,7 @@ namespace GUIEditor.GUI
             cloneView.BackStyle = cloneView.Skin.GetStyle(this.m_backStyle);
             cloneView.AllowMultipleSelections = this.m_allowMultipleSelections;
             cloneView.Sorted = this.m_sorted;
+            cloneView.FolderImage = cloneView.Skin.GetImage(this.m_folderImage);
 
             return cloneView;
         }
