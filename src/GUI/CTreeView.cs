@@ -276,6 +276,7 @@ namespace GUIEditor.GUI
             clonePanel.BackStyle = clonePanel.Skin.GetStyle(m_backStyle);
             clonePanel.AllowMultipleSelections = m_allowMultipleSelections;
             clonePanel.Sorted = m_sorted;
+            clonePanel.FolderImage = clonePanel.Skin.GetImage(m_folderImage);
 
             return clonePanel;
         }
