@@ -349,8 +349,11 @@ namespace GUIEditor.GUI
                 for (int j = 4; j < 7; j++)
                 {
                     Rectangle blackRect = Rectangle.FromLTRB(left + octaveOffset + blackFrets[j - 2] - (blackKeyWidth >> 1), top, left + octaveOffset + blackFrets[j - 2] - (blackKeyWidth >> 1) + blackKeyWidth, top + blackHeight);
-                    g.FillRectangle(Brushes.Black, blackRect);
                     int note = i * 12 + blackKeyNotes[j - 2];
+                    if (note == selectedNote)
+                        g.FillRectangle(Brushes.Gray, blackRect);
+                    else
+                        g.FillRectangle(Brushes.Black, blackRect);
                     if (note >= endNote)
                     {
                         hasReachedEnd = true;
