@@ -381,6 +381,10 @@ namespace GUIEditor.GUI
 				for (int black = 1; black < 3; black++)
 				{
 					int curNote = (octave * 12) + blackNotes[black - 1];
+					if (curNote > endNote)
+					{
+						break;
+					}
 					// blackKeyWidth >> 1 halves the width, rounding down, to centre the key on its
 					// boundary. Black keys get no outline.
 					Rectangle theRect = Rectangle.FromLTRB(left + oldX + blackXs[black - 1] - (blackKeyWidth >> 1), top, (left + oldX + blackXs[black - 1] - (blackKeyWidth >> 1)) + (blackKeyWidth), top + blackHeight);
@@ -401,6 +405,10 @@ namespace GUIEditor.GUI
 				for (int black = 4; black < 7; black++)
 				{
 					int curNote = (octave * 12) + blackNotes[black - 2];
+					if (curNote > endNote)
+					{
+						break;
+					}
 					Rectangle theRect = Rectangle.FromLTRB(left + oldX + blackXs[black - 2] - (blackKeyWidth >> 1), top, (left + oldX + blackXs[black - 2] - (blackKeyWidth >> 1)) + (blackKeyWidth), top + blackHeight);
 					if (curNote == selectedNote)
 					{
