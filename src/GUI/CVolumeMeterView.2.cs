@@ -134,6 +134,8 @@ namespace GUIEditor.GUI
 				// The back colour is filled first and the gradient painted over it.
 				g.FillRectangle( backBrush, renderRect );
 				g.FillRectangle( gradientBrush, renderRect );
+				backBrush.Dispose();
+				gradientBrush.Dispose();
 			}
 
 			DrawBorderAroundControl(parentLeft, parentTop, g);
