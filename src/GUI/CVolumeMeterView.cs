@@ -198,7 +198,7 @@ namespace GUIEditor.GUI
                 // The lit bar grows by one pixel per frame, upward from the frame's bottom. With
                 // scaleFactor 1 and Height 100, frame 3 spans y 300 to 400 and its bar fills y 396
                 // to 400, which is four pixels.
-                Rectangle r2 = Rectangle.FromLTRB(0, ((r1.Bottom - i - 1) * scaleFactor), Width * scaleFactor, r1.Bottom * scaleFactor);
+                Rectangle r2 = Rectangle.FromLTRB(0, (r1.Bottom - ((i + 1) * scaleFactor)), Width * scaleFactor, r1.Bottom);
                 // The back colour goes first so the part above the bar shows it.
                 g.FillRectangle(b1, r1);
                 g.FillRectangle(b2, r2);
