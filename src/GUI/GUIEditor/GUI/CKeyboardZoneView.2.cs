@@ -516,8 +516,11 @@ namespace GUIEditor.GUI.GUIEditor.GUI
 				for (int z = 4; z < 7; z++)
 				{
 					Rectangle r = Rectangle.FromLTRB(left + currentPianoWidth + blackkeys[z - 2] - (blackKeyWidth >> 1), top, left + currentPianoWidth + blackkeys[z - 2] - (blackKeyWidth >> 1) + blackKeyWidth, top + blackHeight);
-					g.FillRectangle(Brushes.Black, r);
 					int currNote = i * 12 + blackKeysInOctave[z - 2];
+					if( currNote == selectedNote )
+						g.FillRectangle(Brushes.Gray, r);
+					else
+						g.FillRectangle(Brushes.Black, r);
 					if (currNote >= endNote)
 					{
 						cancelDrawing = true;
