@@ -337,39 +337,39 @@ namespace GUIEditor.GUI
 			System.Xml.XmlElement viewElement = base.Save(parentElement);
 
 
-			if (!m_backColor.Equals(Color.Empty))
+			if (m_backColor != null && !m_backColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("backColor", m_backColor.Name);
 			}
-			if (!m_frameColor.Equals(Color.Empty))
+			if (m_frameColor != null && !m_frameColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("frameColor", m_frameColor.Name);
 			}
-			if (!m_lineColor.Equals(Color.Empty))
+			if (m_lineColor != null && !m_lineColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("lineColor", m_lineColor.Name);
 			}
-			if (!m_lineColor2.Equals(Color.Empty))
+			if (m_lineColor2 != null && !m_lineColor2.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("lineColor2", m_lineColor2.Name);
 			}
-			if (!m_octaveSeparatorColor.Equals(Color.Empty))
+			if (m_octaveSeparatorColor != null && !m_octaveSeparatorColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("octaveSeparatorColor", m_octaveSeparatorColor.Name);
 			}
-			if (!m_pointBackColor.Equals(Color.Empty))
+			if (m_pointBackColor != null && !m_pointBackColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("pointBackColor", m_pointBackColor.Name);
 			}
-			if (!m_pointFrameColor.Equals(Color.Empty))
+			if (m_pointFrameColor != null && !m_pointFrameColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("pointFrameColor", m_pointFrameColor.Name);
 			}
-			if (!m_selectedPointBackColor.Equals(Color.Empty))
+			if (m_selectedPointBackColor != null && !m_selectedPointBackColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("selectedPointBackColor", m_selectedPointBackColor.Name);
 			}
-			if (!m_selectedPointFrameColor.Equals(Color.Empty))
+			if (m_selectedPointFrameColor != null && !m_selectedPointFrameColor.Equals(Color.Empty))
 			{
 				viewElement.SetAttribute("selectedPointFrameColor", m_selectedPointFrameColor.Name);
 			}
@@ -440,7 +440,10 @@ namespace GUIEditor.GUI
 				m_pointBackColor == null ||
 				m_pointFrameColor == null ||
 				m_selectedPointBackColor == null ||
-				m_selectedPointFrameColor == null)
+				m_selectedPointFrameColor == null ||
+				m_frameColor == null ||
+				m_lineColor == null ||
+				m_lineColor2 == null)
 				return;
 
 			int left = m_left + parentLeft + m_margin;
