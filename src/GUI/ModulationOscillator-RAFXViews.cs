@@ -543,6 +543,8 @@ namespace GUIEditor.GUI
         res.FormantFilterTemplate = res.Layout.GetTemplate(m_formantFilterTemplate);
       if (m_waveshaperTemplate != null)
         res.WaveshaperTemplate = res.Layout.GetTemplate(m_waveshaperTemplate);
+      if (m_operatorTemplate != null)
+        res.OperatorTemplate = res.Layout.GetTemplate(m_operatorTemplate);
 
       return res;
     }
