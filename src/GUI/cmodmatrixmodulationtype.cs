@@ -218,8 +218,9 @@ namespace GUIEditor.GUI
 		{
 			// call base class
 			CModMatrixModulationType ctrlClone		= base.CreateClone() as CModMatrixModulationType;
-			// Only the text style is reassigned here, looked up through the clone's skin.
+			// The text style is looked up through the clone's skin; the modulation index is copied.
 			ctrlClone.TextStyle						= ctrlClone.Skin.GetStyle(m_textStyle);
+			ctrlClone.ModulationIndex				= m_modulationIndex;
 
 			return ctrlClone;
 		}
