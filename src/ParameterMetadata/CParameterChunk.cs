@@ -185,6 +185,7 @@ namespace GUIEditor.ParameterMetadata
                     m_parameters.Add(parameter);
                     m_parametersDict.Add(parameter.Id, parameter);
                     m_parametersDict.Add(parameter.Name, parameter);
+                    parameterIndex++;
                 }
             }
 
@@ -263,8 +264,8 @@ namespace GUIEditor.ParameterMetadata
                         m_parametersDict.Add(key, parameter);
                         // we also add a key to access the parameter based on its name.
                         m_parametersDict.Add(name, parameter);
-                        // This counts the parameters added from this node, and later tag groups
-                        // take it as their FirstParameterIndex.
+                        // This counts the parameters in the list, inherited ones included, and
+                        // later tag groups take it as their FirstParameterIndex.
                         parameterIndex++;
                     }
                     else
