@@ -253,6 +253,8 @@ namespace GUIEditor.Tools
                 }
             }
 
+            gr.Dispose();
+
             // Must run after all drawing so the cleared background becomes the transparent colour.
             m_tempBitmap.MakeTransparent(Color.Black);
         }
