@@ -240,8 +240,8 @@ namespace GUIEditor.Tools
                 if (m_Horizontal)
                 {
                     m_bitmapWidth = m_handleWidth + m_width;
-                    m_indicatorLeft = m_width / 2;
-                    m_bitmapHeight = m_height;
+                    m_indicatorLeft = m_handleWidth / 2;
+                    m_bitmapHeight = m_handleHeight;
                     m_indicatorTop = (m_handleHeight - m_height) / 2;
                 }
                 else
@@ -256,6 +256,7 @@ namespace GUIEditor.Tools
             // A new temporary bitmap replaces the old one on every call, so size changes take
             // effect here and not in the setters.
             m_tempBitmap = new Bitmap(m_bitmapWidth * m_oversampleFactor, m_bitmapHeight * m_oversampleFactor, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            m_bDirty = true;
         }
         private Bitmap m_tempBitmap;
         /// <summary>
@@ -395,7 +396,7 @@ namespace GUIEditor.Tools
             else
             {
                 // The vertical fill is 196 - 2 = 194 at the defaults, so value 64 of 128 fills 97.
-                int barHeight = os - 2;
+                int barHeight = os - 2 - (2*of);
                 int barSize = (barHeight * m_currentValue) / m_maxValue;
                 // A vertical bar fills from the bottom up.
                 foreRect = Rectangle.FromLTRB(of + 1,( os - of - 1) - barSize,ow - of - 1 ,os - of - 1 );
