@@ -102,7 +102,7 @@ namespace GUIEditor.WaveData
 			
 			for( int j=0; j<attackSize; j++ )
 			{
-				value = 1.0f - ( attackCurveNorming * Convert.ToSingle( curveCoeff - attackCurveValue));
+				value = attackCurveValue == 1.0 ? Convert.ToSingle( j ) / Convert.ToSingle( attackSize ) : 1.0f - ( attackCurveNorming * Convert.ToSingle( curveCoeff - attackCurveValue));
 				buffer[ i ] = value;
 				curveCoeff *= accumulator;
 				i++;
@@ -137,7 +137,7 @@ namespace GUIEditor.WaveData
 				// at the buffer end.
 				if( i >= length )
 					break;
-				buffer[ i ] = decayCurveNorming * Convert.ToSingle(curveCoeff - decayCurveValue);
+				buffer[ i ] = decayCurveValue == 1.0 ? Convert.ToSingle( curveCoeff ) * ( 1.0f - Convert.ToSingle( j ) / Convert.ToSingle( decaySize )) : decayCurveNorming * Convert.ToSingle(curveCoeff - decayCurveValue);
 
 				curveCoeff *= accumulator;
 				i++;
