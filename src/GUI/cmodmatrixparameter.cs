@@ -217,9 +217,9 @@ namespace GUIEditor.GUI
 		{
 			// call base class
 			CModMatrixParameter ctrlClone		= base.CreateClone() as CModMatrixParameter;
-			// The text style is looked up again through the clone's skin, and it is the only value
-			// reassigned here.
+			// The text style is looked up through the clone's skin; the modulation index is copied.
 			ctrlClone.TextStyle						= ctrlClone.Skin.GetStyle(m_textStyle);
+			ctrlClone.ModulationIndex				= m_modulationIndex;
 
 			return ctrlClone;
 		}
