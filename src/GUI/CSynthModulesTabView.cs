@@ -14,6 +14,7 @@ namespace GUIEditor.GUI
 	public class CSynthModulesTabView : CControlGroup
 	{
 		private CMultiView        m_multiView = null;
+		private string            m_multiViewId = null;
 		private CView             m_templateView = null;
 		private CTemplate         m_tabTemplate = null;
 		private CTemplateContainer m_tabTemplateContainer = null;
@@ -225,6 +226,12 @@ namespace GUIEditor.GUI
 		{
 			get
 			{
+				// The id is kept and resolved when first needed, so a multi view that appears
+				// later in the XML is still found.
+				if (m_multiView == null && !string.IsNullOrEmpty(m_multiViewId) && m_dialog.Controls.ContainsKey(m_multiViewId))
+				{
+					m_multiView = m_dialog.Controls[m_multiViewId] as CMultiView;
+				}
 				if (m_multiView != null)
 				{
 					return m_multiView.Id;
@@ -237,6 +244,7 @@ namespace GUIEditor.GUI
 
 			set
 			{
+				m_multiViewId = value;
 				if (m_dialog.Controls.ContainsKey(value))
 				{
 					// A control of another type also leaves m_multiView null, because of the "as"
@@ -409,9 +417,9 @@ namespace GUIEditor.GUI
 				nodeElement.SetAttribute("templateViewId", m_templateView.Id);
 			}
 			
-			if (m_multiView != null)
+			if (MultiViewId != "")
 			{
-				nodeElement.SetAttribute("multiViewId", m_multiView.Id);
+				nodeElement.SetAttribute("multiViewId", MultiViewId);
 			}
 
 			if (m_selectedTabStyle != null)
@@ -827,6 +835,7 @@ namespace GUIEditor.GUI
 	class CModulationSourcesTabView : CControlGroup
 	{
 		private CMultiView        m_multiView = null;
+		private string            m_multiViewId = null;
 		private CStyle            m_selectedTabStyle = null;
 		private CStyle            m_tabStyle = null;
 		
@@ -853,6 +862,12 @@ namespace GUIEditor.GUI
 		{
 			get
 			{
+				// The id is kept and resolved when first needed, so a multi view that appears
+				// later in the XML is still found.
+				if (m_multiView == null && !string.IsNullOrEmpty(m_multiViewId) && m_dialog.Controls.ContainsKey(m_multiViewId))
+				{
+					m_multiView = m_dialog.Controls[m_multiViewId] as CMultiView;
+				}
 				if (m_multiView != null)
 				{
 					return m_multiView.Id;
@@ -865,6 +880,7 @@ namespace GUIEditor.GUI
 
 			set
 			{
+				m_multiViewId = value;
 				if (m_dialog.Controls.ContainsKey(value))
 				{
 					m_multiView = m_dialog.Controls[value] as CMultiView;
@@ -982,9 +998,9 @@ namespace GUIEditor.GUI
 		{
 			XmlElement nodeElement = base.Save(parentElement);
 			
-			if (m_multiView != null)
+			if (MultiViewId != "")
 			{
-				nodeElement.SetAttribute("multiViewId", m_multiView.Id);
+				nodeElement.SetAttribute("multiViewId", MultiViewId);
 			}
 
 			if (m_selectedTabStyle != null)
