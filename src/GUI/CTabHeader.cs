@@ -46,6 +46,13 @@ namespace GUIEditor.GUI
       // skin's matching style.
       tabHeaderClone.NormalStyle           = tabHeaderClone.Skin.GetStyle(m_normalStyle);
       tabHeaderClone.SelectedStyle         = tabHeaderClone.Skin.GetStyle(m_selectedStyle);
+      tabHeaderClone.MenuBackStyle         = tabHeaderClone.Skin.GetStyle(m_menuBackStyle);
+      tabHeaderClone.MenuItemStyle         = tabHeaderClone.Skin.GetStyle(m_menuItemStyle);
+      tabHeaderClone.MenuSelectedItemStyle = tabHeaderClone.Skin.GetStyle(m_menuSelectedItemStyle);
+      tabHeaderClone.HighlightColor        = tabHeaderClone.Skin.GetNamedColor(m_highlightColor);
+      tabHeaderClone.LayerIndex            = m_layerIndex;
+      tabHeaderClone.DragImage             = tabHeaderClone.Skin.GetImage(m_dragImage);
+      tabHeaderClone.ButtonImage           = tabHeaderClone.Skin.GetImage(m_btnImage);
       tabHeaderClone.ViewType              = m_viewType;
       
       if (m_multiViewControl != null)
