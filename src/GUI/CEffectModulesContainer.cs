@@ -1132,6 +1132,11 @@ namespace GUIEditor.GUI
 			m.EQNarrowTemplate = m.Layout.GetTemplate(m_eqNarrowTemplate);
 			m.EQMaximizedTemplate = m.Layout.GetTemplate(m_eqMaximizedTemplate);
 
+			m.EnsembleDefaultTemplate = m.Layout.GetTemplate(m_ensembleDefaultTemplate);
+			m.EnsembleNarrowTemplate = m.Layout.GetTemplate(m_ensembleNarrowTemplate);
+			m.EnsembleMaximizedTemplate = m.Layout.GetTemplate(m_ensembleMaximizedTemplate);
+			m.EmptyEffectTemplate = m.Layout.GetTemplate(m_emptyEffectTemplate);
+
 			m.PhaserDefaultTemplate = m.Layout.GetTemplate(m_phaserDefaultTemplate);
 			m.PhaserNarrowTemplate = m.Layout.GetTemplate(m_phaserNarrowTemplate);
 			m.PhaserMaximizedTemplate = m.Layout.GetTemplate(m_phaserMaximizedTemplate);
