@@ -458,6 +458,12 @@ namespace GUIEditor.GUI
 				g.FillEllipse(backBrush, m_envelopeSections[i].slopeRect);
 				g.DrawEllipse(selectedPen, m_envelopeSections[i].slopeRect);
 			}
+
+			backBrush.Dispose();
+			backBrush2.Dispose();
+			framePen.Dispose();
+			linePen.Dispose();
+			loopLinePen.Dispose();
 			
 			//Let the control do drawing that the container doesn't do for us.
 			base.DrawBorderAroundControl(parentLeft, parentTop, g);

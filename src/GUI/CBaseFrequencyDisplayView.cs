@@ -750,7 +750,17 @@ namespace GUIEditor.GUI
                             g.DrawRectangle(pointColor, pointRect);
                         }
                     }
+
+                    pointFillColor.Dispose();
+                    pointColor.Dispose();
+                    lineColor.Dispose();
+                    lineColor2.Dispose();
+                    gridColor.Dispose();
+                    axisColor.Dispose();
                 }
+
+                backBrush.Dispose();
+                framePen.Dispose();
             }
 
             // The control border is drawn even when the colours are missing.

@@ -156,6 +156,9 @@ namespace GUIEditor.GUI
                 // The gradient is drawn last and covers the whole rectangle. The back fill only
                 // shows where the gradient colours are transparent.
                 g.FillRectangle(b2, r);
+
+                b1.Dispose();
+                b2.Dispose();
             }
 
             DrawBorderAroundControl(parentLeft, parentTop, g);
@@ -203,6 +206,9 @@ namespace GUIEditor.GUI
                 g.FillRectangle(b1, r1);
                 g.FillRectangle(b2, r2);
             }
+
+            b1.Dispose();
+            b2.Dispose();
         }
 
         //===========================================================

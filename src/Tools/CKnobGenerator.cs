@@ -280,6 +280,7 @@ namespace GUIEditor.Tools
             // Reading TempBitmap regenerates the knob if dirty, then it is scaled down to the
             // final size.
             gr.DrawImage(this.TempBitmap, location.X, location.Y, size, size);
+            gr.Dispose();
 
             return tempBitmap;
         }
@@ -308,6 +309,8 @@ namespace GUIEditor.Tools
                 // Frames are stacked top to bottom, each one frame height below the previous.
                 location.Y += size;
             }
+
+            gr.Dispose();
 
             return tempBitmap;
         }
