@@ -117,11 +117,11 @@ namespace GUIEditor.GUI
         {
             return base.GetObjectiveCInitParameters() +
                 " LineColor:" + GetObjectiveCColorCode(this.m_lineColor) +
-                " LineColor2:" + GetObjectiveCColorCode(this.m_lineColor) +
+                " LineColor2:" + GetObjectiveCColorCode(this.m_lineColor2) +
                 " BackColor:" + GetObjectiveCColorCode(this.m_backColor) +
                 " FrameColor:" + GetObjectiveCColorCode(this.m_frameColor) +
                 " GridColor:" + GetObjectiveCColorCode(this.m_gridColor) +
-                " AxisColor:" + GetObjectiveCColorCode(this.m_frameColor) +
+                " AxisColor:" + GetObjectiveCColorCode(this.m_axisColor) +
                 " PointBackColor:" + GetObjectiveCColorCode(this.m_pointBackColor) +
                 " PointFrameColor:" + GetObjectiveCColorCode(this.m_pointFrameColor) +
                 " MaxResponseDb:" + m_maxResponseDb.ToString() +

@@ -99,11 +99,11 @@ namespace GUIEditor.GUI
             // ShowAxis is lower-cased.
             return base.GetObjectiveCInitParameters() +
                 " LineColor:" + GetObjectiveCColorCode(m_lineColor) +
-                " LineColor2:" + GetObjectiveCColorCode(m_lineColor) +
+                " LineColor2:" + GetObjectiveCColorCode(m_lineColor2) +
                 " BackColor:" + GetObjectiveCColorCode(m_backColor) +
                 " FrameColor:" + GetObjectiveCColorCode(m_frameColor) +
                 " GridColor:" + GetObjectiveCColorCode(m_gridColor) +
-                " AxisColor:" + GetObjectiveCColorCode(m_frameColor) + 
+                " AxisColor:" + GetObjectiveCColorCode(m_axisColor) + 
                 " PointBackColor:" + GetObjectiveCColorCode(m_pointBackColor) +
                 " PointFrameColor:" + GetObjectiveCColorCode(m_pointFrameColor) +
                 " MaxResponseDb:" + m_maxResponseDb +

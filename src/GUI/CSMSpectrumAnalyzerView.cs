@@ -91,11 +91,11 @@ namespace GUIEditor.GUI
             return
                 base.GetObjectiveCInitParameters() +
                 " LineColor:" + CView.GetObjectiveCColorCode(m_lineColor) +
-                " LineColor2:" + CView.GetObjectiveCColorCode(m_lineColor) +
+                " LineColor2:" + CView.GetObjectiveCColorCode(m_lineColor2) +
                 " BackColor:" + CView.GetObjectiveCColorCode(m_backColor) +
                 " FrameColor:" + CView.GetObjectiveCColorCode(m_frameColor) +
                 " GridColor:" + CView.GetObjectiveCColorCode(m_gridColor) +
-                " AxisColor:" + CView.GetObjectiveCColorCode(m_frameColor) +
+                " AxisColor:" + CView.GetObjectiveCColorCode(m_axisColor) +
                 " PointBackColor:" + CView.GetObjectiveCColorCode(m_pointBackColor) +
                 " PointFrameColor:" + CView.GetObjectiveCColorCode(m_pointFrameColor) +
                 " MaxResponseDb:" + m_maxResponseDb +
