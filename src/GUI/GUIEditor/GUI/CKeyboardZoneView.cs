@@ -407,45 +407,44 @@ namespace GUIEditor.GUI
 
 		#region Seializing
 		/// <summary>
-		/// Sizes are written as held in memory, after the scaling applied on load. Every color
-		/// field is dereferenced here, so each must be non-null; the two constructors taking a skin
-		/// ensure this through CreateDefaultColors.
+		/// Sizes are written as held in memory, after the scaling applied on load. A null color
+		/// field, as left when the skin lacks the named color, is not written.
 		/// </summary>
 		public override XmlElement Save( XmlElement parentElement)
 		{
 			XmlElement viewNode = base.Save(parentElement);
 
-			if (!m_backColor.Equals(Color.Empty))
+			if (m_backColor != null && !m_backColor.Equals(Color.Empty))
 				viewNode.SetAttribute("backColor", m_backColor.Name);
 
-			if (!m_frameColor.Equals(Color.Empty))
+			if (m_frameColor != null && !m_frameColor.Equals(Color.Empty))
 				viewNode.SetAttribute("frameColor", m_frameColor.Name);
 
-			if (!m_lineColor.Equals(Color.Empty))
+			if (m_lineColor != null && !m_lineColor.Equals(Color.Empty))
 				viewNode.SetAttribute("lineColor", m_lineColor.Name);
 
-			if (!m_lineColor2.Equals(Color.Empty))
+			if (m_lineColor2 != null && !m_lineColor2.Equals(Color.Empty))
 				viewNode.SetAttribute("lineColor2", m_lineColor2.Name);
 
-			if (!m_octaveSeparatorColor.Equals(Color.Empty))
+			if (m_octaveSeparatorColor != null && !m_octaveSeparatorColor.Equals(Color.Empty))
 				viewNode.SetAttribute("octaveSeparatorColor", m_octaveSeparatorColor.Name);
 
-			if (!m_pointBackColor.Equals(Color.Empty))
+			if (m_pointBackColor != null && !m_pointBackColor.Equals(Color.Empty))
 				viewNode.SetAttribute("pointBackColor", m_pointBackColor.Name);
 
-			if (!m_pointFrameColor.Equals(Color.Empty))
+			if (m_pointFrameColor != null && !m_pointFrameColor.Equals(Color.Empty))
 				viewNode.SetAttribute("pointFrameColor", m_pointFrameColor.Name);
 
-			if (!m_selectedPointBackColor.Equals(Color.Empty))
+			if (m_selectedPointBackColor != null && !m_selectedPointBackColor.Equals(Color.Empty))
 				viewNode.SetAttribute("selectedPointBackColor", m_selectedPointBackColor.Name);
 
-			if (!m_selectedPointFrameColor.Equals(Color.Empty))
+			if (m_selectedPointFrameColor != null && !m_selectedPointFrameColor.Equals(Color.Empty))
 				viewNode.SetAttribute("selectedPointFrameColor", m_selectedPointFrameColor.Name);
 
-			if (!m_pianoBlackColor.Equals(Color.Empty))
+			if (m_pianoBlackColor != null && !m_pianoBlackColor.Equals(Color.Empty))
 				viewNode.SetAttribute("pianoBlackColor", m_pianoBlackColor.Name);
 
-			if (!m_pianoWhiteColor.Equals(Color.Empty))
+			if (m_pianoWhiteColor != null && !m_pianoWhiteColor.Equals(Color.Empty))
 				viewNode.SetAttribute("pianoWhiteColor", m_pianoWhiteColor.Name);
 
 			if (m_textStyle != null)
@@ -540,6 +539,20 @@ namespace GUIEditor.GUI
 			Rectangle pianoRect = Rectangle.FromLTRB(pLeft + m_lineWidth, pTop + y3, pRight - m_lineWidth, pTop + y3 + yPianoHeight);
 
 
+			base.DrawBorderAroundControl( parentLeft, parentTop, g );
+
+			// With any of these colours missing, only the control border is drawn.
+			if (m_backColor == null ||
+				m_pointBackColor == null ||
+				m_pointFrameColor == null ||
+				m_selectedPointBackColor == null ||
+				m_selectedPointFrameColor == null ||
+				m_frameColor == null ||
+				m_lineColor == null ||
+				m_lineColor2 == null ||
+				m_octaveSeparatorColor == null)
+				return;
+
 			Brush backColor = new SolidBrush(m_backColor.Color);
 			Brush pointBackColor = new SolidBrush(m_pointBackColor.Color);
 			Pen pointFrameColor = new Pen(m_pointFrameColor.Color, 1.0F);
@@ -548,8 +561,6 @@ namespace GUIEditor.GUI
 			Pen frameColor = new Pen(m_frameColor.Color, (float)m_lineWidth);
 			Pen lineColor1 = new Pen(m_lineColor.Color, 2.0F);
 			Pen lineColor2 = new Pen(m_lineColor2.Color, 1.0F);
-
-			base.DrawBorderAroundControl( parentLeft, parentTop, g );
 
 			// Filled before framing so the frame stroke lies over the fill.
 			GUIHelpers.FillRoundedRectangle( g, outerRect, backColor, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius);
