@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.ComponentModel;
 
@@ -219,8 +220,8 @@ namespace GUIEditor.GUI
         }
 
         /// <summary>
-        /// All six attributes are required, and a missing one throws. Numbers are parsed with the
-        /// current culture, matching Save.
+        /// All six attributes are required, and a missing one throws. Opacity is parsed with the
+        /// invariant culture, matching Save.
         /// </summary>
         protected virtual void Load(XmlNode node)
         {
@@ -228,7 +229,7 @@ namespace GUIEditor.GUI
             m_left = Convert.ToInt32(node.Attributes["left"].Value);
             m_right = Convert.ToInt32(node.Attributes["right"].Value);
             m_bottom = Convert.ToInt32(node.Attributes["bottom"].Value);
-            m_opacity = Convert.ToSingle(node.Attributes["opacity"].Value);
+            m_opacity = Convert.ToSingle(node.Attributes["opacity"].Value, CultureInfo.InvariantCulture);
             m_frameIndex = Convert.ToInt32(node.Attributes["frameIndex"].Value);
         }
 
@@ -240,9 +241,9 @@ namespace GUIEditor.GUI
             element.SetAttribute("left", m_left.ToString());
             element.SetAttribute("right", m_right.ToString());
             element.SetAttribute("bottom", m_bottom.ToString());
-            // Opacity is written with the current culture's decimal separator, so a file reads
-            // back correctly under the same number format.
-            element.SetAttribute("opacity", m_opacity.ToString());
+            // Opacity is written with the invariant culture's decimal separator, so a file reads
+            // back correctly under any number format.
+            element.SetAttribute("opacity", m_opacity.ToString(CultureInfo.InvariantCulture));
             element.SetAttribute("frameIndex", m_frameIndex.ToString());
             return element;
         }

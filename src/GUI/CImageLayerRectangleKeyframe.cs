@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace GUIEditor.GUI
@@ -25,10 +26,10 @@ namespace GUIEditor.GUI
         {
             // These are read after the base has read the shape attributes and brush children. All
             // four radius attributes are required, and a missing one throws.
-            m_topLeftRadius = Convert.ToSingle(node.Attributes["topLeftRadius"].Value);
-            m_topRightRadius = Convert.ToSingle(node.Attributes["topRightRadius"].Value);
-            m_bottomLeftRadius = Convert.ToSingle(node.Attributes["bottomLeftRadius"].Value);
-            m_bottomRightRadius = Convert.ToSingle(node.Attributes["bottomRightRadius"].Value);
+            m_topLeftRadius = Convert.ToSingle(node.Attributes["topLeftRadius"].Value, CultureInfo.InvariantCulture);
+            m_topRightRadius = Convert.ToSingle(node.Attributes["topRightRadius"].Value, CultureInfo.InvariantCulture);
+            m_bottomLeftRadius = Convert.ToSingle(node.Attributes["bottomLeftRadius"].Value, CultureInfo.InvariantCulture);
+            m_bottomRightRadius = Convert.ToSingle(node.Attributes["bottomRightRadius"].Value, CultureInfo.InvariantCulture);
         }
 
         public CImageLayerRectangleKeyframe(CImageLayer parent, string nodeName, int frameIndex, CImageLayerShapeKeyframe source)
@@ -104,12 +105,12 @@ namespace GUIEditor.GUI
         public override XmlElement Save(XmlNode parentElement)
         {
             var element = base.Save(parentElement);
-            // Radii are written in the current culture's decimal format, matching Convert.ToSingle
+            // Radii are written in the invariant culture's decimal format, matching Convert.ToSingle
             // on load.
-            element.SetAttribute("topLeftRadius", m_topLeftRadius.ToString());
-            element.SetAttribute("topRightRadius", m_topRightRadius.ToString());
-            element.SetAttribute("bottomLeftRadius", m_bottomLeftRadius.ToString());
-            element.SetAttribute("bottomRightRadius", m_bottomRightRadius.ToString());
+            element.SetAttribute("topLeftRadius", m_topLeftRadius.ToString(CultureInfo.InvariantCulture));
+            element.SetAttribute("topRightRadius", m_topRightRadius.ToString(CultureInfo.InvariantCulture));
+            element.SetAttribute("bottomLeftRadius", m_bottomLeftRadius.ToString(CultureInfo.InvariantCulture));
+            element.SetAttribute("bottomRightRadius", m_bottomRightRadius.ToString(CultureInfo.InvariantCulture));
             return element;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace GUIEditor.GUI
@@ -61,7 +62,7 @@ namespace GUIEditor.GUI
             int childIndex = 0;
             m_drawStroked = Convert.ToBoolean(node.Attributes["drawStroked"].Value);
             m_drawFilled = Convert.ToBoolean(node.Attributes["drawFilled"].Value);
-            m_lineWidth = Convert.ToSingle(node.Attributes["lineWidth"].Value);
+            m_lineWidth = Convert.ToSingle(node.Attributes["lineWidth"].Value, CultureInfo.InvariantCulture);
             // Brushes are read from child elements by position, fill first and then stroke. Save
             // writes them in the same order, and the flags say which children exist.
             if (m_drawFilled)
@@ -179,7 +180,7 @@ namespace GUIEditor.GUI
             var element = base.Save(parentElement);
             element.SetAttribute("drawStroked", m_drawStroked.ToString());
             element.SetAttribute("drawFilled", m_drawFilled.ToString());
-            element.SetAttribute("lineWidth", m_lineWidth.ToString());
+            element.SetAttribute("lineWidth", m_lineWidth.ToString(CultureInfo.InvariantCulture));
 
             // Fill is written before stroke to match the order the XML constructor reads.
             if (m_drawFilled)
