@@ -269,11 +269,11 @@ namespace GUIEditor.GUI
         protected override CView CreateClone()
         {
             CInsertDropdown dropdown = base.CreateClone() as CInsertDropdown;
-            // Styles are looked up through the clone's skin. The image goes through the setter so
-            // the clone is also registered as a referencing view.
+            // Styles and the image are looked up through the clone's skin. The image goes through
+            // the setter so the clone is also registered as a referencing view.
             dropdown.OffStyle = dropdown.Skin.GetStyle(m_offStyle);
             dropdown.OnStyle = dropdown.Skin.GetStyle(m_onStyle);
-            dropdown.AddEffectImage = AddEffectImage;
+            dropdown.AddEffectImage = dropdown.Skin.GetImage(m_imageAdd);
             return dropdown;
         }
 
