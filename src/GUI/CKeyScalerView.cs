@@ -602,6 +602,10 @@ namespace GUIEditor.GUI
                     // The first group of two black keys uses semitones 1 and 3 through index j -
                     // 1.
                     int number = (i * 12) + flatAndSharpNumbers[j - 1];
+                    if (number > endNote)
+                    {
+                        break;
+                    }
                     // The shift by one halves the width and rounds down. With a width of 5, a key
                     // spans centre - 2 to centre + 3, so odd widths sit one pixel to the right.
                     Rectangle r = Rectangle.FromLTRB(left + pos + blackKeysOffsetPerOctave[j - 1] - (blackKeyWidth  >> 1), top, left + pos + blackKeysOffsetPerOctave[j - 1] - (blackKeyWidth >> 1) + blackKeyWidth, top + blackHeight);
@@ -626,6 +630,10 @@ namespace GUIEditor.GUI
                     // The second group of three black keys uses semitones 6, 8 and 10 through
                     // index j - 2.
                     int number = (i * 12) + flatAndSharpNumbers[j - 2];
+                    if (number > endNote)
+                    {
+                        break;
+                    }
                     Rectangle r = Rectangle.FromLTRB(left + pos + blackKeysOffsetPerOctave[j - 2] - (blackKeyWidth >> 1), top, left + pos + blackKeysOffsetPerOctave[j - 2] - (blackKeyWidth >> 1) + blackKeyWidth, top + blackHeight);
                     if (number == selectedNote)
                     {
