@@ -525,9 +525,9 @@ namespace GUIEditor.GUI
 			delta *= 1023.0;
 			slope *= 4.0;
 			
-			// Slope must stay below 1, because slope 1 gives index1 4 and index1+1 5, past the
+			// Slope 1 gives 4, which is clamped to 3 with slopeA 1, so index1+1 stays within the
 			// five shapes.
-			int index1 = Convert.ToInt32(Math.Truncate( slope ));
+			int index1 = Math.Min(Convert.ToInt32(Math.Truncate( slope )), m_envelopeSlopes.Count - 2);
 			double slopeA = slope - Convert.ToDouble( index1 );
 
 			double[] slopes0 = m_envelopeSlopes[index1];

@@ -162,8 +162,11 @@ namespace GUIEditor.GUI
 	                {
 	                    valueIndex = m_parameter.DefaultValue;
 	                }
-	                text = valueList.Values[valueIndex].Text;
-					shortText = valueList.Values[valueIndex].ShortText;
+					if (valueIndex >= 0)
+					{
+						text = valueList.Values[valueIndex].Text;
+						shortText = valueList.Values[valueIndex].ShortText;
+					}
 				}
 
 				CStyle.DrawStringUsingStyle(g, Rectangle.FromLTRB(parentLeft + m_left, parentTop + m_top, parentLeft + m_right, parentTop + m_bottom), text, shortText, m_offStyle);

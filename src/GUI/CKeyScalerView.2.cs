@@ -497,8 +497,8 @@ namespace GUIEditor.GUI
                         break;
                     }
                 }
-                // The first loop draws C# and D#, and the second draws F#, G# and A#. Only the
-                // first loop shows selectedNote.
+                // The first loop draws C# and D#, and the second draws F#, G# and A#. Both loops
+                // show selectedNote in gray.
                 for (int blackNote = 1; blackNote < 3; blackNote++)
                 {
                     int noteValue = octaveIndex * 12 + blackNoteNumber[blackNote - 1];
@@ -526,8 +526,15 @@ namespace GUIEditor.GUI
                             top,
                             left + octaveX + blackKeyPosition[blackNote - 2] - (blackKeyWidth >> 1) + blackKeyWidth,
                             top + blackHeight);
-                    g.FillRectangle(Brushes.Black, rect);
                     int noteValue = octaveIndex * 12 + blackNoteNumber[blackNote - 2];
+                    if (noteValue == selectedNote)
+                    {
+                        g.FillRectangle(Brushes.Gray, rect);
+                    }
+                    else
+                    {
+                        g.FillRectangle(Brushes.Black, rect);
+                    }
                     if (noteValue >= endNote)
                     {
                         maxNoteReached = true;

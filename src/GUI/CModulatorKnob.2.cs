@@ -215,11 +215,11 @@ namespace GUIEditor.GUI
 				Bitmap bm1 = m_modulator1Image.Image as Bitmap;
 				BitmapData bmData1 = bm1.LockBits(new Rectangle(0, 0,
 												   bw, bh),
-												ImageLockMode.ReadOnly, bm1.PixelFormat);
-				// The temporary bitmap is bw by bw, one frame, and is locked in the source's pixel
-				// format.
+												ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+				// The temporary bitmap is bw by bw, one frame. Both are locked as 32-bit ARGB,
+				// because the loop below walks whole uint pixels.
 				BitmapData bmData3 = m_tempBitmap1.LockBits(new Rectangle(0, 0, bw, bw),
-													ImageLockMode.WriteOnly, bm1.PixelFormat);
+													ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
 
 				for (int y = 0; y < bw; y++)
 				{

@@ -76,8 +76,8 @@ namespace GUIEditor.GUI
 
 		override public System.Xml.XmlElement Save( System.Xml.XmlElement parentElement )
 		{
-			// Save always writes style 512, whatever style the control had.
-			m_style = 512;
+			// Style bit 512 is set before every save; any other style bits are kept.
+			m_style |= 512;
 
 			System.Xml.XmlElement element = base.Save (parentElement);
 

@@ -174,14 +174,12 @@ namespace GUIEditor.GUI
 		public override void Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
 		{
 			base.Draw(parentLeft, parentTop, g, scaleFactor);
-			// strText starts empty, so the replacement yields an empty string and the preview text
-			// is always blank.
 			string strText = "";
 			if (m_dialog.IsTemplate)
 			{
 				CTemplate template = m_dialog as CTemplate;
 				if (template.RenderParameterGroup != null)
-					strText = strText.Replace("#Name#", template.RenderParameterGroupName);
+					strText = template.RenderParameterGroupName;
 			}
 
 			// Bounds and margin are multiplied by scaleFactor before drawing with that same
