@@ -55,6 +55,14 @@ namespace GUIEditor.Tests
             return document.DocumentElement;
         }
 
+        /// <summary>The attributes that the view saves, but for its place.</summary>
+        static string Settings(CView view)
+        {
+            XmlElement saved = view.Save(new XmlDocument().CreateElement("Views"));
+            string[] place = { "top", "left", "bottom", "right" };
+            return string.Join(" ", saved.Attributes.Cast<XmlAttribute>().Where(a => !place.Contains(a.Name)).Select(a => a.Name + "=" + a.Value));
+        }
+
         [Fact]
         public void EveryViewClassLoadsDrawsClonesAndSavesBack()
         {
@@ -71,14 +79,41 @@ namespace GUIEditor.Tests
                 Assert.Empty(classes.Except(views.Select(v => v.GetType().Name)).OrderBy(c => c));
 
                 Draw(skin);
+                // Slopes at their top value draw the last curve in full.
+                List<CParameter> slopes = CParameterMetadata.Instance.Parameters.Where(p => p.Name.EndsWith("Slope")).ToList();
+                slopes.ForEach(p => p.DefaultValue = 127);
+                try
+                {
+                    Draw(skin);
+                }
+                finally
+                {
+                    slopes.ForEach(p => p.DefaultValue = 64);
+                }
+
+                // Settings that a copy keeps.
+                views.OfType<CBankListbox>().Single().Columns = 2;
+                views.OfType<CBankListbox>().Single().SeparatorColor = skin.NamedColors[0];
+                views.OfType<CTreeView>().Single().FolderImage = skin.Images[0];
+                views.OfType<CArpeggiatorView>().Single().VelocityHeight = 12;
+                views.OfType<CModMatrixModulationType>().Single().ModulationIndex = 2;
+                CTabHeader header = views.OfType<CTabHeader>().Single();
+                header.MenuItemStyle = skin.Styles[0];
+                header.HighlightColor = skin.NamedColors[0];
+                header.LayerIndex = 1;
                 List<CView> copies = new List<CView>();
                 foreach (CView view in views)
                 {
                     CView copy = (CView)view.Clone();
                     Assert.IsType(view.GetType(), copy);
+                    if (view is CBankListbox || view is CTreeView || view is CArpeggiatorView || view is CModMatrixModulationType || view is CModMatrixParameter || view is CTabHeader || view is CSynthModulesMultiView)
+                        Assert.Equal(Settings(view), Settings(copy));
                     if (view.Parent == skin.Frame)
                         copies.Add(copy);
                 }
+
+                // A container without a scrollbar style saves.
+                views.OfType<CModulationSourcesContainer>().Single().ScrollbarStyle = null;
 
                 XmlElement saved = SaveAndRead(skin);
                 CSkin reloaded = new CSkin();
