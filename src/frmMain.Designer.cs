@@ -33,7 +33,7 @@ namespace GUIEditor
             this.toolStripLabel1 = new System.Windows.Forms.ToolStripLabel();
             this.ddSkins = new System.Windows.Forms.ToolStripComboBox();
             this.btnNewSkin = new System.Windows.Forms.ToolStripButton();
-            this.kin = new System.Windows.Forms.ToolStripButton();
+            this.btnCloneSkin = new System.Windows.Forms.ToolStripButton();
             this.btnSaveSkin = new System.Windows.Forms.ToolStripButton();
             this.btnDeleteSkin = new System.Windows.Forms.ToolStripButton();
             this.controlTreeButton = new System.Windows.Forms.ToolStripButton();
@@ -127,7 +127,7 @@ namespace GUIEditor
             this.toolStripLabel1,
             this.ddSkins,
             this.btnNewSkin,
-            this.kin,
+            this.btnCloneSkin,
             this.btnSaveSkin,
             this.btnDeleteSkin,
             this.controlTreeButton,
@@ -167,15 +167,15 @@ namespace GUIEditor
             this.btnNewSkin.ToolTipText = "New Skin";
             this.btnNewSkin.Click += new System.EventHandler(this.btnNewSkin_Click);
             // 
-            // kin
+            // btnCloneSkin
             // 
-            this.kin.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.kin.Image = global::GUIEditor.Properties.Resources.CopyHS;
-            this.kin.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.kin.Name = "kin";
-            this.kin.Size = new System.Drawing.Size(23, 22);
-            this.kin.Text = "Create a new skin by cloning the current";
-            this.kin.Click += new System.EventHandler(this.kin_Click);
+            this.btnCloneSkin.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.btnCloneSkin.Image = global::GUIEditor.Properties.Resources.CopyHS;
+            this.btnCloneSkin.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.btnCloneSkin.Name = "btnCloneSkin";
+            this.btnCloneSkin.Size = new System.Drawing.Size(23, 22);
+            this.btnCloneSkin.Text = "Create a new skin by cloning the current";
+            this.btnCloneSkin.Click += new System.EventHandler(this.btnCloneSkin_Click);
             // 
             // btnSaveSkin
             // 
@@ -928,7 +928,7 @@ namespace GUIEditor
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem18;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem19;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem20;
-        private System.Windows.Forms.ToolStripButton kin;
+        private System.Windows.Forms.ToolStripButton btnCloneSkin;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem21;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem23;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem22;

@@ -1179,7 +1179,7 @@ namespace GUIEditor
             AddControl("CMicrotuneView");
         }
 
-        private void kin_Click(object sender, EventArgs e)
+        private void btnCloneSkin_Click(object sender, EventArgs e)
         {
             // The copy becomes the current skin and is added the same way as a new one.
             m_currentSkin = m_currentSkin.Copy();

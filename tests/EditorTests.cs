@@ -352,7 +352,7 @@ namespace GUIEditor.Tests
             using (Editor e = new Editor())
             {
                 CSkin original = e.Skin;
-                e.Click("kin_Click");
+                e.Click("btnCloneSkin_Click");
                 Assert.NotSame(original, e.Skin);
                 Assert.Same(e.Skin, e.Get<ToolStripComboBox>("ddSkins").SelectedItem);
                 Assert.NotEqual(original.Path, e.Skin.Path);
