@@ -109,7 +109,7 @@ namespace GUIEditor.GUI
         {
             // Sets the style to 512 before the base class writes its attributes, so every saved
             // dropdown carries this style value whatever it held before.
-            m_style = 512;
+            m_style = (int)EnumStyles.kStyleList;
             XmlElement newElement = base.Save(parentElement);
             if (m_textStyle != null) newElement.SetAttribute("textStyle", m_textStyle.Name);
 

@@ -200,7 +200,7 @@ namespace GUIEditor.GUI
         public override XmlElement Save(XmlElement parentElement)
         {
             // The bit is set on the control itself before base.Save runs and stays set afterwards.
-            m_style |= 512;
+            m_style |= (int)EnumStyles.kStyleList;
 
             XmlElement element = base.Save(parentElement);
 

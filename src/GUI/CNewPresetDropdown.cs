@@ -87,7 +87,7 @@ namespace GUIEditor.GUI
       int bottom = top + (m_bottom - m_top);
       // When bit 0x0800 of m_style is set, only the background and border are drawn and the label
       // is skipped.
-      bool renderColumnDropdown = (m_style & 0x0800) > 0;
+      bool renderColumnDropdown = (m_style & (int)eControlStyle.kNoTextStyle) > 0;
 
       Rectangle rect = Rectangle.FromLTRB(left, top, right, bottom);
 

@@ -63,7 +63,7 @@ namespace GUIEditor.GUI
     {
       // m_style is overwritten with 0x0200 before the base save. This clears the 0x0800 bit that
       // Draw may have set, along with any other bits.
-      m_style = 0x0200;
+      m_style = (int)EnumStyles.kStyleList;
       XmlElement viewElement = base.Save(parentElement);
 
       if (m_textStyle != null)
@@ -90,7 +90,7 @@ namespace GUIEditor.GUI
     {
       // With bit 0x0800 set, the background is a vertical strip holding one frame per list value.
       // The frame row is index * height, so index 2 in a 20-pixel-high control starts at y = 40.
-      if ((m_style & 0x0800) > 0)
+      if ((m_style & (int)eControlStyle.kNoTextStyle) > 0)
       {
         int index = 0;
         CParameterValueList list = CParameterMetadata.Instance.GetParameterValueList(m_listName);
@@ -193,13 +193,13 @@ namespace GUIEditor.GUI
       // A multi-image background turns on bit 0x0800, which makes this method skip the text. The
       // bit stays set until Save overwrites m_style.
       if (m_backgroundImage != null && m_backgroundImage.NumberOfImages > 1)
-        m_style |= 0x0800;
+        m_style |= (int)eControlStyle.kNoTextStyle;
 
       // The offset is reset so the base draws the first frame.
       m_backOffset.Y = 0;
       base.Draw(parentLeft, parentTop, g, scaleFactor);
 
-      if ((m_style & 0x0800) == 0)
+      if ((m_style & (int)eControlStyle.kNoTextStyle) == 0)
       {
         // The preview always shows the list entry at index 3, so when a parameter is bound the
         // list needs at least four values.

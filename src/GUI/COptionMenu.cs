@@ -270,7 +270,7 @@ namespace GUIEditor.GUI
         {
             // m_style is overwritten with this fixed value before base.Save runs. Flags that Draw
             // ORs in are therefore not what the base sees.
-            m_style = 512;
+            m_style = (int)EnumStyles.kStyleList;
 
             XmlElement element = base.Save(parentElement);
 
