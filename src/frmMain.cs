@@ -202,7 +202,7 @@ namespace GUIEditor
             {
                 // Hit testing runs only while no button is held. The control found last is the one
                 // that MouseDown acts on.
-                m_currentControl = (CView)m_currentSkin.Frame.HitTest(e.X, e.Y);
+                m_currentControl = m_currentSkin.Frame.HitTest(e.X, e.Y);
 
                 // Sync the tooltip.
                 if (m_currentControl != null && m_currentSkin.Frame.ToolTipControl != null)
@@ -211,8 +211,7 @@ namespace GUIEditor
                     // views show their own tooltip text and title.
                     if (m_currentControl is CControl)
                     {
-                        CParameter p = ((CControl)m_currentControl).Parameter;
-                        m_currentSkin.Frame.ToolTipControl.CurrentParameter = p;
+                        m_currentSkin.Frame.ToolTipControl.CurrentParameter = ((CControl)m_currentControl).Parameter;
                     }
                     else
                     {
@@ -777,19 +776,19 @@ namespace GUIEditor
         {
             if (m_selectedControls.Count == 1 && m_selectedControls[0] is CViewContainer)
             {
-                frmPasteContainer obj = new frmPasteContainer();
-                DialogResult res = obj.ShowDialog();
+                frmPasteContainer pasteDialog = new frmPasteContainer();
+                DialogResult res = pasteDialog.ShowDialog();
                 if (res == DialogResult.OK)
                 {
                     // The dialog's replacement settings go into the shared CSkin.PasteProperties
                     // before any clone below is made.
-                    CSkin.PasteProperties.ControlNamesToBeReplaced = obj.oldContainerName;
-                    CSkin.PasteProperties.ControlNamesToReplace = obj.newContainerName;
-                    CSkin.PasteProperties.ViewIdsToBeReplaced = obj.oldMultiviewId;
-                    CSkin.PasteProperties.ViewIdsToReplace = obj.newMultiviewId;
-                    CSkin.PasteProperties.PastePosition = obj.controlPosition;
-                    CSkin.PasteProperties.ControlGroupToBeReplaced = obj.oldGroup;
-                    CSkin.PasteProperties.ControlGroupToReplace = obj.newGroup;
+                    CSkin.PasteProperties.ControlNamesToBeReplaced = pasteDialog.oldContainerName;
+                    CSkin.PasteProperties.ControlNamesToReplace = pasteDialog.newContainerName;
+                    CSkin.PasteProperties.ViewIdsToBeReplaced = pasteDialog.oldMultiviewId;
+                    CSkin.PasteProperties.ViewIdsToReplace = pasteDialog.newMultiviewId;
+                    CSkin.PasteProperties.PastePosition = pasteDialog.controlPosition;
+                    CSkin.PasteProperties.ControlGroupToBeReplaced = pasteDialog.oldGroup;
+                    CSkin.PasteProperties.ControlGroupToReplace = pasteDialog.newGroup;
                     CSkin.PasteProperties.DestinationSkin = this.m_currentSkin;
                       
 
@@ -799,8 +798,8 @@ namespace GUIEditor
                     {
                         if (m_clipboard.Count == 1 && m_clipboard[0] is CViewContainer)
                         {
-                            CMultiView mview = (CMultiView)(m_selectedControls[0] as CMultiView);
-                            CViewContainer viewContainer = (CViewContainer)(m_clipboard[0] as CViewContainer);
+                            CMultiView mview = m_selectedControls[0] as CMultiView;
+                            CViewContainer viewContainer = m_clipboard[0] as CViewContainer;
                             CViewContainer cloneViewContainer = viewContainer.Clone() as CViewContainer;
 
                             //the multiview is empty and hence let us make its dimensions as that of the container
@@ -826,8 +825,8 @@ namespace GUIEditor
                         // 110 with a gap of 5 gives dx = 105. "Right" then places the copy 5
                         // pixels to the right of the original.
                         Rectangle r = getSurroundingRect(this.m_clipboard);
-                        int dx = r.Width + obj.distance;
-                        int dy = r.Height + obj.distance;
+                        int dx = r.Width + pasteDialog.distance;
+                        int dy = r.Height + pasteDialog.distance;
 
                         for (int i = 0; i < m_clipboard.Count; i++)
                         {

@@ -240,8 +240,8 @@ namespace GUIEditor.GUI
                 g.DrawImage(m_backgroundImage.Image,
 							Rectangle.FromLTRB(parentLeft + m_left, parentTop + m_top,
 								parentLeft + m_right, parentTop + m_bottom),
-							(int)m_backOffset.X,
-							(int)m_backOffset.Y,
+							m_backOffset.X,
+							m_backOffset.Y,
 							m_right - m_left,
 							m_bottom - m_top, 
 							GraphicsUnit.Pixel);

@@ -20,9 +20,9 @@ namespace GUIEditor.PropertyEditors
             string[] files = System.IO.Directory.GetFiles(m_image.Skin.Path);
             for (int i = 0; i < files.Length; i++)
             {
-                string fneTemp = files[i].Substring(files[i].LastIndexOf(GUIEditor.GUI.CSkin.DIRECTORY_SEPARATOR) + 1);
+                string fileName = files[i].Substring(files[i].LastIndexOf(GUIEditor.GUI.CSkin.DIRECTORY_SEPARATOR) + 1);
                 // The extension test is case-sensitive, so files such as .BMP are not listed.
-                if (fneTemp.EndsWith(".bmp") || fneTemp.EndsWith(".png")) m_listbox.Items.Add(fneTemp);
+                if (fileName.EndsWith(".bmp") || fileName.EndsWith(".png")) m_listbox.Items.Add(fileName);
             }
             return m_listbox;
         }

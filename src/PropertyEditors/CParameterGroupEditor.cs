@@ -22,9 +22,9 @@ namespace GUIEditor.PropertyEditors
             m_listbox = new ListBox();
             m_listbox.DoubleClick += new EventHandler(m_listbox_DoubleClicked);
             m_listbox.Visible = true;
-            foreach (GUIEditor.ParameterMetadata.CParameterGroup parameterType in CParameterMetadata.Instance.ParameterGroups)
+            foreach (GUIEditor.ParameterMetadata.CParameterGroup parameterGroup in CParameterMetadata.Instance.ParameterGroups)
             {
-                m_listbox.Items.Add(parameterType);
+                m_listbox.Items.Add(parameterGroup);
             }
             return m_listbox;
         }

@@ -16,8 +16,7 @@ namespace GUIEditor.PropertyEditors
             }
 
             // A value that is not a CStyle reaches the form as null.
-            CStyle curStyle = CurrentValue as CStyle;
-            myControl.SelectedStyle = curStyle;
+            myControl.SelectedStyle = CurrentValue as CStyle;
 
             return myControl;
         }

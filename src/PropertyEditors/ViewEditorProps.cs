@@ -29,7 +29,7 @@ namespace GUIEditor.PropertyEditors
 		private PropertyGrid propertyGrid1;
 		private Button btnCancel;
 		private Button btnOK;
-		private ListBox lstStyles;
+		private ListBox lstFonts;
 
 		public CNamedFontEditorForm()
 		{
@@ -69,7 +69,7 @@ namespace GUIEditor.PropertyEditors
 			List<CNamedFont> fonts = m_skin.NamedFonts;
 			foreach (CNamedFont nf in fonts)
 			{
-				lstStyles.Items.Add(nf);
+				lstFonts.Items.Add(nf);
 			}
 		}
 
@@ -79,11 +79,11 @@ namespace GUIEditor.PropertyEditors
 		/// </summary>
 		protected void FindSelectedFont()
 		{
-			for (int i = 0; i < lstStyles.Items.Count; i++)
+			for (int i = 0; i < lstFonts.Items.Count; i++)
 			{
-				if (((CNamedFont)lstStyles.Items[i]).Equals(m_selectedFont))
+				if (((CNamedFont)lstFonts.Items[i]).Equals(m_selectedFont))
 				{
-					lstStyles.SelectedIndex = i;
+					lstFonts.SelectedIndex = i;
 					return;
 				}
 			}
@@ -93,9 +93,9 @@ namespace GUIEditor.PropertyEditors
 
 		#region event handlers
 
-		private void lstStyles_SelectedIndexChanged(object sender, EventArgs e)
+		private void lstFonts_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			m_selectedFont = lstStyles.Items[lstStyles.SelectedIndex] as CNamedFont;
+			m_selectedFont = lstFonts.Items[lstFonts.SelectedIndex] as CNamedFont;
 			propertyGrid1.SelectedObject = m_selectedFont;
 			propertyGrid1.Refresh();
 			// The preview group box is repainted so it draws the newly selected font.
@@ -155,7 +155,7 @@ namespace GUIEditor.PropertyEditors
 			this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.btnOK = new System.Windows.Forms.Button();
-			this.lstStyles = new System.Windows.Forms.ListBox();
+			this.lstFonts = new System.Windows.Forms.ListBox();
 			this.btnPaste = new System.Windows.Forms.Button();
 			this.btnCopy = new System.Windows.Forms.Button();
 			this.btnRemove = new System.Windows.Forms.Button();
@@ -221,14 +221,14 @@ namespace GUIEditor.PropertyEditors
 			this.btnOK.UseVisualStyleBackColor = true;
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			// 
-			// lstStyles
+			// lstFonts
 			// 
-			this.lstStyles.FormattingEnabled = true;
-			this.lstStyles.Location = new System.Drawing.Point(12, 12);
-			this.lstStyles.Name = "lstStyles";
-			this.lstStyles.Size = new System.Drawing.Size(243, 264);
-			this.lstStyles.TabIndex = 24;
-			this.lstStyles.SelectedIndexChanged += new System.EventHandler(this.lstStyles_SelectedIndexChanged);
+			this.lstFonts.FormattingEnabled = true;
+			this.lstFonts.Location = new System.Drawing.Point(12, 12);
+			this.lstFonts.Name = "lstFonts";
+			this.lstFonts.Size = new System.Drawing.Size(243, 264);
+			this.lstFonts.TabIndex = 24;
+			this.lstFonts.SelectedIndexChanged += new System.EventHandler(this.lstFonts_SelectedIndexChanged);
 			// 
 			// btnPaste
 			// 
@@ -286,7 +286,7 @@ namespace GUIEditor.PropertyEditors
 			this.Controls.Add(this.propertyGrid1);
 			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnOK);
-			this.Controls.Add(this.lstStyles);
+			this.Controls.Add(this.lstFonts);
 			this.Name = "CNamedFontEditorForm";
 			this.Text = "Skin Fonts";
 			this.contextMenuStrip1.ResumeLayout(false);
@@ -489,10 +489,9 @@ namespace GUIEditor.PropertyEditors
 				}
 			}
 
-			CTemplate myTemplate = CurrentValue as CTemplate;
 			// If the current template is null or not listed, nothing is selected and the old value
 			// is kept unless the user picks one.
-			m_listbox.SelectedItem = myTemplate;
+			m_listbox.SelectedItem = CurrentValue as CTemplate;
 
 			return m_listbox;
 		}

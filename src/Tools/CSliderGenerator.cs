@@ -380,7 +380,7 @@ namespace GUIEditor.Tools
             // Taken from the oversampled sizes; this matches m_Horizontal because both compare
             // height with width.
             bool horizontal = os < ow;
-            Rectangle typeRect = Rectangle.FromLTRB(0, 0, ow, os);
+            Rectangle frameRect = Rectangle.FromLTRB(0, 0, ow, os);
             Rectangle barRect = Rectangle.FromLTRB(of , of, ow - of, os - of );
             Rectangle foreRect = Rectangle.Empty;
             Rectangle handleRect = Rectangle.Empty;
@@ -418,14 +418,14 @@ namespace GUIEditor.Tools
                 // Only the indicator moves by the handle margin. The handle keeps its own
                 // coordinates from the top-left corner.
                 barRect.Offset(h_left, h_top);
-                typeRect.Offset(h_left, h_top);
+                frameRect.Offset(h_left, h_top);
                 foreRect.Offset(h_left, h_top);
             }
 
             // Black becomes transparent below, so any part drawn in pure black turns transparent
             // too, including the default frame colours.
             graphics.Clear(Color.Black);
-            GUIEditor.GUI.CView.DrawRoundRectangle(graphics, typeRect, frameBrush, ox);
+            GUIEditor.GUI.CView.DrawRoundRectangle(graphics, frameRect, frameBrush, ox);
             GUIEditor.GUI.CView.DrawRoundRectangle(graphics, barRect, brush, ox - of);
 
             // At zero no fill is drawn, so an empty bar shows no sliver.
@@ -479,8 +479,6 @@ namespace GUIEditor.Tools
         /// </summary>
         public Bitmap GenerateSequence(bool downSample)
         {
-            int m_tempImagesPerRow = downSample ? 1: this.m_oversampleFactor;
-
             // the destination image
             Bitmap newBitmap = new Bitmap(m_bitmapWidth , m_bitmapHeight * (m_maxValue + 1), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
@@ -494,9 +492,9 @@ namespace GUIEditor.Tools
                 // temporary bitmap.
                 CurrentValue = i;
 
-                renderGraphics.DrawImage(TempBitmap, offset.X , offset.Y, (int)m_bitmapWidth  , (int)m_bitmapHeight );
+                renderGraphics.DrawImage(TempBitmap, offset.X , offset.Y, m_bitmapWidth, m_bitmapHeight);
 
-                offset.Y += (int)m_bitmapHeight;
+                offset.Y += m_bitmapHeight;
             }
             return newBitmap;
         }

@@ -190,8 +190,7 @@ namespace GUIEditor.WaveData
 			CreateWaveformPulse( buffer, attackTimePercentage, attackTimePercentage, attackCurve, decayTimePercentage, decayCurve );
 			for( int i = 0; i<buffer.Length; i++)
 			{
-				float value = 2.0f * ( buffer[i] - 0.5f);
-				buffer[i] = value;
+				buffer[i] = 2.0f * ( buffer[i] - 0.5f);
 			}
 		}
 
@@ -421,7 +420,7 @@ namespace GUIEditor.WaveData
 			for(int i=0; i<samplesAsString.Length; i++)
 			{
 				int samValue = Convert.ToInt32(samplesAsString[i]);
-				samples[i] = Convert.ToSingle(Convert.ToSingle(samValue) * int2FloatConverter);
+				samples[i] = Convert.ToSingle(samValue) * int2FloatConverter;
 			}
 		}
 
