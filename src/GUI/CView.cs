@@ -255,12 +255,12 @@ namespace GUIEditor.GUI
           value = 0;
         if (value == m_margin)
           return;
-        int num = value - m_margin;
+        int change = value - m_margin;
         m_margin = value;
-        m_left = m_left - num;
-        m_right = m_right + num;
-        m_top = m_top - num;
-        m_bottom = m_bottom + num;
+        m_left = m_left - change;
+        m_right = m_right + change;
+        m_top = m_top - change;
+        m_bottom = m_bottom + change;
       }
     }
 
@@ -410,7 +410,7 @@ namespace GUIEditor.GUI
     public virtual CParameterGroup FindParameterGroup()
     {
       if (m_parent == null)
-        return (CParameterGroup) null;
+        return null;
       return m_parent.FindParameterGroup();
     }
 
@@ -459,10 +459,10 @@ namespace GUIEditor.GUI
       // includes the root.
       get
       {
-        int num = m_left;
+        int offset = m_left;
         for (CView parent = m_parent; parent != null && parent.Parent != null; parent = parent.Parent)
-          num += parent.Left;
-        return num;
+          offset += parent.Left;
+        return offset;
       }
     }
 
@@ -471,10 +471,10 @@ namespace GUIEditor.GUI
     {
       get
       {
-        int num = m_top;
+        int offset = m_top;
         for (CView parent = m_parent; parent != null && parent.Parent != null; parent = parent.Parent)
-          num += parent.Top;
-        return num;
+          offset += parent.Top;
+        return offset;
       }
     }
 
@@ -605,15 +605,15 @@ namespace GUIEditor.GUI
       {
         if (m_backgroundImage != null)
           m_backgroundImage.RemoveReferencingView(this, "BackgroundImage");
-        int num1 = 0;
-        int num2 = 0;
+        int shiftX = 0;
+        int shiftY = 0;
         // Computed before the field is replaced because it needs the old image. The half
         // difference keeps the new image centred on the old one. Example: old width 100, new width
         // 120 shifts left by 10.
         if (value != null && m_backgroundImage != null && CSkin.CenterImageWhenChanged)
         {
-          num1 = (value.Image.Width - m_backgroundImage.Image.Width) / 2;
-          num2 = (value.SingleImageHeight - m_backgroundImage.SingleImageHeight) / 2;
+          shiftX = (value.Image.Width - m_backgroundImage.Image.Width) / 2;
+          shiftY = (value.SingleImageHeight - m_backgroundImage.SingleImageHeight) / 2;
         }
         m_backgroundImage = value;
         if (m_backgroundImage == null)
@@ -623,8 +623,8 @@ namespace GUIEditor.GUI
         // ControlSizeSameAsImage is set. Otherwise the centring offsets are discarded.
         if (!CSkin.ControlSizeSameAsImage)
           return;
-        m_left -= num1;
-        m_top -= num2;
+        m_left -= shiftX;
+        m_top -= shiftY;
         m_right = m_left + value.Image.Width;
         m_bottom = m_top + value.SingleImageHeight;
       }
@@ -745,14 +745,14 @@ namespace GUIEditor.GUI
     {
       if (node.Attributes[attribute] != null)
         return m_skin.GetStyle(node.Attributes[attribute].Value, false);
-      return (CStyle) null;
+      return null;
     }
 
     protected CNamedFont LoadFont(XmlNode node, string attribute, CSkin skin)
     {
       if (node.Attributes[attribute] != null)
         return m_skin.GetNamedFont(node.Attributes[attribute].Value);
-      return (CNamedFont) null;
+      return null;
     }
 
     protected CImage LoadImage(XmlNode node, string attribute, CSkin skin, string skinImage)
@@ -766,14 +766,14 @@ namespace GUIEditor.GUI
     {
       if (node.Attributes[attribute] != null)
         return m_skin.GetImage(node.Attributes[attribute].Value);
-      return (CImage) null;
+      return null;
     }
 
     protected CNamedColor LoadColor(XmlNode node, string attribute)
     {
       if (node.Attributes[attribute] != null)
         return m_skin.GetNamedColor(node.Attributes[attribute].Value);
-      return (CNamedColor) null;
+      return null;
     }
 
     protected CMacroVariable LoadMacroVariable(
@@ -798,7 +798,7 @@ namespace GUIEditor.GUI
     {
       if (node.Attributes[attribute] != null)
         return m_layout.GetTemplate(node.Attributes[attribute].Value);
-      return (CTemplate) null;
+      return null;
     }
 
     protected void SaveTemplate(XmlElement node, string attribute, CTemplate template)
@@ -815,11 +815,11 @@ namespace GUIEditor.GUI
       node.SetAttribute(attribute, color.Name);
     }
 
-    protected void SaveMacroVariable(XmlElement node, string attribute, CMacroVariable color)
+    protected void SaveMacroVariable(XmlElement node, string attribute, CMacroVariable variable)
     {
-      if (color == null)
+      if (variable == null)
         return;
-      node.SetAttribute(attribute, color.Name);
+      node.SetAttribute(attribute, variable.Name);
     }
 
     protected void SaveImage(XmlElement node, string attribute, CImage image)
@@ -898,26 +898,22 @@ namespace GUIEditor.GUI
         m_style = CView.ParseStyle(node.Attributes["style"].Value);
       m_renderToImage = false;
       if (node.Attributes["renderBackground"] != null)
-      {
-        string s = node.Attributes["renderBackground"].Value;
-        m_renderToImage = bool.Parse(s);
-      }
+        m_renderToImage = bool.Parse(node.Attributes["renderBackground"].Value);
       m_renderedImageName = "";
       if (node.Attributes["renderedImageName"] != null)
       {
-        string str = node.Attributes["renderedImageName"].Value;
+        string savedName = node.Attributes["renderedImageName"].Value;
         string[] separator = new string[1] { "_" };
         // Save writes this attribute as "Rendered_<name>_<width>_<height>", so element 1 is the
         // name. Example: "Rendered_button_80_30" gives "button". A name that itself contains '_'
         // keeps only its first part.
-        string[] strArray = str.Split(separator, StringSplitOptions.None);
-        if (strArray.Length > 1)
-          m_renderedImageName = strArray[1];
+        string[] parts = savedName.Split(separator, StringSplitOptions.None);
+        if (parts.Length > 1)
+          m_renderedImageName = parts[1];
         // Here the full saved name, prefix and size included, is used as the image id.
         if (m_skin.ConvertRenderedImagesToBackgroundWhenLoading)
         {
-          CImage image = m_skin.GetImage(str);
-          BackgroundImage = image;
+          BackgroundImage = m_skin.GetImage(savedName);
         }
       }
       if (!m_skin.ConvertRenderedImagesToBackgroundWhenLoading)
@@ -944,12 +940,12 @@ namespace GUIEditor.GUI
 
     protected float GetWidthScaled(int parentWidth)
     {
-      return (float) (m_right - m_left) / (float) parentWidth;
+      return (float) (m_right - m_left) / parentWidth;
     }
 
     protected float GetHeightScaled(int parentHeight)
     {
-      return (float) (m_bottom - m_top) / (float) parentHeight;
+      return (float) (m_bottom - m_top) / parentHeight;
     }
 
     /// <summary>
@@ -965,97 +961,79 @@ namespace GUIEditor.GUI
       int rightDiff,
       int bottomDiff)
     {
-      int num1 = rightDiff - leftDiff;
-      int num2 = bottomDiff - topDiff;
+      int widthChange = rightDiff - leftDiff;
+      int heightChange = bottomDiff - topDiff;
       int width = m_parent.Width;
       int height = m_parent.Height;
-      int parentWidth = width - num1;
-      int parentHeight = height - num2;
+      int oldParentWidth = width - widthChange;
+      int oldParentHeight = height - heightChange;
       // These fractions are taken before the anchor step moves any edge, so scaling starts from
       // the pre-resize layout. Example: old parent width 200, left 50, right 90 gives centre 0.35
       // and width 0.2.
-      float centerXscaled = GetCenterXScaled(parentWidth);
-      float centerYscaled = GetCenterYScaled(parentHeight);
-      float widthScaled = GetWidthScaled(parentWidth);
-      float num3 = GetHeightScaled(parentHeight);
+      float centerXscaled = GetCenterXScaled(oldParentWidth);
+      float centerYscaled = GetCenterYScaled(oldParentHeight);
+      float widthScaled = GetWidthScaled(oldParentWidth);
+      float heightScaled = GetHeightScaled(oldParentHeight);
       ViewAnchorEnum anchor = m_anchor;
-      int num4 = width != parentWidth ? 1 : 0;
-      int num5 = height != parentHeight ? 1 : 0;
-      int num6 = ((int) anchor & CView.kAnchorLeftMask) > 0 ? 1 : 0;
-      int num7 = ((int) anchor & CView.kAnchorRightMask) > 0 ? 1 : 0;
-      int num8 = ((int) anchor & CView.kAnchorTopMask) > 0 ? 1 : 0;
-      int num9 = ((int) anchor & CView.kAnchorBottomMask) > 0 ? 1 : 0;
-      if (num6 != 0)
+      int parentWidthChanged = width != oldParentWidth ? 1 : 0;
+      int parentHeightChanged = height != oldParentHeight ? 1 : 0;
+      int anchoredLeft = ((int) anchor & CView.kAnchorLeftMask) > 0 ? 1 : 0;
+      int anchoredRight = ((int) anchor & CView.kAnchorRightMask) > 0 ? 1 : 0;
+      int anchoredTop = ((int) anchor & CView.kAnchorTopMask) > 0 ? 1 : 0;
+      int anchoredBottom = ((int) anchor & CView.kAnchorBottomMask) > 0 ? 1 : 0;
+      if (anchoredLeft != 0)
       {
-        int num10 = m_left + leftDiff;
-        m_left = num10;
-        if (num7 == 0)
-        {
-          int num11 = m_right + leftDiff;
-          m_right = num11;
-        }
+        m_left += leftDiff;
+        if (anchoredRight == 0)
+          m_right += leftDiff;
       }
-      if (num7 != 0)
+      if (anchoredRight != 0)
       {
-        int num10 = m_right + rightDiff;
-        m_right = num10;
-        if (num6 == 0)
-        {
-          int num11 = m_left + rightDiff;
-          m_left = num11;
-        }
+        m_right += rightDiff;
+        if (anchoredLeft == 0)
+          m_left += rightDiff;
       }
-      if (num8 != 0)
+      if (anchoredTop != 0)
       {
-        int num10 = m_top + topDiff;
-        m_top = num10;
-        if (num9 == 0)
-        {
-          int num11 = m_bottom + topDiff;
-          m_bottom = num11;
-        }
+        m_top += topDiff;
+        if (anchoredBottom == 0)
+          m_bottom += topDiff;
       }
-      if (num9 != 0)
+      if (anchoredBottom != 0)
       {
-        int num10 = m_bottom + bottomDiff;
-        m_bottom = num10;
-        if (num8 == 0)
-        {
-          int num11 = m_top + bottomDiff;
-          m_top = num11;
-        }
+        m_bottom += bottomDiff;
+        if (anchoredTop == 0)
+          m_top += bottomDiff;
       }
       // ScaleCenter keeps the pixel size and the relative centre. With the example and a new width
       // of 300: size 40, left = 300 * 0.35 - 20 = 85, right 125.
-      if (m_horizontalScaling == ViewScaling.ScaleCenter & num4 != 0)
+      if (m_horizontalScaling == ViewScaling.ScaleCenter & parentWidthChanged != 0)
       {
-        int num10 = m_right - m_left;
-        float num11 = Convert.ToSingle(width) * centerXscaled - (float) num10 / 2f;
-        m_left = (int) num11;
-        int num12 = m_left + num10;
-        m_right = num12;
+        int viewWidth = m_right - m_left;
+        float centeredLeft = Convert.ToSingle(width) * centerXscaled - viewWidth / 2f;
+        m_left = (int) centeredLeft;
+        m_right = m_left + viewWidth;
       }
-      else if (m_horizontalScaling == ViewScaling.ScaleSize & num4 != 0)
+      else if (m_horizontalScaling == ViewScaling.ScaleSize & parentWidthChanged != 0)
       {
-        float num10 = Convert.ToSingle(width) * widthScaled;
-        float num11 = Convert.ToSingle(width) * centerXscaled - num10 / 2f;
-        m_left = (int) num11;
-        m_right = (int) (num11 + num10);
+        float newWidth = Convert.ToSingle(width) * widthScaled;
+        float newLeft = Convert.ToSingle(width) * centerXscaled - newWidth / 2f;
+        m_left = (int) newLeft;
+        m_right = (int) (newLeft + newWidth);
       }
-      if (m_verticalScaling == ViewScaling.ScaleCenter & num5 != 0)
+      if (m_verticalScaling == ViewScaling.ScaleCenter & parentHeightChanged != 0)
       {
-        int num10 = m_bottom - m_top;
-        float num11 = Convert.ToSingle(height) * centerYscaled - (float) num10 / 2f;
-        m_top = (int) num11;
-        int num12 = m_top + num10;
-        m_bottom = num12;
+        int viewHeight = m_bottom - m_top;
+        float centeredTop = Convert.ToSingle(height) * centerYscaled - viewHeight / 2f;
+        m_top = (int) centeredTop;
+        m_bottom = m_top + viewHeight;
       }
-      if (m_verticalScaling != ViewScaling.ScaleSize || num5 == 0)
+      if (m_verticalScaling != ViewScaling.ScaleSize || parentHeightChanged == 0)
         return;
-      float num13 = Convert.ToSingle(height) * num3;
-      float num14 = Convert.ToSingle(height) * centerYscaled - num13 / 2f;
-      m_top = (int) num14;
-      m_bottom = (int) (num14 + num13);
+      float newHeight = Convert.ToSingle(height) * heightScaled;
+      float newTop = Convert.ToSingle(height) * centerYscaled - newHeight / 2f;
+      m_top = (int) newTop;
+      m_bottom = (int) (newTop + newHeight);
     }
 
     public virtual void ConvertRenderedImageToStatic()
@@ -1074,7 +1052,7 @@ namespace GUIEditor.GUI
 
     public virtual string[] GetObjectiveCTagsArray()
     {
-      return (string[]) null;
+      return null;
     }
 
     public virtual string GetObjectiveCTagsArrayVariableName()
@@ -1097,19 +1075,19 @@ namespace GUIEditor.GUI
     /// <summary>
     /// Example: ["a","b"] gives @[@"a",@"b"], and an empty list gives @[].
     /// </summary>
-    protected static string GetObjectiveCStringArray(List<string> text)
+    protected static string GetObjectiveCStringArray(List<string> texts)
     {
-      string str = "@[";
-      int num = 0;
-      foreach (string text1 in text)
+      string result = "@[";
+      int count = 0;
+      foreach (string text in texts)
       {
-        if (num > 0)
-          str += ",";
-        string str1 = str + "@\"" + text1 + "\"";
-        num++;
-        str = str1;
+        if (count > 0)
+          result += ",";
+        string str1 = result + "@\"" + text + "\"";
+        count++;
+        result = str1;
       }
-      return str + "]";
+      return result + "]";
     }
 
     protected static string GetObjectiveCColorCode(CNamedColor color)
@@ -1176,43 +1154,43 @@ namespace GUIEditor.GUI
     public virtual void ApplyStyleConstraints(CStyle style)
     {
       int left = m_left + m_margin;
-      int num1 = m_right - m_margin;
-      int num2 = num1 - left;
+      int right = m_right - m_margin;
+      int width = right - left;
       int top = m_top + m_margin;
-      int num3 = m_bottom - m_margin;
-      int heightDiff = num3 - top;
+      int bottom = m_bottom - m_margin;
+      int height = bottom - top;
       int currentMargin = style.MinimumMargin > 0 && m_margin < style.MinimumMargin ? style.MinimumMargin : m_margin;
-      bool flag1 = false;
-      bool flag2 = false;
-      if (style.MinimumWidth > 0 && num2 < style.MinimumWidth)
+      bool widthAdjusted = false;
+      bool heightAdjusted = false;
+      if (style.MinimumWidth > 0 && width < style.MinimumWidth)
       {
-        int num4 = (style.MinimumWidth - num2) / 2;
-        left = left - num4 - currentMargin;
-        num1 = left + style.MinimumWidth + 2 * currentMargin;
-        flag1 = true;
+        int halfShortfall = (style.MinimumWidth - width) / 2;
+        left = left - halfShortfall - currentMargin;
+        right = left + style.MinimumWidth + 2 * currentMargin;
+        widthAdjusted = true;
       }
-      if (style.MinimumHeight > 0 && heightDiff < style.MinimumHeight)
+      if (style.MinimumHeight > 0 && height < style.MinimumHeight)
       {
-        int num4 = (style.MinimumHeight - heightDiff) / 2;
-        top = top - num4 - currentMargin;
-        num3 = top + style.MinimumHeight + 2 * currentMargin;
-        flag2 = true;
+        int halfShortfall = (style.MinimumHeight - height) / 2;
+        top = top - halfShortfall - currentMargin;
+        bottom = top + style.MinimumHeight + 2 * currentMargin;
+        heightAdjusted = true;
       }
       // Axes that were not widened still need the possibly larger margin applied outside.
-      if (!flag1)
+      if (!widthAdjusted)
       {
         left -= currentMargin;
-        num1 += currentMargin;
+        right += currentMargin;
       }
-      if (!flag2)
+      if (!heightAdjusted)
       {
         top -= currentMargin;
-        num3 += currentMargin;
+        bottom += currentMargin;
       }
       m_left = left;
-      m_right = num1;
+      m_right = right;
       m_top = top;
-      m_bottom = num3;
+      m_bottom = bottom;
       m_margin = currentMargin;
     }
 
@@ -1263,7 +1241,7 @@ namespace GUIEditor.GUI
     public virtual XmlElement Save(XmlElement parentElement)
     {
       XmlElement element = parentElement.OwnerDocument.CreateElement(m_nodeName);
-      parentElement.AppendChild((XmlNode) element);
+      parentElement.AppendChild(element);
       element.SetAttribute("top", m_top.ToString());
       element.SetAttribute("left", m_left.ToString());
       element.SetAttribute("bottom", m_bottom.ToString());
@@ -1308,7 +1286,7 @@ namespace GUIEditor.GUI
           // width or height makes the Bitmap constructor throw ArgumentException.
           using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Width, Height * renderedImages, PixelFormat.Format32bppPArgb))
           {
-            using (Graphics graphics = Graphics.FromImage((Image) bitmap))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
             {
               graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
               graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1321,7 +1299,7 @@ namespace GUIEditor.GUI
               graphics.CompositingQuality = CompositingQuality.HighQuality;
               RenderImageFile(graphics, 1);
               using (FileStream stream = new FileStream(path1, FileMode.Create))
-                bitmap.Save((Stream) stream, ImageFormat.Png);
+                bitmap.Save(stream, ImageFormat.Png);
             }
           }
         }
@@ -1330,7 +1308,7 @@ namespace GUIEditor.GUI
         {
           using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Width * 2, Height * 2 * renderedImages, PixelFormat.Format32bppPArgb))
           {
-            using (Graphics graphics = Graphics.FromImage((Image) bitmap))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
             {
               graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
               graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1341,7 +1319,7 @@ namespace GUIEditor.GUI
               graphics.CompositingQuality = CompositingQuality.HighQuality;
               RenderImageFile(graphics, 2);
               using (FileStream stream = new FileStream(path2, FileMode.Create))
-                bitmap.Save((Stream) stream, ImageFormat.Png);
+                bitmap.Save(stream, ImageFormat.Png);
             }
           }
         }
@@ -1401,7 +1379,7 @@ namespace GUIEditor.GUI
         return this;
       }
       m_resizeDirection = ResizeDirectionEnum.ResizeNone;
-      return (CView) null;
+      return null;
     }
 
     public virtual void DrawBackground(
@@ -1412,31 +1390,30 @@ namespace GUIEditor.GUI
     {
       if (m_backgroundImage == null)
         return;
-      int nXSrc1 = parentLeft + m_left;
+      int destLeft = parentLeft + m_left;
       int nWidth = m_right - m_left;
-      int num1 = nWidth;
-      int nYSrc1 = parentTop + m_top;
-      int num2 = m_bottom - m_top;
+      int destTop = parentTop + m_top;
+      int nHeight = m_bottom - m_top;
       int x = m_backOffset.X;
       int y = m_backOffset.Y;
       // The previously selected object is kept so it can be selected back into the DC afterwards.
-      IntPtr num3 = CWin32Helpers.SelectObject(hCompatibleDC, m_backgroundImage.HBitmap);
+      IntPtr oldBitmap = CWin32Helpers.SelectObject(hCompatibleDC, m_backgroundImage.HBitmap);
       if (!m_backgroundImage.Transparent)
       {
-        CWin32Helpers.BitBlt(hDC, nXSrc1, nYSrc1, nWidth, num2, hCompatibleDC, x, y, CWin32Helpers.TernaryRasterOperations.SRCCOPY);
+        CWin32Helpers.BitBlt(hDC, destLeft, destTop, nWidth, nHeight, hCompatibleDC, x, y, CWin32Helpers.TernaryRasterOperations.SRCCOPY);
       }
       else
       {
         // AlphaFormat 1 means per-pixel source alpha, which GDI expects to be premultiplied. A
         // constant alpha of 255 leaves it unchanged.
         BLENDFUNCTION blendFunction = new BLENDFUNCTION();
-        blendFunction.BlendFlags = (byte) 0;
+        blendFunction.BlendFlags = 0;
         blendFunction.SourceConstantAlpha = byte.MaxValue;
-        blendFunction.AlphaFormat = (byte) 1;
-        blendFunction.BlendOp = (byte) 0;
-        CWin32Helpers.AlphaBlend(hDC, nXSrc1, nYSrc1, nWidth, num2, hCompatibleDC, x, y, num1, num2, blendFunction);
+        blendFunction.AlphaFormat = 1;
+        blendFunction.BlendOp = 0;
+        CWin32Helpers.AlphaBlend(hDC, destLeft, destTop, nWidth, nHeight, hCompatibleDC, x, y, nWidth, nHeight, blendFunction);
       }
-      CWin32Helpers.SelectObject(hCompatibleDC, num3);
+      CWin32Helpers.SelectObject(hCompatibleDC, oldBitmap);
     }
 
     public virtual void Invalidate()
@@ -1472,13 +1449,13 @@ namespace GUIEditor.GUI
     {
       if (m_backgroundImage != null)
         return;
-      CRenderedImage image = (CRenderedImage) null;
+      CRenderedImage image = null;
       CopyToRenderedImage("BackgroundImage", ref image);
       if (image == null)
         return;
       image.RenderImage();
-      m_skin.AddImage((CImage) image);
-      BackgroundImage = (CImage) image;
+      m_skin.AddImage(image);
+      BackgroundImage = image;
     }
 
     public virtual void CopyToRenderedImage(string propertyName, ref CRenderedImage image)
@@ -1492,12 +1469,12 @@ namespace GUIEditor.GUI
       Pen pen;
       if (!m_resizing)
       {
-        pen = new Pen((Brush) new SolidBrush(System.Drawing.Color.FromArgb(64, 127, 127, 127)));
+        pen = new Pen(new SolidBrush(System.Drawing.Color.FromArgb(64, 127, 127, 127)));
         pen.DashStyle = DashStyle.Dot;
       }
       else
       {
-        pen = new Pen((Brush) new SolidBrush(System.Drawing.Color.FromArgb((int) byte.MaxValue, 127, 127, 127)));
+        pen = new Pen(new SolidBrush(System.Drawing.Color.FromArgb(byte.MaxValue, 127, 127, 127)));
         pen.Width = 3f;
       }
       // The outline sits one pixel outside the frame. The fifth point repeats the first, so that
@@ -1523,20 +1500,20 @@ namespace GUIEditor.GUI
     /// </summary>
     public static int ParseStyle(string styleName)
     {
-      int num1 = 0;
-      if (int.TryParse(styleName, out num1))
-        return num1;
+      int style = 0;
+      if (int.TryParse(styleName, out style))
+        return style;
       string[] separator = new string[1] { "+" };
-      string[] strArray = styleName.ToUpper().Split(separator, StringSplitOptions.None);
-      for (int index1 = 0; index1 < strArray.Length; ++index1)
+      string[] names = styleName.ToUpper().Split(separator, StringSplitOptions.None);
+      for (int i = 0; i < names.Length; ++i)
       {
-        for (int index2 = 0; index2 < CView.m_styleNames.Length; ++index2)
+        for (int bit = 0; bit < CView.m_styleNames.Length; ++bit)
         {
-          if (strArray[index1].Equals(CView.m_styleNames[index2].ToUpper()))
-            num1 += 1 << index2;
+          if (names[i].Equals(CView.m_styleNames[bit].ToUpper()))
+            style += 1 << bit;
         }
       }
-      return num1;
+      return style;
     }
 
     /// <summary>
@@ -1546,15 +1523,15 @@ namespace GUIEditor.GUI
     public static string StyleToString(int style)
     {
       StringBuilder stringBuilder = new StringBuilder();
-      bool flag = true;
+      bool first = true;
       for (int index = 0; index < CView.m_styleNames.Length; ++index)
       {
-        int num = 1 << index;
-        if ((style & num) > 0)
+        int mask = 1 << index;
+        if ((style & mask) > 0)
         {
-          if (!flag)
+          if (!first)
             stringBuilder.Append("+");
-          flag = false;
+          first = false;
           stringBuilder.Append(CView.m_styleNames[index]);
         }
       }
@@ -1574,7 +1551,7 @@ namespace GUIEditor.GUI
 
     public object Clone()
     {
-      return (object) this.CreateClone();
+      return CreateClone();
     }
 
     /// <summary>
@@ -1595,26 +1572,26 @@ namespace GUIEditor.GUI
         pasteProperties.DestinationSkin = m_skin;
       if (pasteProperties.DestinationDialog == null)
         pasteProperties.DestinationDialog = m_dialog;
-      CView cview = pasteProperties.DestinationDialog.CreateView(m_nodeName, (CView) null);
-      cview.m_left = pasteProperties.Scale(m_left);
-      cview.m_right = pasteProperties.Scale(m_right);
-      cview.m_top = pasteProperties.Scale(m_top);
-      cview.m_bottom = pasteProperties.Scale(m_bottom);
-      cview.m_margin = pasteProperties.Scale(m_margin);
-      cview.BackgroundImage = CSkin.PasteProperties.DestinationSkin.GetImage(m_backgroundImage);
-      cview.RenderToImage = RenderToImage;
-      cview.RenderedImageName = RenderedImageName;
-      cview.TransparentBackground = TransparentBackground;
-      cview.VariableName = VariableName;
-      cview.Anchor = m_anchor;
-      cview.HorizontalScaling = m_horizontalScaling;
-      cview.VerticalScaling = m_verticalScaling;
+      CView clone = pasteProperties.DestinationDialog.CreateView(m_nodeName, null);
+      clone.m_left = pasteProperties.Scale(m_left);
+      clone.m_right = pasteProperties.Scale(m_right);
+      clone.m_top = pasteProperties.Scale(m_top);
+      clone.m_bottom = pasteProperties.Scale(m_bottom);
+      clone.m_margin = pasteProperties.Scale(m_margin);
+      clone.BackgroundImage = CSkin.PasteProperties.DestinationSkin.GetImage(m_backgroundImage);
+      clone.RenderToImage = RenderToImage;
+      clone.RenderedImageName = RenderedImageName;
+      clone.TransparentBackground = TransparentBackground;
+      clone.VariableName = VariableName;
+      clone.Anchor = m_anchor;
+      clone.HorizontalScaling = m_horizontalScaling;
+      clone.VerticalScaling = m_verticalScaling;
       string id = Id;
       // A plain substring replace, applied only when both strings are non-empty.
       if (CSkin.PasteProperties.ViewIdsToReplace != "" && CSkin.PasteProperties.ViewIdsToBeReplaced != "")
         id = id.Replace(CSkin.PasteProperties.ViewIdsToBeReplaced, CSkin.PasteProperties.ViewIdsToReplace);
-      cview.Id = id;
-      return cview;
+      clone.Id = id;
+      return clone;
     }
 
     /// <summary>
@@ -1637,30 +1614,28 @@ namespace GUIEditor.GUI
     {
       // Only properties declared exactly as CNamedColor are matched, and the comparison is by
       // reference.
-      Type type1 = GetType();
-      Type type2 = typeof (CNamedColor);
-      PropertyInfo[] properties = type1.GetProperties();
+      Type colorType = typeof (CNamedColor);
+      PropertyInfo[] properties = GetType().GetProperties();
       int index = 0;
       while (index < properties.Length)
       {
         PropertyInfo propertyInfo = properties[index];
-        if (propertyInfo.PropertyType == type2 && object.ReferenceEquals(propertyInfo.GetValue((object) this, (object[]) null), (object) oldColor))
-          propertyInfo.SetValue((object) this, (object) newColor, (object[]) null);
+        if (propertyInfo.PropertyType == colorType && object.ReferenceEquals(propertyInfo.GetValue(this, null), oldColor))
+          propertyInfo.SetValue(this, newColor, null);
         ++index;
       }
     }
 
     public virtual void ReplaceStyle(CStyle oldStyle, CStyle newStyle)
     {
-      Type type1 = GetType();
-      Type type2 = typeof (CStyle);
-      PropertyInfo[] properties = type1.GetProperties();
+      Type styleType = typeof (CStyle);
+      PropertyInfo[] properties = GetType().GetProperties();
       int index = 0;
       while (index < properties.Length)
       {
         PropertyInfo propertyInfo = properties[index];
-        if (propertyInfo.PropertyType == type2 && object.ReferenceEquals(propertyInfo.GetValue((object) this, (object[]) null), (object) oldStyle))
-          propertyInfo.SetValue((object) this, (object) newStyle, (object[]) null);
+        if (propertyInfo.PropertyType == styleType && object.ReferenceEquals(propertyInfo.GetValue(this, null), oldStyle))
+          propertyInfo.SetValue(this, newStyle, null);
         ++index;
       }
     }
