@@ -405,8 +405,9 @@ namespace GUIEditor.GUI
 
       CImageLayer imageLayer = image.AddLayer("RectangleLayer");
       CImageLayerRectangleKeyframe offKeyframe = imageLayer.AddKeyframe(null, 0) as CImageLayerRectangleKeyframe;
-      // When bit 0x4000 of the style is set, no stroke brush or line width is given.
-      bool offNoOutline = (m_offStyle.Style & 0x4000) > 0;
+      // When the styleInvisibleFrame bit of the style is set, no stroke brush or line width is
+      // given.
+      bool offNoOutline = (m_offStyle.Style & (int)eStyleFlags.styleInvisibleFrame) > 0;
       // Colours go through skin named colours built from the style name plus a suffix; style "Btn"
       // uses "BtnFillColor", "BtnFrameColor", "BtnTextColor" and "BtnShadowColor".
       offKeyframe.FillBrush = new CSolidImageBrush(offKeyframe, m_skin.GetNamedColorAddIfMissing(m_offStyle.Name + "FillColor", m_offStyle.BackColor));
@@ -425,7 +426,7 @@ namespace GUIEditor.GUI
       }
 
       CImageLayerRectangleKeyframe onKeyframe = imageLayer.AddKeyframe(null, 1) as CImageLayerRectangleKeyframe;
-      bool onNoOutline = (m_onStyle.Style & 0x4000) > 0;
+      bool onNoOutline = (m_onStyle.Style & (int)eStyleFlags.styleInvisibleFrame) > 0;
       onKeyframe.FillBrush = new CSolidImageBrush(offKeyframe, m_skin.GetNamedColorAddIfMissing(m_onStyle.Name + "FillColor", m_onStyle.BackColor));
       onKeyframe.Left = 0;
       onKeyframe.Top = 0;
@@ -447,9 +448,10 @@ namespace GUIEditor.GUI
         CImageTextLayer imageTextLayer = image.AddLayer("TextLayer") as CImageTextLayer;
         CImageLayerTextKeyframe offTextKeyframe = imageTextLayer.AddKeyframe(null, 0) as CImageLayerTextKeyframe;
         CImageLayerTextKeyframe onTextKeyframe = imageTextLayer.AddKeyframe(null, 1) as CImageLayerTextKeyframe;
-        // Bit 0x0004 of each style decides whether that state's text gets a shadow brush.
-        bool offHasShadow = (m_offStyle.Style & 0x0004) > 0;
-        bool onHasShadow = (m_onStyle.Style & 0x0004) > 0;
+        // The styleDialogShadow bit of each style decides whether that state's text gets a shadow
+        // brush.
+        bool offHasShadow = (m_offStyle.Style & (int)eStyleFlags.styleDialogShadow) > 0;
+        bool onHasShadow = (m_onStyle.Style & (int)eStyleFlags.styleDialogShadow) > 0;
 
         offTextKeyframe.Left = 0;
         offTextKeyframe.Top = 0;

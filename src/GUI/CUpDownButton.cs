@@ -304,15 +304,15 @@ namespace GUIEditor.GUI
                 image = new CRenderedImage(m_skin, imageName, renderWidth, renderHeight, stateCount);
             }
 
-            bool skipFill;
-            bool skipFrame;
-            bool surpressText;
+            bool backgroundNoFrame;
+            bool pressedNoFrame;
+            bool pressedHasShadow;
 
             CImageLayer backLayer = image.AddLayer("RectangleLayer");
             CImageLayerRectangleKeyframe frame1 = backLayer.AddKeyframe(null, 0) as CImageLayerRectangleKeyframe;
-            // If bit 16384 is set in the background style flags, keyframe 0 gets a fill but no
-            // stroke brush or line width.
-            skipFill = (m_backgroundStyle.Style & 16384) > 0;
+            // If the styleInvisibleFrame bit is set in the background style flags, keyframe 0 gets a
+            // fill but no stroke brush or line width.
+            backgroundNoFrame = (m_backgroundStyle.Style & (int)eStyleFlags.styleInvisibleFrame) > 0;
             // Colors are registered in the skin under the style name plus a suffix, e.g. style
             // "Blue" gives "BlueFillColor".
             frame1.FillBrush = new CSolidImageBrush(frame1, m_skin.GetNamedColorAddIfMissing(m_backgroundStyle.Name + "FillColor", m_backgroundStyle.BackColor));
@@ -324,7 +324,7 @@ namespace GUIEditor.GUI
             frame1.TopRightRadius = m_backgroundStyle.TopRightCornerRadius;
             frame1.BottomLeftRadius = m_backgroundStyle.BottomLeftCornerRadius;
             frame1.BottomRightRadius = m_backgroundStyle.BottomRightCornerRadius;
-            if (!skipFill)
+            if (!backgroundNoFrame)
             {
                 frame1.StrokeBrush = new CSolidImageBrush(frame1, m_skin.GetNamedColorAddIfMissing(m_backgroundStyle.Name + "FrameColor", m_backgroundStyle.FrameColor));
                 frame1.LineWidth = m_backgroundStyle.LineWidth;
@@ -332,7 +332,7 @@ namespace GUIEditor.GUI
 
             CImageLayerRectangleKeyframe frame2 = backLayer.AddKeyframe(null, 1) as CImageLayerRectangleKeyframe;
             // The same bit test as keyframe 0, applied to the pressed style for keyframe 1.
-            skipFrame = (m_pressedStyle.Style & 16384) > 0;
+            pressedNoFrame = (m_pressedStyle.Style & (int)eStyleFlags.styleInvisibleFrame) > 0;
             frame2.FillBrush = new CSolidImageBrush(frame1, m_skin.GetNamedColorAddIfMissing(m_pressedStyle.Name + "FillColor", m_pressedStyle.BackColor));
             frame2.Left = 0;
             frame2.Top = 0;
@@ -342,7 +342,7 @@ namespace GUIEditor.GUI
             frame2.TopRightRadius = m_pressedStyle.TopRightCornerRadius;
             frame2.BottomLeftRadius = m_pressedStyle.BottomLeftCornerRadius;
             frame2.BottomRightRadius = m_pressedStyle.BottomRightCornerRadius;
-            if (!skipFrame)
+            if (!pressedNoFrame)
             {
                 frame2.StrokeBrush = new CSolidImageBrush(frame2, m_skin.GetNamedColorAddIfMissing(m_pressedStyle.Name + "FrameColor", m_pressedStyle.FrameColor));
                 frame2.LineWidth = m_pressedStyle.LineWidth;
@@ -356,9 +356,10 @@ namespace GUIEditor.GUI
             CImageLayerTextKeyframe textFrame1 = textLayer.AddKeyframe(null, 0) as CImageLayerTextKeyframe;
             CImageLayerTextKeyframe textFrame2 = textLayer.AddKeyframe(null, 1) as CImageLayerTextKeyframe;
 
-            // Bit 4 of each style's flags decides whether that state's text gets a shadow brush.
-            skipFill = (m_backgroundStyle.Style & 4) > 0;
-            surpressText = (m_pressedStyle.Style & 4) > 0;
+            // The styleDialogShadow bit of each style's flags decides whether that state's text gets
+            // a shadow brush.
+            bool backgroundHasShadow = (m_backgroundStyle.Style & (int)eStyleFlags.styleDialogShadow) > 0;
+            pressedHasShadow = (m_pressedStyle.Style & (int)eStyleFlags.styleDialogShadow) > 0;
             bool moveTextToCenter = true;
 
             if (moveTextToCenter)
@@ -387,7 +388,7 @@ namespace GUIEditor.GUI
             textFrame1.TextBrush = new CSolidImageBrush(textFrame1, m_skin.GetNamedColorAddIfMissing(m_backgroundStyle.Name + "TextColor", m_backgroundStyle.ForeColor));
             textFrame1.Font = m_backgroundStyle.Font;
             textFrame1.SymbolLineWidth = m_backgroundStyle.SymbolLineWidth;
-            if (skipFill)
+            if (backgroundHasShadow)
             {
                 textFrame1.ShadowBrush = new CSolidImageBrush(textFrame1, m_skin.GetNamedColorAddIfMissing(m_backgroundStyle.Name + "ShadowColor", m_backgroundStyle.ShadowColor));
             }
@@ -414,7 +415,7 @@ namespace GUIEditor.GUI
             textFrame2.TextAlignment = m_backgroundStyle.HorizontalAlignment;
             textFrame2.TextBrush = new CSolidImageBrush(textFrame2, m_skin.GetNamedColorAddIfMissing(m_pressedStyle.Name + "TextColor", m_pressedStyle.ForeColor));
             textFrame2.Font = m_pressedStyle.Font;
-            if (surpressText)
+            if (pressedHasShadow)
             {
                 textFrame2.ShadowBrush = new CSolidImageBrush(textFrame1, m_skin.GetNamedColorAddIfMissing(m_pressedStyle.Name + "ShadowColor", m_pressedStyle.ShadowColor));
             }
