@@ -669,17 +669,17 @@ namespace GUIEditor.GUI
                     float innerBottom = frameRect.Bottom - m_arrowPadding;
                     float innerHeight = innerBottom - innerTop;
                     
-                    float leftArrowRight = innerRight - innerHeight;
-                    float leftArrowLeft = leftArrowRight - m_arrowSpacing;
+                    float rightArrowLeft = innerRight - innerHeight;
+                    float leftArrowRight = rightArrowLeft - m_arrowSpacing;
 
                     RectangleF leftArrowRect = RectangleF.FromLTRB(
-                        leftArrowLeft - innerHeight,
+                        leftArrowRight - innerHeight,
                         innerTop,
-                        leftArrowLeft,
+                        leftArrowRight,
                         innerBottom);
 
                     RectangleF rightArrowRect = RectangleF.FromLTRB(
-                        leftArrowRight,
+                        rightArrowLeft,
                         innerTop,
                         innerRight,
                         innerBottom);

@@ -256,9 +256,9 @@ namespace GUIEditor.GUI
 					bool isBlack = isBlackKey(k);
 					bool isWhite = isWhiteKey(k);
 
-					Brush Pen = isBlack ? blackBrush : whiteBrush;
+					Brush keyBrush = isBlack ? blackBrush : whiteBrush;
 					Rectangle r = Rectangle.FromLTRB(minx, miny, maxx, maxy);
-					g.FillRectangle(Pen, r);
+					g.FillRectangle(keyBrush, r);
 
                     // Separator lines go only at the left of columns 0 and 5, where two white keys
                     // meet.

@@ -96,19 +96,19 @@ namespace GUIEditor.GUI
 
       if (m_backgroundImage != null)
       {
-        int x1 = parentLeft + m_left;
-        int x2 = m_right - m_left;
-        int y1 = parentTop + m_top;
-        int y2 = m_bottom - m_top;
+        int drawLeft = parentLeft + m_left;
+        int drawWidth = m_right - m_left;
+        int drawTop = parentTop + m_top;
+        int drawHeight = m_bottom - m_top;
 
         int xsrc = m_backOffset.X;
         int ysrc = m_backOffset.Y;
 
         // The previous bitmap is selected back after the blit, so the compatible DC is left as it
         // was found.
-        IntPtr result = CWin32Helpers.SelectObject(hCompatibleDC, m_backgroundImage.HBitmap);
-        CWin32Helpers.BitBlt(hDC, x1, y1, x2, y2, hCompatibleDC, xsrc, ysrc, CWin32Helpers.TernaryRasterOperations.SRCCOPY);
-        CWin32Helpers.SelectObject(hCompatibleDC, result);
+        IntPtr oldBitmap = CWin32Helpers.SelectObject(hCompatibleDC, m_backgroundImage.HBitmap);
+        CWin32Helpers.BitBlt(hDC, drawLeft, drawTop, drawWidth, drawHeight, hCompatibleDC, xsrc, ysrc, CWin32Helpers.TernaryRasterOperations.SRCCOPY);
+        CWin32Helpers.SelectObject(hCompatibleDC, oldBitmap);
       }
     }
     protected override int GetNumberOfRenderedImages()

@@ -126,7 +126,7 @@ namespace GUIEditor.GUI
 
             // Percentages become fractions: alpha 100 passes 1.0 and intensity 25 passes 0.25. A
             // solid fill does not use the rectangle or the scale.
-            return new SolidBrush(GUIHelpers.MakeColor(m_color.Color, (float)Convert.ToSingle(m_colorAlpha) * 0.01f, (float)Convert.ToSingle(m_colorIntensity) * 0.01f));
+            return new SolidBrush(GUIHelpers.MakeColor(m_color.Color, Convert.ToSingle(m_colorAlpha) * 0.01f, Convert.ToSingle(m_colorIntensity) * 0.01f));
         }
 
         public override XmlElement Save(XmlElement parentElement)

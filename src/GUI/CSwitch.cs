@@ -55,14 +55,14 @@ namespace GUIEditor.GUI
         // Integer frame height: a 120 px image with 4 images gives 30. A count of zero throws.
         int height = (m_backgroundImage.Image.Height / m_numberOfImages);
 
-        int yoffset = 0;
+        int frameIndex = 0;
         if ( m_defaultValue != "" )
         {
           // The default value is the frame index, so "2" with 30 px frames gives offset 60. It
           // must parse as an integer.
-          yoffset = Int32.Parse(m_defaultValue);
+          frameIndex = Int32.Parse(m_defaultValue);
         }
-        m_backOffset.Y = height * yoffset;
+        m_backOffset.Y = height * frameIndex;
 
         // The base blit reads m_backOffset, so the offset must be set before this call.
         base.DrawBackground(parentLeft, parentTop, hDC, hCompatibleDC);

@@ -1550,13 +1550,13 @@ namespace GUIEditor.GUI
             float leftEdge = parentLeft + m_left + m_margin;
             float topEdge = parentTop + m_top + m_margin;
             float rightEdge = parentLeft + m_right - m_margin;
-            float bottomLeftEdge = parentTop + m_bottom - m_margin;
+            float bottomEdge = parentTop + m_bottom - m_margin;
 
             // The frame inset here is multiplied by scaleFactor, while RepositionChildViews uses
             // the unscaled line width.
             float backgroundSpace = m_backgroundStyle != null ? m_backgroundStyle.LineWidth * scaleFactor : 1 * scaleFactor;
-            RectangleF boundsSelect = RectangleF.FromLTRB(leftEdge, topEdge, rightEdge, bottomLeftEdge);
-            RectangleF innerSelect = RectangleF.FromLTRB(leftEdge + backgroundSpace, topEdge + backgroundSpace, rightEdge - backgroundSpace, bottomLeftEdge - backgroundSpace);
+            RectangleF boundsSelect = RectangleF.FromLTRB(leftEdge, topEdge, rightEdge, bottomEdge);
+            RectangleF innerSelect = RectangleF.FromLTRB(leftEdge + backgroundSpace, topEdge + backgroundSpace, rightEdge - backgroundSpace, bottomEdge - backgroundSpace);
 
             // Both widths come from the last RepositionChildViews and are unscaled, so the
             // comparison does not depend on scaleFactor.

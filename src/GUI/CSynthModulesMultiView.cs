@@ -532,7 +532,7 @@ namespace GUIEditor.GUI
             // When the chunk appends a dot to ids, child ids are qualified by this view's group
             // id. For example, group id "osc" and child group "1" give "osc.1". Otherwise the
             // child group id is used alone.
-            string parameterGroupId = chunk.AppendDotToId ? m_parameterGroup.Id + "." : "";
+            string prefix = chunk.AppendDotToId ? m_parameterGroup.Id + "." : "";
             for (int j = 0; j < chunk.ParameterGroups.Count; j++)
             {
                 CParameterGroup g = chunk.ParameterGroups[j];
@@ -540,10 +540,10 @@ namespace GUIEditor.GUI
                 // object the template names.
                 if (g.Chunk == template.DataChunk)
                 {
-                    string pid = parameterGroupId + g.Id;
+                    string parameterGroupId = prefix + g.Id;
                     CTemplateContainer child = new CTemplateContainer(m_skin, m_layout, m_dialog);
                     child.Template = template;
-                    child.ParameterGroupId = pid;
+                    child.ParameterGroupId = parameterGroupId;
                     AddView(child);
                 }
             }

@@ -614,9 +614,8 @@ namespace GUIEditor.GUI
                     int dw = m_settingsImage.Image.Width;
 					int dh = m_settingsImage.SingleImageHeight;
 					
-					// Despite the names, l is the icon's right edge and r its left edge.
-					int l = System.Convert.ToInt32( right ) - m_tabPadding;
-					int r = l - dw;
+					int iconRight = System.Convert.ToInt32( right ) - m_tabPadding;
+					int iconLeft = iconRight - dw;
 
 					// The icon is centred vertically in the strip. For example, a 24-pixel strip
 					// and a 16-pixel icon give t = strip top + 4. Only the icon's first frame is
@@ -624,9 +623,9 @@ namespace GUIEditor.GUI
 					int t = System.Convert.ToInt32(tr.Top + ((tr.Height - dh)/2));
 					int b = t + dh;
                     
-                    Rectangle theseBounds = Rectangle.FromLTRB(r,t,l,b);
+                    Rectangle theseBounds = Rectangle.FromLTRB(iconLeft,t,iconRight,b);
                     g.DrawImage(m_settingsImage.Image, theseBounds, 0,0, theseBounds.Width, theseBounds.Height, GraphicsUnit.Pixel);
-					right = r;
+					right = iconLeft;
 				}
 			
 			
@@ -635,15 +634,15 @@ namespace GUIEditor.GUI
 					int dw = m_showImage.Image.Width;
 					int dh = m_showImage.SingleImageHeight;
 					
-					int l = System.Convert.ToInt32( right ) - m_tabPadding;
-					int r = l - dw;
+					int iconRight = System.Convert.ToInt32( right ) - m_tabPadding;
+					int iconLeft = iconRight - dw;
 
 					int t = System.Convert.ToInt32(tr.Top + ((tr.Height - dh)/2));
 					int b = t + dh;
                     
-					Rectangle theseBounds = Rectangle.FromLTRB(r,t,l,b);
+					Rectangle theseBounds = Rectangle.FromLTRB(iconLeft,t,iconRight,b);
 					g.DrawImage(m_showImage.Image, theseBounds, 0,0, theseBounds.Width, theseBounds.Height, GraphicsUnit.Pixel);
-					right = r;
+					right = iconLeft;
 				}
 
                 if( m_nextImage != null )
@@ -651,15 +650,15 @@ namespace GUIEditor.GUI
 					int dw = m_nextImage.Image.Width;
 					int dh = m_nextImage.SingleImageHeight;
 					
-					int l = System.Convert.ToInt32( right ) - m_tabPadding;
-					int r = l - dw;
+					int iconRight = System.Convert.ToInt32( right ) - m_tabPadding;
+					int iconLeft = iconRight - dw;
 
 					int t = System.Convert.ToInt32(tr.Top + ((tr.Height - dh)/2));
 					int b = t + dh;
                     
-					Rectangle theseBounds = Rectangle.FromLTRB(r,t,l,b);
+					Rectangle theseBounds = Rectangle.FromLTRB(iconLeft,t,iconRight,b);
 					g.DrawImage(m_nextImage.Image, theseBounds, 0,0, theseBounds.Width, theseBounds.Height, GraphicsUnit.Pixel);
-					right = r;
+					right = iconLeft;
 				}
 
                 if (m_prevImage != null)
@@ -667,15 +666,15 @@ namespace GUIEditor.GUI
 					int dw = m_prevImage.Image.Width;
 					int dh = m_prevImage.SingleImageHeight;
 					
-					int l = System.Convert.ToInt32( right ) - m_tabPadding;
-					int r = l - dw;
+					int iconRight = System.Convert.ToInt32( right ) - m_tabPadding;
+					int iconLeft = iconRight - dw;
 
 					int t = System.Convert.ToInt32(tr.Top + ((tr.Height - dh)/2));
 					int b = t + dh;
                     
-					Rectangle theseBounds = Rectangle.FromLTRB(r,t,l,b);
+					Rectangle theseBounds = Rectangle.FromLTRB(iconLeft,t,iconRight,b);
 					g.DrawImage(m_prevImage.Image, theseBounds, 0,0, theseBounds.Width, theseBounds.Height, GraphicsUnit.Pixel);
-					right = r;
+					right = iconLeft;
 				}
 
                 if (m_deleteImage != null)
@@ -683,15 +682,15 @@ namespace GUIEditor.GUI
 					int dw = m_deleteImage.Image.Width;
 					int dh = m_deleteImage.SingleImageHeight;
 					
-					int l = System.Convert.ToInt32( right ) - m_tabPadding;
-					int r = l - dw;
+					int iconRight = System.Convert.ToInt32( right ) - m_tabPadding;
+					int iconLeft = iconRight - dw;
 
 					int t = System.Convert.ToInt32(tr.Top + ((tr.Height - dh)/2));
 					int b = t + dh;
                     
-					Rectangle theseBounds = Rectangle.FromLTRB(r,t,l,b);
+					Rectangle theseBounds = Rectangle.FromLTRB(iconLeft,t,iconRight,b);
 					g.DrawImage(m_deleteImage.Image, theseBounds, 0,0, theseBounds.Width, theseBounds.Height, GraphicsUnit.Pixel);
-					right = r;
+					right = iconLeft;
 				}
 
                 if (m_addImage != null)
@@ -699,15 +698,15 @@ namespace GUIEditor.GUI
 					int dw = m_addImage.Image.Width;
 					int dh = m_addImage.SingleImageHeight;
 					
-					int l = System.Convert.ToInt32( right ) - m_tabPadding;
-					int r = l - dw;
+					int iconRight = System.Convert.ToInt32( right ) - m_tabPadding;
+					int iconLeft = iconRight - dw;
 
 					int t = System.Convert.ToInt32(tr.Top + ((tr.Height - dh)/2));
 					int b = t + dh;
                     
-					Rectangle theseBounds = Rectangle.FromLTRB(r,t,l,b);
+					Rectangle theseBounds = Rectangle.FromLTRB(iconLeft,t,iconRight,b);
 					g.DrawImage(m_addImage.Image, theseBounds, 0,0, theseBounds.Width, theseBounds.Height, GraphicsUnit.Pixel);
-					right = r;
+					right = iconLeft;
 				}
 			}
 			

@@ -487,11 +487,7 @@ namespace GUIEditor.GUI
     /// <returns>The topmost grandchild if it contains the point, null otherwise.</returns>
     public override CView HitTest(int mouseX, int mouseY)
     {
-      CView hitView;
-
-      hitView = base.HitTest(mouseX, mouseY);
-
-      return hitView;
+      return base.HitTest(mouseX, mouseY);
     }
 
     /// <summary>
@@ -575,9 +571,9 @@ namespace GUIEditor.GUI
           // Without a button image, the width is split evenly between categories. For example,
           // Width 200, 3 categories and padding 2 give (200 - 4) / 3 = 65.
           int buttonWidth = useBtnImg == true ? m_buttonWidth : (Width - (numTabCategories - 1) * m_padding) / Math.Max(numTabCategories, 1);
-          int bitmapLeft  = left;
-          int textLeft    = bitmapLeft  + buttonWidth;
-          int buttonTop   = top;
+          int buttonLeft   = left;
+          int buttonRight  = buttonLeft + buttonWidth;
+          int buttonTop    = top;
           int buttonBottom = bottom;
           
           for (int i = 0; i < numTabCategories; i++)
@@ -586,7 +582,7 @@ namespace GUIEditor.GUI
             // first category is.
             bool     isHi   = tabButton != null ? (tabButton.Category == tabCategories[i]) : (i == 0);
             CStyle   style  = (isHi == true) ? m_selectedStyle : m_normalStyle;
-            Rectangle tempRect = Rectangle.FromLTRB(bitmapLeft, buttonTop, textLeft, buttonBottom);
+            Rectangle tempRect = Rectangle.FromLTRB(buttonLeft, buttonTop, buttonRight, buttonBottom);
 
             // The highlighted button shows the selected tab's name, inset past the corner radius,
             // line width and drag image. Other buttons show their category.
@@ -626,8 +622,8 @@ namespace GUIEditor.GUI
             else
               GUIHelpers.DrawButton(g, tempRect, tabCategories[i], tabButton.Name, m_normalStyle, m_selectedStyle, m_btnImage, isHi);
 
-            bitmapLeft += buttonWidth + m_padding;
-            textLeft  = bitmapLeft + buttonWidth;
+            buttonLeft += buttonWidth + m_padding;
+            buttonRight = buttonLeft + buttonWidth;
           }
           
         }
@@ -637,14 +633,14 @@ namespace GUIEditor.GUI
           int buttonHeight = (Height - (numTabCategories - 1) * m_padding) / Math.Max(numTabCategories, 1);
           int buttonLeft   = left;
           int buttonRight  = right;
-          int textTop      = top;
-          int textBottom   = textTop + buttonHeight;
+          int buttonTop    = top;
+          int buttonBottom = buttonTop + buttonHeight;
           
           for (int i = 0; i < numTabCategories; i++)
           {
             bool     isHi   = tabButton != null ? (tabButton.Category == tabCategories[i]) : (i == 0);
             CStyle   style  = (isHi == true) ? m_selectedStyle : m_normalStyle;
-            Rectangle tempRect = Rectangle.FromLTRB(buttonLeft, textTop, buttonRight, textBottom);
+            Rectangle tempRect = Rectangle.FromLTRB(buttonLeft, buttonTop, buttonRight, buttonBottom);
 
             if (isHi == true && tabButton != null && m_dragImage != null)
             {
@@ -664,8 +660,8 @@ namespace GUIEditor.GUI
             else
               CStyle.DrawStringUsingStyle(g, tempRect, tabCategories[i], style);
             
-            textTop    += buttonHeight + m_padding;
-            textBottom  = textTop + buttonHeight;
+            buttonTop    += buttonHeight + m_padding;
+            buttonBottom  = buttonTop + buttonHeight;
           }
         }
         

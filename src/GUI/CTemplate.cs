@@ -22,8 +22,8 @@ namespace GUIEditor.GUI
 
       // The paste destination is static shared state, so the old values are saved and restored
       // after cloning.
-      CSkin otherSkin = CSkin.PasteProperties.DestinationSkin;
-      CDialog otherDialog2 = CSkin.PasteProperties.DestinationDialog;
+      CSkin oldDestSkin = CSkin.PasteProperties.DestinationSkin;
+      CDialog oldDestDialog = CSkin.PasteProperties.DestinationDialog;
       // Cloning reads the paste destination, so it must point at this template's skin and dialog
       // before the clone.
       CSkin.PasteProperties.DestinationSkin = skin;
@@ -32,8 +32,8 @@ namespace GUIEditor.GUI
       // The clone is a separate copy, so edits here do not reach the source template's views.
       m_viewContainer = otherDialog.ViewContainer.Clone() as CViewContainer;
 
-      CSkin.PasteProperties.DestinationSkin = otherSkin;
-      CSkin.PasteProperties.DestinationDialog = otherDialog2;
+      CSkin.PasteProperties.DestinationSkin = oldDestSkin;
+      CSkin.PasteProperties.DestinationDialog = oldDestDialog;
       
     }
 

@@ -102,11 +102,11 @@ namespace GUIEditor.GUI
         /// </summary>
         protected override CView CreateClone()
         {
-            CTempoTextbox clonePanel = base.CreateClone() as CTempoTextbox;
-            clonePanel.TextStyle = clonePanel.Skin.GetStyle(m_textStyle);
-            clonePanel.DisabledStyle = clonePanel.Skin.GetStyle(m_disabledStyle);
+            CTempoTextbox clone = base.CreateClone() as CTempoTextbox;
+            clone.TextStyle = clone.Skin.GetStyle(m_textStyle);
+            clone.DisabledStyle = clone.Skin.GetStyle(m_disabledStyle);
 
-            return clonePanel;
+            return clone;
         }
 
         /// <summary>

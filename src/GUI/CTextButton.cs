@@ -608,15 +608,15 @@ namespace GUIEditor.GUI
                 }
             }
 
-            int scaledLeft = parentLeft + m_left;
-            int scaledRight = scaledLeft + m_right - m_left; 
-            int scaledTop = parentTop + m_top;
-            int scaledBottom = scaledTop + m_bottom - m_top;
+            int left = parentLeft + m_left;
+            int right = left + m_right - m_left; 
+            int top = parentTop + m_top;
+            int bottom = top + m_bottom - m_top;
             Rectangle drawRect = Rectangle.FromLTRB(
-                scaledLeft,
-                scaledTop,
-                scaledRight,
-                scaledBottom);         
+                left,
+                top,
+                right,
+                bottom);         
 
             if (m_backgroundImage != null)
             {
@@ -674,20 +674,20 @@ namespace GUIEditor.GUI
             clonedControl.MultiViewIndex = m_multiViewIndex;
             if (m_multiViewControl != null)
             {
-                string clonedControlId = m_multiViewControl.Id;
+                string multiViewId = m_multiViewControl.Id;
                 // When pasting, replacing the substring lets a copied button point at the matching
                 // copied multiview. Both strings must be non-empty. For example, "ViewA1" with "A"
                 // replaced by "B" becomes "ViewB1". Every occurrence is replaced.
                 if (CSkin.PasteProperties.ViewIdsToBeReplaced != "" &&
                     CSkin.PasteProperties.ViewIdsToReplace != "")
                 {
-                    clonedControlId = clonedControlId.Replace(
+                    multiViewId = multiViewId.Replace(
                         CSkin.PasteProperties.ViewIdsToBeReplaced,
                         CSkin.PasteProperties.ViewIdsToReplace);
 
                 }
                 // If the rewritten id is not in the dialog, the setter drops the link.
-                clonedControl.MultiViewId = clonedControlId;
+                clonedControl.MultiViewId = multiViewId;
             }
 
             return clonedControl;

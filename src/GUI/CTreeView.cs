@@ -265,20 +265,20 @@ namespace GUIEditor.GUI
         /// </summary>
         protected override CView CreateClone()
         {
-            CTreeView clonePanel = base.CreateClone() as CTreeView;
-            clonePanel.ItemHeight = CSkin.PasteProperties.Scale(m_itemHeight);
-            clonePanel.ItemSpacing = CSkin.PasteProperties.Scale(m_itemSpacing);
-            clonePanel.ItemStyle = clonePanel.Skin.GetStyle(m_itemStyle);
-            clonePanel.SelectedItemStyle = clonePanel.Skin.GetStyle(m_selectedItemStyle);
-            clonePanel.ScrollBarSpacing = m_scrollBarSpacing;
-            clonePanel.ScrollBarStyle = clonePanel.Skin.GetStyle(m_scrollBarStyle);
-            clonePanel.ScrollBarWidth = CSkin.PasteProperties.Scale(m_scrollBarWidth);
-            clonePanel.BackStyle = clonePanel.Skin.GetStyle(m_backStyle);
-            clonePanel.AllowMultipleSelections = m_allowMultipleSelections;
-            clonePanel.Sorted = m_sorted;
-            clonePanel.FolderImage = clonePanel.Skin.GetImage(m_folderImage);
+            CTreeView clone = base.CreateClone() as CTreeView;
+            clone.ItemHeight = CSkin.PasteProperties.Scale(m_itemHeight);
+            clone.ItemSpacing = CSkin.PasteProperties.Scale(m_itemSpacing);
+            clone.ItemStyle = clone.Skin.GetStyle(m_itemStyle);
+            clone.SelectedItemStyle = clone.Skin.GetStyle(m_selectedItemStyle);
+            clone.ScrollBarSpacing = m_scrollBarSpacing;
+            clone.ScrollBarStyle = clone.Skin.GetStyle(m_scrollBarStyle);
+            clone.ScrollBarWidth = CSkin.PasteProperties.Scale(m_scrollBarWidth);
+            clone.BackStyle = clone.Skin.GetStyle(m_backStyle);
+            clone.AllowMultipleSelections = m_allowMultipleSelections;
+            clone.Sorted = m_sorted;
+            clone.FolderImage = clone.Skin.GetImage(m_folderImage);
 
-            return clonePanel;
+            return clone;
         }
     }
 }

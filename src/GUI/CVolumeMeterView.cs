@@ -119,7 +119,7 @@ namespace GUIEditor.GUI
         {
             if (m_backgroundImage != null)
             {
-                int scaleHeight = 0;
+                int frameOffsetY = 0;
                 // The strip stacks NumberOfImages equal frames vertically. For example, a 400 px
                 // strip of 20 images gives 20 px frames. NumberOfImages must not be zero.
                 int frameHeight = m_backgroundImage.Image.Height / m_backgroundImage.NumberOfImages;
@@ -129,7 +129,7 @@ namespace GUIEditor.GUI
                     // of 128. Multiplying before dividing keeps precision. For example, a default
                     // of 64 with 20 images gives frame 64*20/128 = 10, so the source moves down
                     // 10*20 = 200 px.
-                    scaleHeight = frameHeight * ((m_parameter.DefaultValue * m_backgroundImage.NumberOfImages) / 128);
+                    frameOffsetY = frameHeight * ((m_parameter.DefaultValue * m_backgroundImage.NumberOfImages) / 128);
                 }
 
                 // Copies a control-sized region of the strip, starting at the back offset plus the
@@ -137,7 +137,7 @@ namespace GUIEditor.GUI
                 g.DrawImage(m_backgroundImage.Image,
                     Rectangle.FromLTRB(parentLeft + m_left, parentTop + m_top,
                         parentLeft + m_right, parentTop + m_bottom),
-                    m_backOffset.X, m_backOffset.Y + scaleHeight,
+                    m_backOffset.X, m_backOffset.Y + frameOffsetY,
                     (m_right - m_left), (m_bottom -m_top),
                     GraphicsUnit.Pixel);
             }

@@ -71,8 +71,7 @@ namespace GUIEditor.GUI
             double deltaL = c1.L - c2.L;
             double deltaA = c1.A - c2.A;
             double deltaB = c1.B - c2.B;
-            double result = Math.Sqrt(deltaL * deltaL + deltaA * deltaA + deltaB * deltaB);
-            return result;
+            return Math.Sqrt(deltaL * deltaL + deltaA * deltaA + deltaB * deltaB);
         }
 
         /// <summary>
