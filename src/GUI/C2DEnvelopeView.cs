@@ -207,9 +207,9 @@ namespace GUIEditor.GUI
                     m_envelopeSlopes.Add(new double[ENVELOPE_CURVE_SIZE + 1]);
                 double slope = 1.0;
 				  double dbInfinity = 0.001;
-				  // The exponent divisor equals ENVELOPE_CURVE_SIZE, so slope falls from 1 at i =
-				  // 0 to exactly 0.001 at i = 1024. Change both together.
-				  double factor = Math.Pow (dbInfinity, (1.0 / ((double) 1024)));
+				  // The exponent divisor is ENVELOPE_CURVE_SIZE, so slope falls from 1 at i = 0 to
+				  // exactly 0.001 at i = ENVELOPE_CURVE_SIZE (1024).
+				  double factor = Math.Pow(dbInfinity, 1.0 / ENVELOPE_CURVE_SIZE);
                 // This gives pi/2048 per step, so index 1024 is a quarter turn. sine rises 0..1,
                 // and trig, offset by 3pi/2, rises from 1 + sin(3pi/2) = 0 to 1.
                 double linearToSinFactor = (2.0 * Math.PI) / (4.0 * ((double)ENVELOPE_CURVE_SIZE));
@@ -280,7 +280,7 @@ namespace GUIEditor.GUI
 			CParameter LoopEndStageParam = chunk.GetParameter(m_parameterGroup.Id + ".le");
 			CParameter initialXParam = chunk.GetParameter(m_parameterGroup.Id + ".ix");
 			CParameter initialYParam = chunk.GetParameter(m_parameterGroup.Id + ".iy");
-			CParameter finalLengthParam = chunk.GetParameter(m_parameterGroup.Id + ".0l");
+			CParameter firstLengthParam = chunk.GetParameter(m_parameterGroup.Id + ".0l");
 
 			//Needs one more init section to start the last envelope section.
 			m_numberOfEnvelopeSections = numStagesParam.DefaultValue + 1;
@@ -290,7 +290,7 @@ namespace GUIEditor.GUI
 
 			int initialX = initialXParam.DefaultValue;
 			int initialY = initialYParam.DefaultValue;
-			int finalLength = 0;
+			int totalLength = 0;
 
 			//Build envelope array.
 			if (m_envelopeSections == null || m_envelopeSections.Length < m_numberOfEnvelopeSections)
@@ -313,7 +313,7 @@ namespace GUIEditor.GUI
 				m_envelopeSections[i].finalY = ((double)finalY) / 127;
 				m_envelopeSections[i].slope = ((double)slope) / 127;
 				m_envelopeSections[i].length = length;
-				finalLength += length;
+				totalLength += length;
 
 				// Each stage starts where the previous one ended. The first starts at the ix/iy
 				// defaults.
@@ -333,10 +333,10 @@ namespace GUIEditor.GUI
 				int envFinalY = GUIHelpers.transformCoordinate(m_envelopeSections[i].finalY, 0, 1, drawRect.Bottom, drawRect.Top);
 
 				// Average.
-				int radiusX = (envInitialX + envFinalX) >> 1;
+				int slopePointX = (envInitialX + envFinalX) >> 1;
 
 				// At midpoint, Y value is slope adjusted, but don't need Y chord, just Y!
-				int radiusY = GUIHelpers.transformCoordinate(
+				int slopePointY = GUIHelpers.transformCoordinate(
 					linearInterpolate(m_envelopeSections[i].initialY, m_envelopeSections[i].finalY, 0.5, m_envelopeSections[i].slope),
 					0, 1, drawRect.Bottom, drawRect.Top);
 
@@ -344,7 +344,7 @@ namespace GUIEditor.GUI
 				m_envelopeSections[i].finalValueRect = rectAroundPoint(envFinalX, envFinalY, m_pointRectSize);
 				// The slope marker sits on the curve at mid-time, using the same shaped
 				// interpolation as the drawn line.
-				m_envelopeSections[i].slopeRect = rectAroundPoint(radiusX, radiusY, m_slopeRadiusSize);
+				m_envelopeSections[i].slopeRect = rectAroundPoint(slopePointX, slopePointY, m_slopeRadiusSize);
 			}
 		}
 

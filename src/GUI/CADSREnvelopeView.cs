@@ -277,33 +277,32 @@ namespace GUIEditor.GUI
 				m_envelopeSlopes.Add(new double[ENVELOPE_CURVE_SIZE + 1]);
 
 				double decayLevel = 1.0;
-				double maxTime = 0.001;
-				// decayLevel is multiplied by this 1024 times, taking it from 1 down to maxTime,
-				// 0.001. The literal 1024 here, in arg and in the reversed index below must equal
-				// ENVELOPE_CURVE_SIZE.
-				double decayConst = Math.Pow(maxTime, 1.0 / Convert.ToDouble(1024));
-				double exponentialArg = (2.0 * Math.PI) / (4 * Convert.ToDouble(ENVELOPE_CURVE_SIZE));
+				double minLevel = 0.001;
+				// decayLevel is multiplied by this ENVELOPE_CURVE_SIZE (1024) times, taking it
+				// from 1 down to minLevel, 0.001.
+				double decayConst = Math.Pow(minLevel, 1.0 / Convert.ToDouble(ENVELOPE_CURVE_SIZE));
+				double sineStep = (2.0 * Math.PI) / (4 * Convert.ToDouble(ENVELOPE_CURVE_SIZE));
 				double sinusoidArg = 1.5 * Math.PI;
-				double arg = 1.0 / Convert.ToDouble(1024);
+				double arg = 1.0 / Convert.ToDouble(ENVELOPE_CURVE_SIZE);
 
 				double[] expDecayTable = m_envelopeSlopes[0];
-				double[] exponentialTable = m_envelopeSlopes[1];
+				double[] sineTable = m_envelopeSlopes[1];
 				double[] linearTable = m_envelopeSlopes[2];
 				double[] sinusoidTable = m_envelopeSlopes[3];
 				double[] exponentialRiseTable = m_envelopeSlopes[4];
 
 				// Every table ends up with 0 at index 0 and about 1 at index 1024. The two decay
-				// tables get there through (decayLevel - maxTime) / (1 - maxTime), which falls
+				// tables get there through (decayLevel - minLevel) / (1 - minLevel), which falls
 				// from 1 to about 0 over 1024 steps. The two sine tables each cover a quarter
 				// period at pi / 2048 per step.
 				for (int i = 0; i <= ENVELOPE_CURVE_SIZE; i++) {
-					expDecayTable[i] = 1.0 - 1.0 / (1.0 - maxTime) * (decayLevel - maxTime);
-					exponentialTable[i] = Math.Sin(Convert.ToDouble(i) * exponentialArg);
+					expDecayTable[i] = 1.0 - 1.0 / (1.0 - minLevel) * (decayLevel - minLevel);
+					sineTable[i] = Math.Sin(Convert.ToDouble(i) * sineStep);
 					linearTable[i] = arg * Convert.ToDouble(i);
-					sinusoidTable[i] = 1.0 + Math.Sin(sinusoidArg + Convert.ToDouble(i) * exponentialArg);
+					sinusoidTable[i] = 1.0 + Math.Sin(sinusoidArg + Convert.ToDouble(i) * sineStep);
 					// Filled back to front, so index 1024 gets 1 on the first pass and index 0
 					// gets about 0 on the last.
-					exponentialRiseTable[1024 - i] = 1.0 / (1.0 - maxTime) * (decayLevel - maxTime);
+					exponentialRiseTable[ENVELOPE_CURVE_SIZE - i] = 1.0 / (1.0 - minLevel) * (decayLevel - minLevel);
 					decayLevel *= decayConst;
 				}
 			}
@@ -402,9 +401,9 @@ namespace GUIEditor.GUI
 
 			// draw the envelope segments
 			int accumLen = 0;
-			int drawTop = drawRect.Height;
+			int drawHeight = drawRect.Height;
 			int drawWidth = drawRect.Width;
-			double drawBottom = Convert.ToDouble(drawTop);
+			double pixelHeight = Convert.ToDouble(drawHeight);
 			double unitLength = Convert.ToDouble(drawWidth) / Convert.ToDouble(totalLength);
 			int pointRectSize = GUIEditor.GUI.CMacroVariable.GetMacroValueInt(m_pointRectSize, 4);
 			for (int section = 0; section < m_numberOfEnvelopeSections; section++) {
@@ -416,11 +415,11 @@ namespace GUIEditor.GUI
 				var lineStart = accumLen;
 				var lineEnd = accumLen + m_envelopeSections[section].scaledLength;
 				// Levels become pixel heights measured up from drawRect.Bottom.
-				var initialValue = Convert.ToInt32((m_envelopeSections[section].initialValue * drawBottom));
-				var finalValue = Convert.ToInt32((m_envelopeSections[section].finalValue * drawBottom));
+				var initialValue = Convert.ToInt32((m_envelopeSections[section].initialValue * pixelHeight));
+				var finalValue = Convert.ToInt32((m_envelopeSections[section].finalValue * pixelHeight));
 				var slopeX = (lineStart + lineEnd) >> 1;
 				// The slope handle sits on the curve at the middle of the section, delta 0.5.
-				var slopeY = Convert.ToInt32((linearInterpolate(m_envelopeSections[section].initialValue, m_envelopeSections[section].finalValue, 0.5, m_envelopeSections[section].slope) * drawBottom));
+				var slopeY = Convert.ToInt32((linearInterpolate(m_envelopeSections[section].initialValue, m_envelopeSections[section].finalValue, 0.5, m_envelopeSections[section].slope) * pixelHeight));
 
 				// Create drawing Rectangles for envelope section
 				m_envelopeSections[section].sectionRect = Rectangle.FromLTRB((drawRect.Left + accumLen),
@@ -598,8 +597,8 @@ namespace GUIEditor.GUI
 			// draw the grid
 			g.FillRectangle(backBrush, envSection.sectionRect);
 
-			int yPrev = 0;
-			int yPrev2 = 0;
+			int prevX = 0;
+			int prevY = 0;
 			// delta runs from 0 to (Width - 1) / Width, always below 1, so the table lookup stays
 			// in range. A zero-width section draws no curve.
 			double arg = 1.0 / Convert.ToDouble(envSection.sectionRect.Width);
@@ -620,10 +619,10 @@ namespace GUIEditor.GUI
 				g.DrawLine(backPen, sectionRect.Left + i, sectionRect.Bottom, sectionRect.Left + i, sectionRect.Bottom - yVal + 1);
 				if (i > 0)
 				{
-					g.DrawLine(forePen, sectionRect.Left + yPrev, sectionRect.Bottom - yPrev2, sectionRect.Left + i, sectionRect.Bottom - yVal);
+					g.DrawLine(forePen, sectionRect.Left + prevX, sectionRect.Bottom - prevY, sectionRect.Left + i, sectionRect.Bottom - yVal);
 				}
-				yPrev = i;
-				yPrev2 = yVal;
+				prevX = i;
+				prevY = yVal;
 			}
 
 			// draw initial, final and slope points

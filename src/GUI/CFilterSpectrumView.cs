@@ -58,11 +58,11 @@ namespace GUIEditor.GUI
             m_cutoffFrequencies = new int[1];
             m_cutoffFrequencies[0] = 64;
 
-            int fType = 0;
+            FilterTypeEnum fType = FilterTypeEnum.eLowpass;
             int f = 64;
             int r = 32;
 
-            BiquadFilterCoefficients bq = new BiquadFilterCoefficients((FilterTypeEnum)fType, m_frequencyTable[f], m_filterResonanceTable[r], 1.0);
+            BiquadFilterCoefficients bq = new BiquadFilterCoefficients(fType, m_frequencyTable[f], m_filterResonanceTable[r], 1.0);
 
             for (int n = 0; n < numPoints; ++n)
             {

@@ -509,9 +509,9 @@ namespace GUIEditor.GUI
                 double accum = 1.0;
                 double floor = 0.001;
                 double slowRate = Math.Pow(floor, 1.0 / Convert.ToDouble(ENVELOPE_CURVE_SIZE));
-                double linearRate = (Math.PI * 2.0) / (Convert.ToDouble(4) * Convert.ToDouble(ENVELOPE_CURVE_SIZE));
+                double linearRate = (Math.PI * 2.0) / (4.0 * Convert.ToDouble(ENVELOPE_CURVE_SIZE));
                 double logRate = (Math.PI * 1.50);
-                double floatRate = 1 / 1024.0;
+                double floatRate = 1.0 / ENVELOPE_CURVE_SIZE;
 
                 double[] slewedRampDown = m_envelopeSlopes[0];
                 double[] sineSlope = m_envelopeSlopes[1];
