@@ -378,8 +378,8 @@ namespace GUIEditor.GUI
                 return;
             }
 
-            Pen gridPen1 = new Pen(m_lineColor2.Color);
-            Pen gridPen2 = new Pen(m_lineColor.Color);
+            Pen fillPen = new Pen(m_lineColor2.Color);
+            Pen outlinePen = new Pen(m_lineColor.Color);
 
             // Inset two pixels inside the frame so the curve stays clear of it.
             Rectangle rect = Rectangle.FromLTRB(parentLeft + l + 2, parentTop + t + 2, parentLeft + r - 2, parentTop + b - 2);
@@ -400,12 +400,12 @@ namespace GUIEditor.GUI
                 p1f.Y = midHeight - (Convert.ToInt32(halfHeight * waveform[i]));
 
                 // Fill stroke from the centre line to the sample, in the second line colour.
-                g.DrawLine(gridPen1, p1f.X, midHeight, p1f.X, p1f.Y);
+                g.DrawLine(fillPen, p1f.X, midHeight, p1f.X, p1f.Y);
                 
                 // The first column has no previous point, so the outline starts at the second.
                 if (i > 0)
                 {
-                    g.DrawLine(gridPen2, p, p1f);
+                    g.DrawLine(outlinePen, p, p1f);
                 }
 
                 // PointF is a struct, so p keeps a copy of this column's point for the next

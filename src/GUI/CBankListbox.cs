@@ -59,7 +59,7 @@ namespace GUIEditor.GUI
         public CNamedColor SeparatorColor
         {
             get { return m_separatorColor; }
-            set { m_separatorColor = (CNamedColor)value; }
+            set { m_separatorColor = value; }
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace GUIEditor.GUI
             // Every attribute here is optional, and a missing one leaves the field at its default.
             // Convert.ToInt32 throws on non-numeric text, which aborts loading this control.
             if (node.Attributes["columns"]!=null)
-                m_columns=Convert.ToInt32((node.Attributes["columns"].Value).ToString());
+                m_columns=Convert.ToInt32(node.Attributes["columns"].Value);
 
             if (node.Attributes["itemStyle"] != null)
                 m_itemStyle = m_skin.GetStyle(node.Attributes["itemStyle"].Value);

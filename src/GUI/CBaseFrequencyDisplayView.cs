@@ -600,12 +600,12 @@ namespace GUIEditor.GUI
             int top = m_top + m_margin;
             int right = m_right - m_margin;
             int bottom = m_bottom - m_margin;
-            int halfLineWidth = m_lineWidth;
+            int lineInset = m_lineWidth;
 
-            Rectangle plotRect = Rectangle.FromLTRB(left + parentLeft + halfLineWidth,
-                                                    top + parentTop + halfLineWidth,
-                                                    right + parentLeft - halfLineWidth,
-                                                    bottom + parentTop - halfLineWidth);
+            Rectangle plotRect = Rectangle.FromLTRB(left + parentLeft + lineInset,
+                                                    top + parentTop + lineInset,
+                                                    right + parentLeft - lineInset,
+                                                    bottom + parentTop - lineInset);
 
             Rectangle fullRect = Rectangle.FromLTRB(left + parentLeft,
                                                     top + parentTop,
@@ -642,7 +642,7 @@ namespace GUIEditor.GUI
                 SolidBrush backBrush = new SolidBrush(this.m_backColor.Color);
                 Pen framePen = new Pen(m_frameColor.Color, m_lineWidth);
                 GUIHelpers.FillRoundedRectangle(g, fullRect, backBrush, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius);
-                GUIHelpers.DrawRoundedRectangle(g, fullRect, framePen, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius, (int)m_lineWidth);
+                GUIHelpers.DrawRoundedRectangle(g, fullRect, framePen, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius, m_roundRectRadius, m_lineWidth);
 
                 if ((m_lineColor != null) &&
                     (m_lineColor2 != null) &&
@@ -743,7 +743,7 @@ namespace GUIEditor.GUI
                     {
                         for (int i = 0; i < m_cutoffFrequencies.Length; i++)
                         {
-                            int xValue = (int)m_cutoffFrequencies[i];
+                            int xValue = m_cutoffFrequencies[i];
                             int yValue = GUIHelpers.transformCoordinate(m_frequencyResponse[xValue], Convert.ToDouble(m_minResponseDb), Convert.ToDouble(m_maxResponseDb), plotRect.Bottom, plotRect.Top);
                             Rectangle pointRect = Rectangle.FromLTRB(plotRect.Left + xValue - m_pointRectangeSize, yValue - m_pointRectangeSize, plotRect.Left + xValue + m_pointRectangeSize, yValue + m_pointRectangeSize);
                             g.FillRectangle(pointFillColor, pointRect);

@@ -349,7 +349,7 @@ namespace GUIEditor.GUI
             m_numberOfEnvelopeSections = 6;
             
             // get initial value
-            int valueMin = initialVal.DefaultValue - 64;
+            int startLevel = initialVal.DefaultValue - 64;
            
             // Initialize local variables
             double initialDelay = 0.0;
@@ -363,7 +363,7 @@ namespace GUIEditor.GUI
             }
 
             // Set-up initial Section
-            m_envelopeSections[1].initialValue = Convert.ToDouble(valueMin) / 64.0;
+            m_envelopeSections[1].initialValue = Convert.ToDouble(startLevel) / 64.0;
             // initialDelay is 0.0, so the lead-in is flat at the starting level; its length of 16
             // steps is fixed.
             m_envelopeSections[0].initialValue = m_envelopeSections[1].initialValue - (0.5 * initialDelay);
@@ -380,11 +380,11 @@ namespace GUIEditor.GUI
             for (int i = 1; i < lastSectionIdx; ++i)
             {
                 int secLength = CParameterMetadata.Instance.Parameters[paramOffset].DefaultValue + 1;
-                int valueMax = CParameterMetadata.Instance.Parameters[paramOffset+1].DefaultValue - 64;
+                int endLevel = CParameterMetadata.Instance.Parameters[paramOffset+1].DefaultValue - 64;
                 int slopeDirection = CParameterMetadata.Instance.Parameters[paramOffset+2].DefaultValue;
                 
-                m_envelopeSections[i].initialValue = Convert.ToDouble(valueMin) / 64.0;
-                m_envelopeSections[i].finalValue = Convert.ToDouble(valueMax) / 64.0;
+                m_envelopeSections[i].initialValue = Convert.ToDouble(startLevel) / 64.0;
+                m_envelopeSections[i].finalValue = Convert.ToDouble(endLevel) / 64.0;
                 m_envelopeSections[i].slope = Convert.ToDouble(slopeDirection) / 127.0;
                 m_envelopeSections[i].length = secLength;
                 
@@ -393,7 +393,7 @@ namespace GUIEditor.GUI
                 totalLength += secLength;
                 // Each section starts at the previous section's final level, so the curve is
                 // continuous.
-                valueMin = valueMax;
+                startLevel = endLevel;
                 paramOffset += 3;
             }
 
@@ -486,7 +486,7 @@ namespace GUIEditor.GUI
             double xIncrement = 1.0 / Convert.ToDouble(envSection.sectionRect.Width);
             // Uses height / 4, the same scale as vertConst in updateEnvelopeSections, so the curve
             // meets the handle rectangles.
-            double halfHeight = Convert.ToDouble(envSection.sectionRect.Height) / 4.0;
+            double quarterHeight = Convert.ToDouble(envSection.sectionRect.Height) / 4.0;
             forePen.Width = 2;
 
             rect = envSection.sectionRect;
@@ -496,7 +496,7 @@ namespace GUIEditor.GUI
             for (int j = 0; j < envSection.sectionRect.Width; j++)
             {
                 double xArgument = Convert.ToDouble(j) * xIncrement;
-                int yPosition = Convert.ToInt32(linearInterpolate(envSection.initialValue, envSection.finalValue, xArgument, envSection.slope) * halfHeight);
+                int yPosition = Convert.ToInt32(linearInterpolate(envSection.initialValue, envSection.finalValue, xArgument, envSection.slope) * quarterHeight);
 
                 // draw dark line under the curve
                 g.DrawLine(backPen, rect.Left + j, midVertPixel, rect.Left + j, midVertPixel - yPosition + 1);

@@ -1181,165 +1181,164 @@ namespace GUIEditor.GUI
 		}
 
 		/// <summary>
-		/// Every non-null template is added as a dialog, so each CTemplate is expected to be a
-		/// CDialog; the cast throws otherwise. Null slots are skipped. A template assigned to two
-		/// slots is added twice.
+		/// Every non-null template is added as a dialog. Null slots are skipped. A template
+		/// assigned to two slots is added twice.
 		/// </summary>
 		public override void GetDependentTemplatesAndDialogs(List<CDialog> dialogs)
 		{
 			if (m_distortionNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_distortionNarrowTemplate);
+				dialogs.Add(m_distortionNarrowTemplate);
 			}
 			if (m_distortionDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_distortionDefaultTemplate);
+				dialogs.Add(m_distortionDefaultTemplate);
 			}
 			if (m_distortionMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_distortionMaximizedTemplate);
+				dialogs.Add(m_distortionMaximizedTemplate);
 			}
 			if (m_loFiNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_loFiNarrowTemplate);
+				dialogs.Add(m_loFiNarrowTemplate);
 			}
 			if (m_loFiDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_loFiDefaultTemplate);
+				dialogs.Add(m_loFiDefaultTemplate);
 			}
 			if (m_loFiMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_loFiMaximizedTemplate);
+				dialogs.Add(m_loFiMaximizedTemplate);
 			}
 			if (m_eqNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_eqNarrowTemplate);
+				dialogs.Add(m_eqNarrowTemplate);
 			}
 			if (m_eqDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_eqDefaultTemplate);
+				dialogs.Add(m_eqDefaultTemplate);
 			}
 			if (m_eqMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_eqMaximizedTemplate);
+				dialogs.Add(m_eqMaximizedTemplate);
 			}
 			if (m_ensembleNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_ensembleNarrowTemplate);
+				dialogs.Add(m_ensembleNarrowTemplate);
 			}
 			if (m_ensembleDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_ensembleDefaultTemplate);
+				dialogs.Add(m_ensembleDefaultTemplate);
 			}
 			if (m_ensembleMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_ensembleMaximizedTemplate);
+				dialogs.Add(m_ensembleMaximizedTemplate);
 			}
 			if (m_phaserNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_phaserNarrowTemplate);
+				dialogs.Add(m_phaserNarrowTemplate);
 			}
 			if (m_phaserDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_phaserDefaultTemplate);
+				dialogs.Add(m_phaserDefaultTemplate);
 			}
 			if (m_phaserMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_phaserMaximizedTemplate);
+				dialogs.Add(m_phaserMaximizedTemplate);
 			}
 			if (m_vocoderNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_vocoderNarrowTemplate);
+				dialogs.Add(m_vocoderNarrowTemplate);
 			}
 			if (m_vocoderDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_vocoderDefaultTemplate);
+				dialogs.Add(m_vocoderDefaultTemplate);
 			}
 			if (m_vocoderMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_vocoderMaximizedTemplate);
+				dialogs.Add(m_vocoderMaximizedTemplate);
 			}
 			if (m_chorusNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_chorusNarrowTemplate);
+				dialogs.Add(m_chorusNarrowTemplate);
 			}
 			if (m_chorusDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_chorusDefaultTemplate);
+				dialogs.Add(m_chorusDefaultTemplate);
 			}
 			if (m_chorusMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_chorusMaximizedTemplate);
+				dialogs.Add(m_chorusMaximizedTemplate);
 			}
 
 			if (m_delayDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_delayDefaultTemplate);
+				dialogs.Add(m_delayDefaultTemplate);
 			}
 			if (m_delayNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_delayNarrowTemplate);
+				dialogs.Add(m_delayNarrowTemplate);
 			}
 			if (m_delayMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_delayMaximizedTemplate);
+				dialogs.Add(m_delayMaximizedTemplate);
 			}
 
 			if (m_tremoloDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_tremoloDefaultTemplate);
+				dialogs.Add(m_tremoloDefaultTemplate);
 			}
 			if (m_tremoloNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_tremoloNarrowTemplate);
+				dialogs.Add(m_tremoloNarrowTemplate);
 			}
 			if (m_tremoloMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_tremoloMaximizedTemplate);
+				dialogs.Add(m_tremoloMaximizedTemplate);
 			}
 
 			if (m_reverbDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_reverbDefaultTemplate);
+				dialogs.Add(m_reverbDefaultTemplate);
 			}
 			if (m_reverbNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_reverbNarrowTemplate);
+				dialogs.Add(m_reverbNarrowTemplate);
 			}
 			if (m_reverbMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_reverbMaximizedTemplate);
+				dialogs.Add(m_reverbMaximizedTemplate);
 			}
 
 			if (m_compressorDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_compressorDefaultTemplate);
+				dialogs.Add(m_compressorDefaultTemplate);
 			}
 			if (m_compressorNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_compressorNarrowTemplate);
+				dialogs.Add(m_compressorNarrowTemplate);
 			}
 			if (m_compressorMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_compressorMaximizedTemplate);
+				dialogs.Add(m_compressorMaximizedTemplate);
 			}
 
 			if (m_filterbankDefaultTemplate != null)
 			{
-				dialogs.Add((CDialog)m_filterbankDefaultTemplate);
+				dialogs.Add(m_filterbankDefaultTemplate);
 			}
 			if (m_filterbankNarrowTemplate != null)
 			{
-				dialogs.Add((CDialog)m_filterbankNarrowTemplate);
+				dialogs.Add(m_filterbankNarrowTemplate);
 			}
 			if (m_filterbankMaximizedTemplate != null)
 			{
-				dialogs.Add((CDialog)m_filterbankMaximizedTemplate);
+				dialogs.Add(m_filterbankMaximizedTemplate);
 			}
 
 			if (m_emptyEffectTemplate != null)
 			{
-				dialogs.Add((CDialog)m_emptyEffectTemplate);
+				dialogs.Add(m_emptyEffectTemplate);
 			}
 		}
 
@@ -1495,7 +1494,7 @@ namespace GUIEditor.GUI
 			float borderLeft = parentLeft + m_left;
 			float borderTop = parentTop + m_top;
 			float borderRight = parentLeft + m_right;
-			float visibleContentLeft = parentLeft + m_right;
+			float visibleContentRight = parentLeft + m_right;
 			float visibleContentBottom = parentTop + m_bottom;
 			float lineWidth = m_backgroundStyle != null ? m_backgroundStyle.LineWidth * scaleFactor : 1 * scaleFactor;
 			RectangleF border = RectangleF.FromLTRB(borderLeft,
@@ -1504,7 +1503,7 @@ namespace GUIEditor.GUI
 				visibleContentBottom);
 			RectangleF contentRect = RectangleF.FromLTRB(borderLeft + lineWidth,
 				borderTop + lineWidth,
-				visibleContentLeft - lineWidth,
+				visibleContentRight - lineWidth,
 				visibleContentBottom - lineWidth);
 			bool showScrollbar = m_totalContentWidth > m_visibleContentWidth;
 			/// Determine child views to draw

@@ -389,24 +389,22 @@ namespace GUIEditor.GUI
         /// </summary>
         public override void GetDependentTemplatesAndDialogs(List<CDialog> dialogs)
         {
-            // The cast to CDialog relies on CTemplate converting to CDialog. A template that
-            // cannot be converted throws here instead of being skipped.
-            if (m_DistortionFXTemplate != null) dialogs.Add((CDialog)m_DistortionFXTemplate);
-            if (m_LoFiFXTemplate != null) dialogs.Add((CDialog)m_LoFiFXTemplate);
-            if (m_CompressorFXTemplate != null) dialogs.Add((CDialog)m_CompressorFXTemplate);
-            if (m_EnsembleFXTemplate != null) dialogs.Add((CDialog)m_EnsembleFXTemplate);
-            if (m_PhaserFXTemplate != null) dialogs.Add((CDialog)m_PhaserFXTemplate);
-            if (m_EQFXTemplate != null) dialogs.Add((CDialog)m_EQFXTemplate);
-            if (m_VocoderFXTemplate != null) dialogs.Add((CDialog)m_VocoderFXTemplate);
-            if (m_DelayFXTemplate != null) dialogs.Add((CDialog)m_DelayFXTemplate);
-            if (m_ChorusFXTemplate != null) dialogs.Add((CDialog)m_ChorusFXTemplate);
-            if (m_TremoloFXTemplate != null) dialogs.Add((CDialog)m_TremoloFXTemplate);
-            if (m_ReverbFXTemplate != null) dialogs.Add((CDialog)m_ReverbFXTemplate);
-            if (m_FilterbankFXTemplate != null) dialogs.Add((CDialog)m_FilterbankFXTemplate);
-            if (m_EmptyTemplate != null) dialogs.Add((CDialog)m_EmptyTemplate);
-            if (m_HarmonicExciterFXTemplate != null) dialogs.Add((CDialog)m_HarmonicExciterFXTemplate);
-            if (m_OverdriveFXTemplate != null) dialogs.Add((CDialog)m_OverdriveFXTemplate);
-            if (m_GuitarCabinFXTemplate != null) dialogs.Add((CDialog)m_GuitarCabinFXTemplate);
+            if (m_DistortionFXTemplate != null) dialogs.Add(m_DistortionFXTemplate);
+            if (m_LoFiFXTemplate != null) dialogs.Add(m_LoFiFXTemplate);
+            if (m_CompressorFXTemplate != null) dialogs.Add(m_CompressorFXTemplate);
+            if (m_EnsembleFXTemplate != null) dialogs.Add(m_EnsembleFXTemplate);
+            if (m_PhaserFXTemplate != null) dialogs.Add(m_PhaserFXTemplate);
+            if (m_EQFXTemplate != null) dialogs.Add(m_EQFXTemplate);
+            if (m_VocoderFXTemplate != null) dialogs.Add(m_VocoderFXTemplate);
+            if (m_DelayFXTemplate != null) dialogs.Add(m_DelayFXTemplate);
+            if (m_ChorusFXTemplate != null) dialogs.Add(m_ChorusFXTemplate);
+            if (m_TremoloFXTemplate != null) dialogs.Add(m_TremoloFXTemplate);
+            if (m_ReverbFXTemplate != null) dialogs.Add(m_ReverbFXTemplate);
+            if (m_FilterbankFXTemplate != null) dialogs.Add(m_FilterbankFXTemplate);
+            if (m_EmptyTemplate != null) dialogs.Add(m_EmptyTemplate);
+            if (m_HarmonicExciterFXTemplate != null) dialogs.Add(m_HarmonicExciterFXTemplate);
+            if (m_OverdriveFXTemplate != null) dialogs.Add(m_OverdriveFXTemplate);
+            if (m_GuitarCabinFXTemplate != null) dialogs.Add(m_GuitarCabinFXTemplate);
         }
     }
 }

@@ -142,7 +142,7 @@ namespace GUIEditor.GUI
                         keyframeIndex = n;
                         keyframeIndexNext = n + 1;
                         // Frame 15 between keyframes at 10 and 30 gives (15-10)/(30-10) = 0.25.
-                        fracIndex = (float)Convert.ToSingle(frameIndex - kfIndex) / Convert.ToSingle(kfNextIndex - kfIndex);                 
+                        fracIndex = Convert.ToSingle(frameIndex - kfIndex) / Convert.ToSingle(kfNextIndex - kfIndex);                 
                     }
                 }
             }

@@ -44,12 +44,12 @@ namespace GUIEditor.GUI
         // Methods
         public override XmlElement Save(XmlNode parentElement)
         {
-            XmlElement image = base.Save(parentElement);
+            XmlElement element = base.Save(parentElement);
             // The attribute is written only when m_image is set. The string written here is read back
             // through GetImage on load.
             if (m_image != null)
-                image.SetAttribute("image", m_image.ToString());
-            return image;
+                element.SetAttribute("image", m_image.ToString());
+            return element;
         }
 
         public override bool IsUsingImage(CImage image)

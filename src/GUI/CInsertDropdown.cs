@@ -302,13 +302,13 @@ namespace GUIEditor.GUI
                 for (int i = 0; valueList != null && i < valueList.Values.Count; ++i)
                 {
                     string text = valueList.Values[i].ShortText; ;
-                    string sruField = valueList.Values[i].ShortText; ;
+                    string shortText = valueList.Values[i].ShortText;
                     // Value i uses rows 2i (off) and 2i+1 (on), each Height*scaleFactor tall. With
                     // Height 20 and scale 2, value 1 puts off at y=80 and on at y=120.
-                    int offOrigin = (int)i * 2 * Height * scaleFactor;
+                    int offOrigin = i * 2 * Height * scaleFactor;
                     int onOrigin = offOrigin + Height * scaleFactor;
-                    CStyle.DrawStringUsingStyle(g, Rectangle.FromLTRB(0, offOrigin, Width * scaleFactor, offOrigin + Height * scaleFactor), text, sruField, m_offStyle, scaleFactor, false);
-                    CStyle.DrawStringUsingStyle(g, Rectangle.FromLTRB(0, onOrigin, Width * scaleFactor, onOrigin + Height * scaleFactor), text, sruField, m_onStyle, scaleFactor, false);
+                    CStyle.DrawStringUsingStyle(g, Rectangle.FromLTRB(0, offOrigin, Width * scaleFactor, offOrigin + Height * scaleFactor), text, shortText, m_offStyle, scaleFactor, false);
+                    CStyle.DrawStringUsingStyle(g, Rectangle.FromLTRB(0, onOrigin, Width * scaleFactor, onOrigin + Height * scaleFactor), text, shortText, m_onStyle, scaleFactor, false);
                 }
             }
         }
@@ -336,8 +336,8 @@ namespace GUIEditor.GUI
             {
                 // The icon is inset from the left by the off style's top-left corner radius and
                 // centred vertically.
-                int imageLeftDelta = Convert.ToInt32(m_offStyle.TopLeftCornerRadius);
-                int imageLeft = parentLeft + m_left + Convert.ToInt32(imageLeftDelta);
+                int imageLeftDelta = m_offStyle.TopLeftCornerRadius;
+                int imageLeft = parentLeft + m_left + imageLeftDelta;
                 int imageWidth = m_imageAdd.Image.Width;
                 int imageRight = imageLeft + imageWidth;
                 int imageHeight = m_imageAdd.SingleImageHeight;

@@ -90,7 +90,7 @@ namespace GUIEditor.GUI
 
             if (node.Attributes["scrollbarStyle"] != null)
             {
-                string styleName = (string)node.Attributes["scrollbarStyle"].Value;
+                string styleName = node.Attributes["scrollbarStyle"].Value;
                 m_scrollbarStyle = skin.GetStyle(styleName);
             }
 

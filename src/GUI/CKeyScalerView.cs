@@ -430,8 +430,8 @@ namespace GUIEditor.GUI
 
                 // One sample per pixel column. A plot width of zero or less skips the curve loop
                 // entirely.
-                int numXPoints = (int)plotRect.Width;
-                int numYPoints = (int)plotRect.Height;
+                int numXPoints = plotRect.Width;
+                int numYPoints = plotRect.Height;
 
                 float xStep = 0;
                 float yStep = 0;
@@ -518,9 +518,9 @@ namespace GUIEditor.GUI
             // Three of the seven white keys are one pixel narrower, so a full octave is 7 *
             // keyWidth - 3 wide. For example, keyWidth 8 and endNote 14 give 53 for one octave,
             // then +7 and +8 for notes 12 and 14, for a total of 68.
-            int diff = (keyWidth * 7) - 3;
+            int octaveWidth = (keyWidth * 7) - 3;
             int octaves = endNote / 12;
-            int width = diff * octaves;
+            int width = octaveWidth * octaves;
 
             for (int j = 0; j < 7; ++j)
             {

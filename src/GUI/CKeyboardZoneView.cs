@@ -484,8 +484,8 @@ namespace GUIEditor.GUI
 
 				for (int i = n0; i < n1; i++)
 				{
-					float x = (float)(i - n0);
-					float m = (float)1.0 / (float)(n1 - n0);
+					float x = i - n0;
+					float m = 1.0F / (n1 - n0);
 					
 					graph[i] = x * m;
 				}
@@ -495,8 +495,8 @@ namespace GUIEditor.GUI
 
 				for (int i = n2; i < n3; i++)
 				{
-					float x = (float)(i - n2);
-					float m = (float)1.0 / (float)(n3 - n2);
+					float x = i - n2;
+					float m = 1.0F / (n3 - n2);
 					
 					graph[i] = 1.0F - x * m;
 				}
@@ -558,7 +558,7 @@ namespace GUIEditor.GUI
 			Pen pointFrameColor = new Pen(m_pointFrameColor.Color, 1.0F);
 			Brush selectedPointBackColor = new SolidBrush(m_selectedPointBackColor.Color);
 			Pen selectedPointFrameColor = new Pen(m_selectedPointFrameColor.Color, 1.0F);
-			Pen frameColor = new Pen(m_frameColor.Color, (float)m_lineWidth);
+			Pen frameColor = new Pen(m_frameColor.Color, m_lineWidth);
 			Pen lineColor1 = new Pen(m_lineColor.Color, 2.0F);
 			Pen lineColor2 = new Pen(m_lineColor2.Color, 1.0F);
 
@@ -659,7 +659,7 @@ namespace GUIEditor.GUI
 		/// </summary>
 		public static void DrawPiano(Graphics g, int top, int left, int whiteHeight, int blackHeight, int whiteKeyWidth, int blackKeyWidth, int endNote, int selectedNote)
 		{
-			int wordPos = 0;
+			int keyPos = 0;
 			int [] keyWidths = new int[7] { whiteKeyWidth - 1, whiteKeyWidth, whiteKeyWidth, whiteKeyWidth - 1, whiteKeyWidth, whiteKeyWidth, whiteKeyWidth - 1 };
 			int [] notePos = new int[7] { 0, 2, 4, 5, 7, 9, 11 };
 			// Offset of each black key's centre from the octave start, at the C|D, D|E, F|G, G|A
@@ -671,19 +671,19 @@ namespace GUIEditor.GUI
 			bool endFlag = false;
 			for (int i = 0; i < 11; i++)
 			{
-				int currentBase = wordPos;
+				int currentBase = keyPos;
 				for (int j = 0; j < 7; j++)
 				{
 					int noteIndex = (i * 12) + notePos[j];
 
-					Rectangle r = Rectangle.FromLTRB(left + wordPos, top, left + wordPos + keyWidths[j], top + whiteHeight);
+					Rectangle r = Rectangle.FromLTRB(left + keyPos, top, left + keyPos + keyWidths[j], top + whiteHeight);
 					if (noteIndex == selectedNote)
 						g.FillRectangle(Brushes.Gray, r);
 					else
 						g.FillRectangle(Brushes.White, r);
 					g.DrawRectangle(Pens.Black, r);
 
-					wordPos += keyWidths[j];
+					keyPos += keyWidths[j];
 					if (noteIndex >= endNote)
 					{
 						endFlag = true;

@@ -200,8 +200,8 @@ namespace GUIEditor.GUI
             }
 
             // Percentages become fractions here, so alpha 50 gives 0.5.
-            Color startColor = GUIHelpers.MakeColor(m_startColor.Color, (float)Convert.ToSingle(m_startColorAlpha) * 0.01f, (float)Convert.ToSingle(m_startColorIntensity) * 0.01f);
-            Color endColor = GUIHelpers.MakeColor(m_endColor.Color, (float)Convert.ToSingle(m_endColorAlpha) * 0.01f, (float)Convert.ToSingle(m_endColorIntensity) * 0.01f);
+            Color startColor = GUIHelpers.MakeColor(m_startColor.Color, Convert.ToSingle(m_startColorAlpha) * 0.01f, Convert.ToSingle(m_startColorIntensity) * 0.01f);
+            Color endColor = GUIHelpers.MakeColor(m_endColor.Color, Convert.ToSingle(m_endColorAlpha) * 0.01f, Convert.ToSingle(m_endColorIntensity) * 0.01f);
 
             // The angle is measured in degrees clockwise from the x axis. Passing false keeps the
             // angle unscaled by the rectangle's aspect ratio, so 45 stays 45 on a wide rectangle.

@@ -181,55 +181,55 @@ namespace GUIEditor.GUI
 			m_objectiveCClassType = "UIArpeggiatorView";
 			if (node.Attributes["highlightColor"] != null)
 			{
-				m_highlightColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["highlightColor"].Value);
+				m_highlightColor = m_skin.GetNamedColor(node.Attributes["highlightColor"].Value);
 			}
 			if (node.Attributes["backColor"] != null)
 			{
-				m_backColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["backColor"].Value);
+				m_backColor = m_skin.GetNamedColor(node.Attributes["backColor"].Value);
 			}
 			if (node.Attributes["frameColor"] != null)
 			{
-				m_frameColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["frameColor"].Value);
+				m_frameColor = m_skin.GetNamedColor(node.Attributes["frameColor"].Value);
 			}
 			if (node.Attributes["stepGridColor"] != null)
 			{
-				m_stepGridColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["stepGridColor"].Value);
+				m_stepGridColor = m_skin.GetNamedColor(node.Attributes["stepGridColor"].Value);
 			}
 			if (node.Attributes["stepVolumeBackColor"] != null)
 			{
-				m_stepVolumeBackColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["stepVolumeBackColor"].Value);
+				m_stepVolumeBackColor = m_skin.GetNamedColor(node.Attributes["stepVolumeBackColor"].Value);
 			}
 			if (node.Attributes["stepVolumeForeColor"] != null)
 			{
-				m_stepVolumeForeColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["stepVolumeForeColor"].Value);
+				m_stepVolumeForeColor = m_skin.GetNamedColor(node.Attributes["stepVolumeForeColor"].Value);
 			}
 			if (node.Attributes["stepVolumeFrameColor"] != null)
 			{
-				m_stepVolumeFrameColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["stepVolumeFrameColor"].Value);
+				m_stepVolumeFrameColor = m_skin.GetNamedColor(node.Attributes["stepVolumeFrameColor"].Value);
 			}
 			if (node.Attributes["stepNoteForeColor"] != null)
 			{
-				m_stepNoteForeColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["stepNoteForeColor"].Value);
+				m_stepNoteForeColor = m_skin.GetNamedColor(node.Attributes["stepNoteForeColor"].Value);
 			}
 			if (node.Attributes["stepNoteFrameColor"] != null)
 			{
-				m_stepNoteFrameColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["stepNoteFrameColor"].Value);
+				m_stepNoteFrameColor = m_skin.GetNamedColor(node.Attributes["stepNoteFrameColor"].Value);
 			}
 			if (node.Attributes["stepNoteBackColor"] != null)
 			{
-				m_stepNoteBackColor = ((CSkin)m_skin).GetNamedColor(node.Attributes["stepNoteBackColor"].Value);
+				m_stepNoteBackColor = m_skin.GetNamedColor(node.Attributes["stepNoteBackColor"].Value);
 			}
 			if (node.Attributes["textStyle"] != null)
 			{
-				m_textStyle = ((CSkin)skin).GetStyle(node.Attributes["textStyle"].Value);
+				m_textStyle = skin.GetStyle(node.Attributes["textStyle"].Value);
 			}
 			if (node.Attributes["textWidth"] != null)
 			{
-				m_textWidth = ((CSkin)skin).Scale(Convert.ToInt32(node.Attributes["textWidth"].Value), true);
+				m_textWidth = skin.Scale(Convert.ToInt32(node.Attributes["textWidth"].Value), true);
 			}
 			if (node.Attributes["textHeight"] != null)
 			{
-				m_textHeight = ((CSkin)skin).Scale(Convert.ToInt32(node.Attributes["textHeight"].Value), true);
+				m_textHeight = skin.Scale(Convert.ToInt32(node.Attributes["textHeight"].Value), true);
 			}
 			if (node.Attributes["maxStepsPerPage"] != null)
 			{
@@ -237,19 +237,19 @@ namespace GUIEditor.GUI
 			}
 			if (node.Attributes["lineWidth"] != null)
 			{
-				m_lineWidth = ((CSkin)skin).Scale(Convert.ToInt32(node.Attributes["lineWidth"].Value), true);
+				m_lineWidth = skin.Scale(Convert.ToInt32(node.Attributes["lineWidth"].Value), true);
 			}
 			if (node.Attributes["roundRectRadius"] != null)
 			{
-				m_roundRectRadius = ((CSkin)skin).Scale(Convert.ToInt32(node.Attributes["roundRectRadius"].Value), true);
+				m_roundRectRadius = skin.Scale(Convert.ToInt32(node.Attributes["roundRectRadius"].Value), true);
 			}
 			if (node.Attributes["itemSpacing"] != null)
 			{
-				m_itemSpacing = ((CSkin)skin).Scale(Convert.ToInt32(node.Attributes["itemSpacing"].Value), true);
+				m_itemSpacing = skin.Scale(Convert.ToInt32(node.Attributes["itemSpacing"].Value), true);
 			}
 			if (node.Attributes["velocityHeight"] != null)
 			{
-				m_velocityHeight = ((CSkin)skin).Scale(Convert.ToInt32(node.Attributes["velocityHeight"].Value), true);
+				m_velocityHeight = skin.Scale(Convert.ToInt32(node.Attributes["velocityHeight"].Value), true);
 			}
 
 			// Bypass Image
@@ -286,39 +286,39 @@ namespace GUIEditor.GUI
 			// Default colors
 			if (m_stepGridColor == null)
 			{
-				m_stepGridColor = ((CSkin)m_skin).GetNamedColor("ArpStepGridColor");
+				m_stepGridColor = m_skin.GetNamedColor("ArpStepGridColor");
 			}
 			if (m_stepVolumeForeColor == null)
 			{
-				m_stepVolumeForeColor = ((CSkin)m_skin).GetNamedColor("ArpStepVolumeForeColor");
+				m_stepVolumeForeColor = m_skin.GetNamedColor("ArpStepVolumeForeColor");
 			}
 			if (m_stepVolumeFrameColor == null)
 			{
-				m_stepVolumeFrameColor = ((CSkin)m_skin).GetNamedColor("ArpStepVolumeFrameColor");
+				m_stepVolumeFrameColor = m_skin.GetNamedColor("ArpStepVolumeFrameColor");
 			}
 			if (m_stepVolumeBackColor == null)
 			{
-				m_stepVolumeBackColor = ((CSkin)m_skin).GetNamedColor("ArpStepVolumeBackColor");
+				m_stepVolumeBackColor = m_skin.GetNamedColor("ArpStepVolumeBackColor");
 			}
 			if (m_stepNoteForeColor == null)
 			{
-				m_stepNoteForeColor = ((CSkin)m_skin).GetNamedColor("ArpStepNoteForeColor");
+				m_stepNoteForeColor = m_skin.GetNamedColor("ArpStepNoteForeColor");
 			}
 			if (m_stepNoteBackColor == null)
 			{
-				m_stepNoteBackColor = ((CSkin)m_skin).GetNamedColor("ArpStepNoteBackColor");
+				m_stepNoteBackColor = m_skin.GetNamedColor("ArpStepNoteBackColor");
 			}
 			if (m_stepNoteFrameColor == null)
 			{
-				m_stepNoteFrameColor = ((CSkin)m_skin).GetNamedColor("ArpStepNoteFrameColor");
+				m_stepNoteFrameColor = m_skin.GetNamedColor("ArpStepNoteFrameColor");
 			}
 			if (m_backColor == null)
 			{
-				m_backColor = ((CSkin)m_skin).GetNamedColor("ArpBackColor");
+				m_backColor = m_skin.GetNamedColor("ArpBackColor");
 			}
 			if (m_frameColor == null)
 			{
-				m_frameColor = ((CSkin)m_skin).GetNamedColor("ArpFrameColor");
+				m_frameColor = m_skin.GetNamedColor("ArpFrameColor");
 			}
 		}
 
@@ -333,10 +333,10 @@ namespace GUIEditor.GUI
 
 			// The inset is the full m_lineWidth on each side. With a width of 2, the inner rect is
 			// 4 px narrower and 4 px shorter than the frame.
-			int halfLineWidth = m_lineWidth;
+			int lineInset = m_lineWidth;
 
 			// Offset by line width so top line gets drawn flush
-			Rectangle rect = Rectangle.FromLTRB(m_left + parentLeft + halfLineWidth, m_top + parentTop + halfLineWidth, m_right + parentLeft - halfLineWidth, m_bottom + parentTop - halfLineWidth);
+			Rectangle rect = Rectangle.FromLTRB(m_left + parentLeft + lineInset, m_top + parentTop + lineInset, m_right + parentLeft - lineInset, m_bottom + parentTop - lineInset);
 
 			// Counts the label rows that fit, capped at the number of labels. Height 200 with
 			// textHeight 20 gives 10 rows; height 300 gives 15, capped to 12. A textHeight of 0

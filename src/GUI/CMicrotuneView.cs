@@ -330,8 +330,8 @@ namespace GUIEditor.GUI
 			
 			// The control's size is taken from the last layout, so the size the editor reports
 			// changes with the key and display settings.
-			this.Height = (int)(thisPianoBottom - thisTop);
-			this.Width = (int)m_pianoRect.Width;
+			this.Height = thisPianoBottom - thisTop;
+			this.Width = m_pianoRect.Width;
 			CKeyScalerView.DrawPiano(g, thisPianoTop, thisLeft,
 				m_whiteKeysHeight, m_blackKeysHeight, 
 				m_WhiteKeyWidth, m_BlackKeyWidth,

@@ -289,9 +289,9 @@ namespace GUIEditor.GUI
 			// local vars
 			int lastX				= 0;
 			int lastY				= 0;
-			// Reciprocal of the interior width, so i * width runs from 0 up to (Width - 1) /
+			// Reciprocal of the interior width, so i * step runs from 0 up to (Width - 1) /
 			// Width. A zero width gives infinity, but the loop below then draws nothing.
-			float width				= (1.0f / Convert.ToSingle(rectDrawInterior.Width));
+			float step				= (1.0f / Convert.ToSingle(rectDrawInterior.Width));
 			float height			= Convert.ToSingle(rectDrawInterior.Height);
 			penLines.Width 			= 2;
 			Rectangle rect			= rectDrawInterior;
@@ -322,7 +322,7 @@ namespace GUIEditor.GUI
 			}
 			for (int i = 0; i < rectDrawInterior.Width; i++)
 			{
-				float factor = Convert.ToSingle(i) * width;
+				float factor = Convert.ToSingle(i) * step;
 				// Convert.ToInt32 rounds halves to the nearest even pixel.
 				int offset = Convert.ToInt32(height * multiplier * (factor + (curveAmount * factor * factor * factor)));
 				// A thin vertical stroke per column fills the area under the curve and stops one

@@ -185,14 +185,14 @@ namespace GUIEditor.GUI
 
         public override void GetDependentTemplatesAndDialogs(List<CDialog> dialogs)
         {
-            if (m_adsrEnvelopeTemplate != null) dialogs.Add((CDialog)m_adsrEnvelopeTemplate);
-            if (m_multistageEnvelopeTemplate != null) dialogs.Add((CDialog)m_multistageEnvelopeTemplate);
-            if (m_lfoTemplate != null) dialogs.Add((CDialog)m_lfoTemplate);
-            if (m_noiseTemplate != null) dialogs.Add((CDialog)m_noiseTemplate);
-            if (m_sequencerTemplate != null) dialogs.Add((CDialog)m_sequencerTemplate);
+            if (m_adsrEnvelopeTemplate != null) dialogs.Add(m_adsrEnvelopeTemplate);
+            if (m_multistageEnvelopeTemplate != null) dialogs.Add(m_multistageEnvelopeTemplate);
+            if (m_lfoTemplate != null) dialogs.Add(m_lfoTemplate);
+            if (m_noiseTemplate != null) dialogs.Add(m_noiseTemplate);
+            if (m_sequencerTemplate != null) dialogs.Add(m_sequencerTemplate);
 
 #if PATCH_COMMIT
-            if (m_keyscalerTemplate != null) dialogs.Add((CDialog)m_keyscalerTemplate);
+            if (m_keyscalerTemplate != null) dialogs.Add(m_keyscalerTemplate);
 #endif
         }
 

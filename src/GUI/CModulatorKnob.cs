@@ -165,10 +165,10 @@ namespace GUIEditor.GUI
         if (view != this && view.Left > this.m_left && view.Right < this.m_right 
           && view.Top > this.m_top && view.Bottom < this.m_bottom)
         {
-          CControl controlParent = view as CControl;
-          if (controlParent != null)
+          CControl control = view as CControl;
+          if (control != null)
           {
-            this.Parameter = controlParent.Parameter;
+            this.Parameter = control.Parameter;
           }
         }
       }

@@ -241,7 +241,7 @@ namespace GUIEditor.GUI
             Color lineColor2 = m_lineColor2 != null ? m_lineColor2.Color : Color.Transparent;
 
             Brush backBrush = new SolidBrush(bgColor);
-            Pen fillPen = new Pen(frameColor, m_lineWidth);
+            Pen framePen = new Pen(frameColor, m_lineWidth);
 
             // The outline pen is fixed at 2 px and the column fill pen at 1 px, whatever LineWidth
             // is.
@@ -257,7 +257,7 @@ namespace GUIEditor.GUI
 
             Rectangle outerRect = Rectangle.FromLTRB(left, top, right, bottom);
             Rectangle innerRect = Rectangle.FromLTRB(left + m_lineWidth, top + m_lineWidth, right - m_lineWidth, bottom - m_lineWidth);
-            DrawWaveform2D(m_waveformData, outerRect, backBrush, linePenFill, linePen, fillPen, g);
+            DrawWaveform2D(m_waveformData, outerRect, backBrush, linePenFill, linePen, framePen, g);
 
             base.DrawBorderAroundControl(parentLeft, parentTop, g);            
         }
@@ -274,8 +274,8 @@ namespace GUIEditor.GUI
         {
             // Both sizes are reduced by one line width so the trace keeps clear of the frame. The
             // centre still uses the full height.
-            int height = (int)(drawRectangle.Height - m_lineWidth);
-            int width = (int)(drawRectangle.Width - m_lineWidth);
+            int height = drawRectangle.Height - m_lineWidth;
+            int width = drawRectangle.Width - m_lineWidth;
             int centerY = drawRectangle.Top + drawRectangle.Height / 2;
             float heightHalf = Convert.ToSingle(height) / 2f;
 

@@ -163,7 +163,7 @@ namespace GUIEditor.GUI
         {
             if (m_backgroundImage != null)
             {
-                int imageOffset = m_backgroundImage.Image.Height / m_backgroundImage.NumberOfImages;
+                int frameHeight = m_backgroundImage.Image.Height / m_backgroundImage.NumberOfImages;
 
 
                 int defaultValueFor0to128 = 0;
@@ -176,7 +176,7 @@ namespace GUIEditor.GUI
                 }
 
                 int savedOffsetY = m_backOffset.Y;
-                m_backOffset.Y += imageOffset * ((defaultValueFor0to128 * m_backgroundImage.NumberOfImages) / 128);
+                m_backOffset.Y += frameHeight * ((defaultValueFor0to128 * m_backgroundImage.NumberOfImages) / 128);
 
                 base.DrawBackground(parentLeft, parentTop, hDC, hCompatibleDC);
                 m_backOffset.Y = savedOffsetY;

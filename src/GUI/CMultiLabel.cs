@@ -164,12 +164,12 @@ namespace GUIEditor.GUI
             {
                 // Enum.Parse is case sensitive and throws ArgumentException for a name that is not
                 // a member.
-                m_horizontalAlignment = (eHorizontalTextAlignment)Enum.Parse(m_horizontalAlignment.GetType(), (string)node.Attributes["horizontalAlignment"].Value);
+                m_horizontalAlignment = (eHorizontalTextAlignment)Enum.Parse(m_horizontalAlignment.GetType(), node.Attributes["horizontalAlignment"].Value);
             }
 
             if (node.Attributes["verticalAlignment"] != null)
             {
-                m_verticalAlignment = (eVerticalTextAlignment)Enum.Parse(m_verticalAlignment.GetType(), (string)node.Attributes["verticalAlignment"].Value);
+                m_verticalAlignment = (eVerticalTextAlignment)Enum.Parse(m_verticalAlignment.GetType(), node.Attributes["verticalAlignment"].Value);
             }
         }
 		
