@@ -182,6 +182,17 @@ namespace GUIEditor.Tests
                 Assert.Equal(100, panel.Top);
                 Assert.NotEqual(knob, preview.GetPixel(40, 40));
                 Assert.Equal(knob, preview.GetPixel(40, 130));
+
+                // A label draws its last row when the row just fits, and takes no column count below 1.
+                CMultiLineLabel label = e.View<CMultiLineLabel>();
+                int rowHeight = (int)label.LineHeight.Value;
+                TypeDescriptor.GetProperties(label)["Height"].SetValue(label, 2 * rowHeight);
+                e.Call("propertyGrid1_PropertyValueChanged", null, null);
+                IEnumerable<Color> lastRow = from x in Enumerable.Range(label.FrameLeft, label.Width)
+                                             from y in Enumerable.Range(label.FrameTop + rowHeight, rowHeight)
+                                             select preview.GetPixel(x, y);
+                Assert.True(lastRow.Distinct().Count() > 1, "the last row is blank");
+                Assert.ThrowsAny<Exception>(() => TypeDescriptor.GetProperties(label)["Columns"].SetValue(label, 0));
             }
         }
 

@@ -51,7 +51,15 @@ namespace GUIEditor.GUI
         public int Columns
         {
             get { return m_columns; }
-            set { m_columns = value; }
+            set
+            {
+                // Draw divides the width by the column count.
+                if (value < 1)
+                {
+                    throw new ArgumentOutOfRangeException("Columns");
+                }
+                m_columns = value;
+            }
         }
 
         public override bool IsUsingStyle(CStyle style)
@@ -75,6 +83,7 @@ namespace GUIEditor.GUI
             :base(skin, layout, dialog, "CMultiLineLabel", parent)
         {
             m_objectiveCClassType = "UIMultilineLabel";
+            m_lineHeight = m_skin.GetMacroVariable("MultilineTextHeight", 22);
         }
 
         public CMultiLineLabel(CSkin skin, CLayout layout, CDialog dialog, XmlNode node, CView parent)
@@ -185,9 +194,10 @@ namespace GUIEditor.GUI
                         startLeft = left;
                     }
 
-                    // This runs after every text, but bottom only moves when a row wraps. Once the
-                    // pending row's bottom passes lastRowStart, the remaining texts are not drawn.
-                    if (bottom > lastRowStart)
+                    // This runs after every text, but top only moves when a row wraps. Once the
+                    // pending row starts below lastRowStart, it does not fit and the remaining
+                    // texts are not drawn.
+                    if (top > lastRowStart)
                     {
                         break;
                     }

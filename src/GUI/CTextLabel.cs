@@ -11,8 +11,6 @@ namespace GUIEditor.GUI
             : base(skin, layout, dialog, parent)
         {
             m_nodeName = "CTextLabel";
-            // Draw reads the line height, which only the XML constructor of the base sets.
-            m_lineHeight = m_skin.GetMacroVariable("MultilineTextHeight", 22);
         }
 
         public CTextLabel(CSkin skin, CLayout layout, CDialog dialog, XmlNode node, CView parent)
