@@ -153,7 +153,7 @@ namespace GUIEditor.GUI
 			MultistageEnvelopeMinimizedTemplate = LoadTemplate(node, "multistageEnvelopeMinimizedTemplate");
 			LFOMinimizedTemplate = LoadTemplate(node, "lfoMinimizedTemplate");
 			NoiseLFOMinimizedTemplate = LoadTemplate(node, "noiseMinimizedTemplate");
-			SequencerMinimizedTemplate = LoadTemplate(node, "sequencerMininizedTemplate");
+			SequencerMinimizedTemplate = LoadTemplate(node, "sequencerMinimizedTemplate");
 			KeyscalerMinimizedTemplate = LoadTemplate(node, "keyscalerMinimizedTemplate");
 
 			ADSREnvelopeMaximizedTemplate = LoadTemplate(node, "adsrEnvelopeMaximizedTemplate");
@@ -662,15 +662,15 @@ namespace GUIEditor.GUI
 						if (m_adsrEnvelopeMaximizedTemplate != null)
 							AddChildViewForTemplate(m_adsrEnvelopeMaximizedTemplate);
 						else if (m_adsrEnvelopeDefaultTemplate != null)
-							AddChildViewForTemplate(m_adsrEnvelopeMinimizedTemplate);
+							AddChildViewForTemplate(m_adsrEnvelopeDefaultTemplate);
 						if (m_multistageEnvelopeMaximizedTemplate != null)
 							AddChildViewForTemplate(m_multistageEnvelopeMaximizedTemplate);
 						else if (m_multistageEnvelopeDefaultTemplate != null)
-							AddChildViewForTemplate(m_multistageEnvelopeMinimizedTemplate);
+							AddChildViewForTemplate(m_multistageEnvelopeDefaultTemplate);
 						if (m_lfoMaximizedTemplate != null)
 							AddChildViewForTemplate(m_lfoMaximizedTemplate);
 						else if (m_lfoDefaultTemplate != null)
-							AddChildViewForTemplate(m_lfoMinimizedTemplate);
+							AddChildViewForTemplate(m_lfoDefaultTemplate);
 						if (m_noiseMaximizedTemplate != null)
 							AddChildViewForTemplate(m_noiseMaximizedTemplate);
 						else if (m_noiseDefaultTemplate != null)
@@ -678,11 +678,11 @@ namespace GUIEditor.GUI
 						if (m_sequencerMaximizedTemplate != null)
 							AddChildViewForTemplate(m_sequencerMaximizedTemplate);
 						else if (m_sequencerDefaultTemplate != null)
-							AddChildViewForTemplate(m_sequencerMinimizedTemplate);
+							AddChildViewForTemplate(m_sequencerDefaultTemplate);
 						if (m_keyscalerMaximizedTemplate != null)
 							AddChildViewForTemplate(m_keyscalerMaximizedTemplate);
 						else if (m_keyscalerDefaultTemplate != null)
-							AddChildViewForTemplate(m_keyscalerMinimizedTemplate);
+							AddChildViewForTemplate(m_keyscalerDefaultTemplate);
 						break;
 					default:
 						break;

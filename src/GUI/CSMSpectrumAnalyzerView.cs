@@ -488,10 +488,10 @@ namespace GUIEditor.GUI
             if (m_template != null)
             {
                 m_template.ViewContainer.GetDependentTemplatesAndDialogs(dialogs);
-            }
 
-            // add self
-            dialogs.Add(m_template);
+                // add self
+                dialogs.Add(m_template);
+            }
         }
 
         protected override CView CreateClone()

@@ -260,11 +260,13 @@ namespace GUIEditor.GUI
         public override void GetDependentTemplatesAndDialogs(List<CDialog> dialogs)
         {
             if( this.m_template != null )
+            {
                 this.m_template.ViewContainer.GetDependentTemplatesAndDialogs(dialogs);
 
-            // The template is added after its own dependencies, so dependencies come first in the
-            // list. A null template is added as null.
-            dialogs.Add(this.m_template);
+                // The template is added after its own dependencies, so dependencies come first in
+                // the list.
+                dialogs.Add(this.m_template);
+            }
         }
 
         protected override CView CreateClone()
