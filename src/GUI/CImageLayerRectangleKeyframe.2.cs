@@ -36,9 +36,8 @@ namespace GUIEditor.GUI
         /// radii throws.
         /// </summary>
         public CImageLayerRectangleKeyframe(CImageLayer parent, string nodeName, int frameIndex, CImageLayerShapeKeyframe source)
-            : base(parent, nodeName)
+            : base(parent, nodeName, frameIndex, source)
         {
-            m_frameIndex = frameIndex;
             if (source != null)
             {
                 CImageLayerRectangleKeyframe keyframe = source as CImageLayerRectangleKeyframe;

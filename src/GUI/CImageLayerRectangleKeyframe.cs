@@ -33,9 +33,8 @@ namespace GUIEditor.GUI
         }
 
         public CImageLayerRectangleKeyframe(CImageLayer parent, string nodeName, int frameIndex, CImageLayerShapeKeyframe source)
-            : base(parent, nodeName)
+            : base(parent, nodeName, frameIndex, source)
         {
-            m_frameIndex = frameIndex;
             if (source != null)
             {
                 // A non-null source must be a rectangle keyframe. Any other type gives null here,
