@@ -295,12 +295,12 @@ namespace GUIEditor.GUI
 			//Build envelope array.
 			if (m_envelopeSections == null || m_envelopeSections.Length < m_numberOfEnvelopeSections)
 				m_envelopeSections = new EnvelopeSection2[m_numberOfEnvelopeSections];
-			int index = 0;
+			int index = firstLengthParam.Index;
 			for (int i = 0; i < m_numberOfEnvelopeSections; ++i)
 			{
 				// Stage data comes from the global metadata list, four entries per stage (length,
-				// final X, final Y, slope), starting at entry 0. It does not come from the chunk.
-				// Length gets + 1, so it is never below 1.
+				// final X, final Y, slope), starting at the group's first length. It does not come
+				// from the chunk. Length gets + 1, so it is never below 1.
 				int length = CParameterMetadata.Instance.Parameters[index].DefaultValue + 1;
 				int finalX = CParameterMetadata.Instance.Parameters[index + 1].DefaultValue;
 				int finalY = CParameterMetadata.Instance.Parameters[index + 2].DefaultValue;
