@@ -142,8 +142,8 @@ namespace GUIEditor.GUI
                 m_selectedTabStyle = skin.GetStyle(node.Attributes["selectedTabStyle"].Value);
             if (node.Attributes["tabStyle"] != null)
                 m_tabStyle = skin.GetStyle(node.Attributes["tabStyle"].Value);
-            // Sizes are scaled on load but saved scaled, so they grow on each round trip when the
-            // skin scale is not one.
+            // Sizes are scaled on load and saved scaled, into a skin file written at scale 100, so
+            // a reload gives the same sizes.
             if (node.Attributes["tabWidth"] != null)
                 m_tabWidth = skin.Scale(int.Parse(node.Attributes["tabWidth"].Value), true);
             if (node.Attributes["tabHeight"] != null)

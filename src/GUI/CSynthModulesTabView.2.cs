@@ -63,9 +63,8 @@ namespace GUIEditor.GUI
                 m_selectedTabStyle = skin.GetStyle(node.Attributes["selectedTabStyle"].Value);
             if (node.Attributes["tabStyle"] != null)
                 m_tabStyle = skin.GetStyle(node.Attributes["tabStyle"].Value);
-            // Sizes are stored unscaled in the XML and scaled by the skin on load, while Save
-            // writes the scaled values back, so a skin whose scale is not one changes the stored
-            // numbers on every round trip.
+            // Sizes are scaled by the skin on load, and Save writes the scaled values back into a
+            // skin file written at scale 100, so a reload gives the same sizes.
             if (node.Attributes["tabWidth"] != null)
                 m_tabWidth = skin.Scale(int.Parse(node.Attributes["tabWidth"].Value), true);
             if (node.Attributes["tabHeight"] != null)

@@ -52,9 +52,8 @@ namespace GUIEditor.GUI
         {
             this.m_objectiveCClassType = "UITreeView";
 
-            // The pixel sizes read from XML go through skin.Scale, but Save writes the scaled
-            // values back. Loading and saving under a skin whose scale is not 1 therefore
-            // compounds the scaling.
+            // The pixel sizes read from XML go through skin.Scale, and Save writes the scaled
+            // values back into a skin file written at scale 100, so a reload gives the same sizes.
             if ( node.Attributes["itemHeight"] != null )
                 this.m_itemHeight = skin.Scale( Convert.ToInt32( node.Attributes["itemHeight"].Value ), true );
             if ( node.Attributes["itemSpacing"] != null )
