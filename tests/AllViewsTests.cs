@@ -91,8 +91,14 @@ namespace GUIEditor.Tests
                     slopes.ForEach(p => p.DefaultValue = 64);
                 }
 
+                // A filter view narrower than its cutoff index draws, and a pattern view takes no note width below 1.
+                views.Single(v => v.GetType().Name == "CFilterSpectrumView").Width = 60;
+                Draw(skin);
+                Assert.ThrowsAny<Exception>(() => views.OfType<CPatternKeyView>().Single().NoteWidth = 0);
+
                 // Settings that a copy keeps.
                 views.OfType<CBankListbox>().Single().Columns = 2;
+                views.OfType<CMultiLineLabel>().First().Columns = 2;
                 views.OfType<CBankListbox>().Single().SeparatorColor = skin.NamedColors[0];
                 views.OfType<CTreeView>().Single().FolderImage = skin.Images[0];
                 views.OfType<CArpeggiatorView>().Single().VelocityHeight = 12;
@@ -106,7 +112,7 @@ namespace GUIEditor.Tests
                 {
                     CView copy = (CView)view.Clone();
                     Assert.IsType(view.GetType(), copy);
-                    if (view is CBankListbox || view is CTreeView || view is CArpeggiatorView || view is CModMatrixModulationType || view is CModMatrixParameter || view is CTabHeader || view is CSynthModulesMultiView)
+                    if (view is CBankListbox || view is CMultiLineLabel || view is CTreeView || view is CArpeggiatorView || view is CModMatrixModulationType || view is CModMatrixParameter || view is CTabHeader || view is CSynthModulesMultiView)
                         Assert.Equal(Settings(view), Settings(copy));
                     if (view.Parent == skin.Frame)
                         copies.Add(copy);

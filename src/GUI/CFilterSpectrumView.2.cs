@@ -37,18 +37,17 @@ namespace GUIEditor.GUI
 
 		/// <summary>
 		/// Fills m_frequencyResponse from m_frequencyTable, so Draw must build the table
-		/// (InitializeFrequencyTable) before calling this; the sample uses frequency index 64 and
-		/// resonance index 32 of 128.
+		/// (InitializeFrequencyTable) before calling this; the sample uses frequency index 64 (the
+		/// last entry in a narrower plot) and resonance index 32 of 128.
 		/// </summary>
 		protected override void CalculateFrequencyResponse()
         {
             int responseLength = m_frequencyResponse.Length;
             m_cutoffFrequencies = new int[1];
-            // The marker index doubles as the pixel column in Draw, so the plot must be at least
-            // 65 pixels wide or the lookup there runs past the array.
-            m_cutoffFrequencies[0] = 64;
+            // The marker index doubles as the pixel column in Draw, so it stays inside the plot.
+            m_cutoffFrequencies[0] = System.Math.Min(64, responseLength - 1);
             FilterTypeEnum type = FilterTypeEnum.eLowpass;
-            int index = 64;
+            int index = m_cutoffFrequencies[0];
             int resonanceIndex = 32;
             BiquadFilterCoefficients filter = new BiquadFilterCoefficients(
                 type,

@@ -48,18 +48,18 @@ namespace GUIEditor.GUI
         }
 
         /// <summary>
-        /// Computes the response of one fixed filter: type 0, frequency index 64 and resonance
-        /// index 32. The frequency table therefore needs at least 65 entries and at least as many
-        /// as m_frequencyResponse.
+        /// Computes the response of one fixed filter: type 0, frequency index 64 (the last entry
+        /// in a narrower plot) and resonance index 32. The frequency table needs at least as many
+        /// entries as m_frequencyResponse.
         /// </summary>
         protected override void CalculateFrequencyResponse()
         {
             int numPoints = m_frequencyResponse.Length;
             m_cutoffFrequencies = new int[1];
-            m_cutoffFrequencies[0] = 64;
+            m_cutoffFrequencies[0] = Math.Min(64, numPoints - 1);
 
             FilterTypeEnum fType = FilterTypeEnum.eLowpass;
-            int f = 64;
+            int f = m_cutoffFrequencies[0];
             int r = 32;
 
             BiquadFilterCoefficients bq = new BiquadFilterCoefficients(fType, m_frequencyTable[f], m_filterResonanceTable[r], 1.0);

@@ -144,6 +144,7 @@ namespace GUIEditor.GUI
             // m_textStyle directly.
             clone.TextStyle = clone.Skin.GetStyle(m_textStyle);
             clone.LineHeight = m_lineHeight;
+            clone.Columns = m_columns;
             return clone;
         }
 

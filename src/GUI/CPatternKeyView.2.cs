@@ -22,7 +22,15 @@ namespace GUIEditor.GUI
 		public int NoteWidth
 		{
 			get { return m_noteWidth; }
-			set { m_noteWidth = value; }
+			set
+			{
+				// Draw divides the width by the note width.
+				if (value < 1)
+				{
+					throw new ArgumentOutOfRangeException("NoteWidth");
+				}
+				m_noteWidth = value;
+			}
 		}
 
 		[System.ComponentModel.Category("PatternKeyView")]
@@ -163,7 +171,7 @@ namespace GUIEditor.GUI
 		public override void Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
 		{
 			// Rounds the width up to a whole number of keys and moves the right edge to match;
-			// e.g. Width 10, NoteWidth 4 gives 12. A NoteWidth of 0 throws divide-by-zero.
+			// e.g. Width 10, NoteWidth 4 gives 12. NoteWidth is at least 1.
 			int width = (((Width - 1) / m_noteWidth) + 1) * m_noteWidth;
 			m_right = m_left + width;
 

@@ -30,7 +30,15 @@ namespace GUIEditor.GUI
 		public int NoteWidth
 		{
 			get { return m_noteWidth; }
-			set { m_noteWidth = value; }
+			set
+			{
+				// Draw divides the width by the note width.
+				if (value < 1)
+				{
+					throw new ArgumentOutOfRangeException("NoteWidth");
+				}
+				m_noteWidth = value;
+			}
 		}
 		[Category("PatternKeyView")]
 		public int StartNote
@@ -213,7 +221,7 @@ namespace GUIEditor.GUI
 		/// Rounds the control's right edge up to whole note columns, and stores it in m_right.
 		/// Example: Width 10 with noteWidth 4 gives 9 / 4 + 1 = 3 columns, so the right edge
 		/// becomes 12 px from the left. Width 8 gives 7 / 4 + 1 = 2 columns, so the right edge
-		/// stays at 8. m_noteWidth must be non-zero.
+		/// stays at 8. NoteWidth takes no value below 1.
 		/// </summary>
 		public override void Draw(int parentLeft, int parentTop, Graphics g, int scaleFactor)
 		{
