@@ -25,8 +25,9 @@ namespace GUIEditor.GUI
         public CImageLayerBitmapKeyframe(CImageLayer parent, XmlNode node)
             : base(parent, node)
         {
-			// Reading this node needs an "image" attribute; without it, reading .Value throws.
-			m_image = parent.ParentImage.Skin.GetImage(node.Attributes["image"].Value);
+			// The image attribute is absent when no image was chosen.
+			XmlAttribute imageAttr = node.Attributes["image"];
+			m_image = imageAttr != null ? parent.ParentImage.Skin.GetImage(imageAttr.Value) : null;
         }
 
 
@@ -54,8 +55,9 @@ namespace GUIEditor.GUI
         public override XmlElement Save(XmlNode parentElement)
         {
             XmlElement childElement = base.Save(parentElement);
-			// m_image must be set here, because ToString is called on it without a null check.
-			childElement.SetAttribute("image", m_image.ToString());
+			// The attribute is written only when m_image is set.
+			if (m_image != null)
+				childElement.SetAttribute("image", m_image.ToString());
 			return childElement;
         }
 

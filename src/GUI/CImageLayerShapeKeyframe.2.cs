@@ -41,8 +41,8 @@ namespace GUIEditor.GUI
         }
 
         /// <summary>
-        /// Copies only the flags and line width from the source; brushes are not copied, so the
-        /// flags can be true with no brush until one is set.
+        /// Copies the flags, line width and brushes from the source; each brush is a separate copy
+        /// owned by this keyframe.
         /// </summary>
         public CImageLayerShapeKeyframe(CImageLayer parent, string nodeName, int frameIndex, CImageLayerShapeKeyframe source)
             : base(parent, nodeName)
@@ -53,7 +53,23 @@ namespace GUIEditor.GUI
                 m_drawStroked = source.m_drawStroked;
                 m_drawFilled = source.m_drawFilled;
                 m_lineWidth = source.m_lineWidth;
+                if (m_drawFilled)
+                    m_fillBrush = CopyBrush(source.m_fillBrush);
+                if (m_drawStroked)
+                    m_strokeBrush = CopyBrush(source.m_strokeBrush);
             }
+        }
+
+        /// <summary>
+        /// Makes a separate brush owned by this keyframe by writing the given brush to XML and reading it back.
+        /// </summary>
+        private CImageBrush CopyBrush(CImageBrush brush)
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement holder = doc.CreateElement("brush");
+            doc.AppendChild(holder);
+            brush.Save(holder);
+            return CImageBrush.CreateBrush(this, holder.FirstChild);
         }
 
         public override bool IsUsingColor(CNamedColor color)

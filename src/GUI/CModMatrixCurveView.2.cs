@@ -111,6 +111,7 @@ namespace GUIEditor.GUI
 			view.FrameColor				= view.Skin.GetNamedColor(m_frameColor);
 			view.LineColor				= view.Skin.GetNamedColor(m_lineColor);
 			view.LineColor2				= view.Skin.GetNamedColor(m_lineColor2);
+			view.ModulationIndex		= m_modulationIndex;
 			return view;
 		}
 		public override void Draw(int parentLeft, int parentTop, System.Drawing.Graphics g, int scaleFactor)
